@@ -1,0 +1,202 @@
+using System;
+using System.Windows.Forms;
+using System.Threading;
+using WUL.Localization;
+
+namespace TORDEREX.BLL.ShareModule
+{
+    /// <summary>
+    /// Base for one social sharing platform. Subclasses override DoShare, DoGetAcount, DoSignOut
+    /// and ShowAuthorization, and report results through the protected On... methods.
+    /// </summary>
+    internal class SNSShare
+    {
+        private Thread workThread = null;//分享线程
+        private Thread threadGetCount = null;//获取在分享平台上的用户名称，所属线程
+        private bool cancelByUser = false;//用户取消分享
+        protected string accessToken;
+		protected System.Windows.Forms.WebBrowser innerExplorer;
+      
+        public virtual void ShowAuthorization()
+        {
+            this.innerExplorer.Hide();
+        }
+        
+        public void Share(string[] Params)
+        {
+            // The delegate binds to the private Share(object) overload, so DoShare runs on a
+            // background thread that does not keep the process alive.
+            this.workThread = new Thread(new ParameterizedThreadStart(Share));
+            this.workThread.IsBackground = true;
+            this.workThread.Start(Params);
+        }
+
+        public void CancelShare()
+        {
+            if (this.workThread != null)
+            {
+                // The flag must be set before Abort so the catch in Share(object) can tell a user
+                // cancel from other failures.
+                cancelByUser = true;
+                this.workThread.Abort();
+            }
+        }
+
+        public void SignOut()
+        {
+            this.DoSignOut();
+        }
+
+        protected virtual void DoSignOut()
+        {
+            this.accessToken = string.Empty;
+            this.Account = string.Empty;
+        }
+
+        /// <summary>
+        /// 分享平台上的用户名
+        /// </summary>
+        public string Account
+        {
+            get;
+            protected set;
+        }
+        /// <summary>
+        /// 授权成功后，生成的验证参数accessToken是否为空，如果不为空，说明已经授权成功
+        /// </summary>
+        public bool HasLogined
+        {
+            // Login state comes only from accessToken, so clearing it in DoSignOut makes this
+            // false.
+            get { return !string.IsNullOrEmpty(this.accessToken); }
+        }
+
+        public event ShareCompleteEvent ShareComplate;
+        public event EventHandler AuthorizationSuccess;
+        public event EventHandler AuthorizetionFail;
+
+        public event EventHandler GotAcount;
+        #region IDisposable 成员
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!disposing)
+                return;
+            this.CancelShare();
+
+            if (this.innerExplorer != null && this.innerExplorer.ReadyState == WebBrowserReadyState.Loading)
+            {
+                this.innerExplorer.Stop();
+            }
+            if (threadGetCount != null && threadGetCount.IsAlive)
+            {
+                threadGetCount.Abort();
+            }
+            // Clearing the field lets a later GetAcount start a new lookup thread.
+            threadGetCount = null;
+        }
+        #endregion
+
+        private void Share(object obj)
+        {
+            try
+            {
+                this.DoShare(obj);
+            }
+            catch
+            {
+                // Only a user cancel raises ShareComplate from here. Any other exception ends the
+                // thread without an event.
+                if (cancelByUser)
+                {
+                    OnShareComplate(ShareResult.srCancelByUser,ML.GetText("INF_Share_Canceled!"));
+                }
+            }
+        }
+
+        protected virtual void DoShare(object obj)
+        {
+        }
+
+        protected void OnAuthorizetionSuccess(EventArgs e)
+        {
+            this.innerExplorer.Hide();
+            if (this.AuthorizationSuccess != null)
+                this.AuthorizationSuccess(this, e);
+        }
+
+        protected void OnAuthorizetionFail(EventArgs e)
+        {
+            this.innerExplorer.Show();
+            if (this.AuthorizetionFail != null)
+                this.AuthorizetionFail(this, e);
+        }
+
+        protected void OnShareComplate(ShareResult Result, string MsgOrUrl)
+        {
+            if (this.ShareComplate != null)
+                this.ShareComplate(Result, MsgOrUrl);
+        }
+
+        /// <summary>
+        /// 获取在分享平台上的当前用户名
+        /// </summary>
+        public void GetAcount()
+        {
+            this.Account = string.Empty;
+            // Only one lookup runs at a time. A call made while it is still alive just clears
+            // Account and returns.
+            if (this.threadGetCount != null)
+            {
+                if (this.threadGetCount.IsAlive)
+                    return;
+
+                threadGetCount = null;
+            }
+            threadGetCount = new Thread(new ThreadStart(this.DoGetAcount));
+            this.threadGetCount.Start();
+        }
+
+        protected virtual void DoGetAcount()
+        {
+            this.OnGotAccount(EventArgs.Empty);
+        }
+        protected virtual void OnGotAccount(EventArgs e)
+        {
+            if (this.GotAcount != null)
+            {
+                this.GotAcount(this,e);
+            }
+        }
+        /// <summary>
+        /// 清除 Cookies
+        /// </summary>
+        public void DeleteCookies() 
+        { 
+            try 
+            { 
+                string[] files = System.IO.Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.Cookies)); 
+                for (int i = 0; i < files.Length; i++) 
+                { 
+                    string filepath = files[i]; 
+                    // Paths containing "index.dat" in any case are kept, and every other file in
+                    // the Cookies folder is deleted. The first failing delete ends the loop, and
+                    // its message is logged.
+                    if (filepath.ToLower().IndexOf("index.dat") == -1) 
+                    { 
+                        System.IO.File.Delete(filepath); 
+                    } 
+                } 
+            } 
+            catch (Exception ex) 
+            { 
+                iTunBack.Common.UtilityTools.DebugLog.WriteString(ex.Message); 
+            } 
+        } 
+    }
+}

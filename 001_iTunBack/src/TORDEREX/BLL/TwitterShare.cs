@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Threading;
+using System.Xml;
+using System.Web;
+using System.Security.Cryptography;
+using System.Net.Security;
+
+namespace TORDEREX.BLL
+{
+    internal class TwitterShare : ShareModule.SNSShare
+    {
+
+        //------------------------------------- Construtor -------------------------------------
+
+        public TwitterShare(WebBrowser Browser)
+            : base()
+        {
+            innerExplorer = Browser;
+            innerExplorer.Navigated += new WebBrowserNavigatedEventHandler(innerExplor_Navigated);
+            innerExplorer.DocumentCompleted+=new WebBrowserDocumentCompletedEventHandler(innerExplor_DocumentCompleted);
+
+            // Restores saved credentials. With no token, scroll bars are enabled for the login
+            // page. Otherwise the account name is fetched at once.
+            accessToken = iTunBack.Common.ShareModule.SysSettings.TwitterToken;
+            tokenSecret = iTunBack.Common.ShareModule.SysSettings.TwitterTokenSecret;
+            oAuth.Token = accessToken;
+            oAuth.TokenSecret = tokenSecret;
+            if (String.IsNullOrEmpty(accessToken))
+            {
+                innerExplorer.ScrollBarsEnabled = true;
+            }
+            else
+                GetAcount();
+        }
+
+        ~TwitterShare()
+        {
+
+        }
+
+        #region "Cancled Event"
+        // Declare the event.
+        public event System.EventHandler Canceled
+        {
+            // Explicit accessors keep the handlers in ehCanceled, which OnCanceled reads.
+            add { ehCanceled = (EventHandler)Delegate.Combine(ehCanceled, value); }
+            remove { ehCanceled = (EventHandler)Delegate.Remove(ehCanceled, value); }
+        }
+        // Wrap event invocations inside a protected virtual method
+        // to allow derived classes to override the event invocation behavior
+        protected virtual void OnCanceled(EventArgs e)
+        {
+            // Make a temporary copy of the event to avoid possibility of
+            // a race condition if the last subscriber unsubscribes
+            // immediately after the null check and before the event is raised.
+            EventHandler handler = ehCanceled;
+
+            // Event will be null if there are no subscribers
+            if (handler != null)
+            {
+                // Use the () operator to raise the event.
+                handler(this, e);
+            }
+        }
+        #endregion
+
+        #region "Dispose Function"
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // Removing newly created delegates works because delegate equality compares target
+                // and method. Without this, the browser would keep this object alive.
+                innerExplorer.Navigated -= new WebBrowserNavigatedEventHandler(innerExplor_Navigated);
+                innerExplorer.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(innerExplor_DocumentCompleted);
+                // Aborts a link fetch that is still running so it cannot navigate a browser being
+                // torn down.
+                if (threadGetthorizationUrl != null && threadGetthorizationUrl.IsAlive)
+                {
+                    threadGetthorizationUrl.Abort();
+                    threadGetthorizationUrl = null;
+                }
+            }
+            base.Dispose(disposing);
+        }
+
+        #endregion
+        //------------------------------------- Fields -----------------------------------------
+        public EventHandler OnNetError = null;
+
+        private delegate void GotoUrlMethod();
+
+        private void OnGetUrl(string url)
+        {
+            if (!String.IsNullOrEmpty(url) && innerExplorer != null
+                && !innerExplorer.IsDisposed && innerExplorer.Parent != null)
+            {
+                // GetUrlThreadProc runs on a worker thread, so navigation is marshalled to the UI
+                // thread through the browser's parent control. Without a parent, no navigation
+                // happens.
+                this.innerExplorer.Parent.BeginInvoke(new GotoUrlMethod(delegate()
+                {
+                    this.innerExplorer.Navigate(url);
+
+                }));
+            }
+        }
+
+
+        oAuthTwitter oAuth = new oAuthTwitter();
+        private string requestToken = String.Empty;
+        private string tokenSecret = String.Empty;
+        private Thread threadGetthorizationUrl = null;
+        private string sAuthorizationUrl = String.Empty;
+        private EventHandler ehCanceled = null;
+
+        #region Function
+
+        public override void ShowAuthorization()
+        {
+            // Clears any earlier credentials so the new authorization starts without the previous
+            // access token.
+            oAuth.Token = String.Empty;
+            oAuth.TokenSecret = String.Empty;
+            tokenSecret = String.Empty;
+
+            threadGetthorizationUrl = new Thread(new ThreadStart(GetUrlThreadProc));
+            // Background, so a pending request never keeps the process alive on exit.
+            threadGetthorizationUrl.IsBackground = true;
+            threadGetthorizationUrl.Start();
+        }
+
+        public void GetUrlThreadProc()
+        {
+            try
+            {
+                sAuthorizationUrl = oAuth.AuthorizationLinkGet();
+                if (!String.IsNullOrEmpty(sAuthorizationUrl))
+                {
+                    OnGetUrl(sAuthorizationUrl);
+                }
+            }
+            catch (Exception ex)
+            {
+                iTunBack.Common.UtilityTools.DebugLog.WriteException(ex);
+                // Any failure while fetching the link is logged and reported through OnNetError.
+                // Nothing is thrown to the caller.
+                NetError();
+            }
+
+        }
+
+
+        private void NetError()
+        {
+            if(OnNetError != null)
+                OnNetError(this, EventArgs.Empty);
+        }
+
+        protected override void DoShare(object obj)
+        {
+            // The argument must be a string array, and its first element is the message text.
+            string msg = ((string[])obj)[0];
+
+            if (String.IsNullOrEmpty(msg))
+            {
+                OnShareComplate(ShareModule.ShareResult.srFail, WUL.Localization.ML.GetText("INF_ErrorParameter", @"Error Parameter"));
+                return;
+            }
+
+            string resource_url = "http://api.twitter.com/1/statuses/update.xml";
+
+            // Line breaks become spaces so the status is sent as one line.
+            msg = msg.Replace("\r", " ").Replace("\n", " ");
+
+
+            string nameValueQueryString = "status=" + msg;
+
+            string result = String.Empty;
+            try
+            {
+                result = oAuth.oAuthWebRequest(oAuthTwitter.Method.POST, resource_url, nameValueQueryString);
+            }
+            catch(Exception ex)
+            {
+                // Transport errors are reported as a network failure carrying the exception
+                // message, not as a plain share failure.
+                OnShareComplate(ShareModule.ShareResult.srNetError,ex.Message );
+                return;
+            }
+           
+            XmlDocument xmlDoc = new XmlDocument();
+            // No resolver, so loading the reply never fetches external DTDs or entities.
+            xmlDoc.XmlResolver = null;
+            xmlDoc.LoadXml(result);
+            // The post counts as successful only when the reply contains a non-empty status id.
+            XmlNode xn = xmlDoc.SelectSingleNode("./status/id");
+            if (xn != null && !String.IsNullOrEmpty(xn.InnerText))
+            {
+                string source = String.Format(@"https://twitter.com/#!/SampleAccount/status/{0}", xn.InnerText);
+                OnShareComplate(ShareModule.ShareResult.srSuccess, source);
+            }
+            else
+            {
+                OnShareComplate(ShareModule.ShareResult.srFail, WUL.Localization.ML.GetText("INF_FacebookShareFail", @"Share Fail"));
+            }
+
+        }
+
+
+        #endregion
+
+        #region 事件
+
+        private void innerExplor_Navigated(object sender, WebBrowserNavigatedEventArgs e)
+        {
+            string navUrl = e.Url.ToString();
+            iTunBack.Common.UtilityTools.DebugLog.WriteString(e.Url.ToString());
+            // The first authorize page carries the request token in its query string. Everything
+            // after "oauth_token=" is kept as the token, so it must be the last parameter.
+            if (navUrl.Length > ("https://api.twitter.com/oauth/authorize").Length &&
+                navUrl.StartsWith("https://api.twitter.com/oauth/authorize") &&
+                navUrl.IndexOf("oauth_token=") != -1)
+            {
+                int find = navUrl.IndexOf("oauth_token=", 0);
+                find = find + "oauth_token=".Length;
+                requestToken = e.Url.ToString().Substring(find);
+            }
+            else if (navUrl.StartsWith("https://api.twitter.com/oauth/authorize"))
+            {
+                String doc = innerExplorer.DocumentText;
+                // The code is read from the page HTML between these two fixed markup fragments. If
+                // the page layout changes, the markers no longer match.
+                int find = doc.IndexOf("<kbd aria-labelledby=\"code-desc\"><code>",0);
+                find = find + "<kbd aria-labelledby=\"code-desc\"><code>".Length;
+                int last = doc.IndexOf("</code></kbd>", find);
+                string oauth_verifier = doc.Substring(find, last - find);
+                
+                #region oAuth
+                try
+                {
+                    // Swaps the request token and the verifier for an access token. The account
+                    // lookup runs before the tokens are saved, so it already uses the new
+                    // credentials.
+                    oAuth.AccessTokenGet(requestToken, oauth_verifier);
+                    accessToken = oAuth.Token;
+                    tokenSecret = oAuth.TokenSecret;
+                    GetAcount();
+
+                }
+                catch (Exception)
+                {
+                    OnAuthorizetionFail(EventArgs.Empty);
+                    return;
+                }
+                #endregion
+
+                // Tokens are persisted and success is raised only when the exchange produced a
+                // non-empty access token.
+                if (!String.IsNullOrEmpty(accessToken))
+                {
+                    iTunBack.Common.ShareModule.SysSettings.TwitterToken = accessToken;
+                    iTunBack.Common.ShareModule.SysSettings.TwitterTokenSecret = tokenSecret;
+                    OnAuthorizetionSuccess(EventArgs.Empty);
+                }
+                else
+                    OnAuthorizetionFail(EventArgs.Empty);
+            }
+
+        }
+
+        private void innerExplor_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+
+        }
+
+        protected override void DoGetAcount()
+        {
+            string result = String.Empty;
+            XmlNode xn =null;
+            // Without an access token there is nothing to look up, and base.DoGetAcount is not
+            // reached.
+            if (String.IsNullOrEmpty(accessToken))
+            {
+                return;
+            }
+            try
+            {
+                result = oAuth.oAuthWebRequest(oAuthTwitter.Method.GET, "http://twitter.com/account/verify_credentials.xml", String.Empty);
+                if (String.IsNullOrEmpty(result))
+                    return;
+                XmlDocument xmlDoc = new XmlDocument();
+                xmlDoc.XmlResolver = null;
+                xmlDoc.LoadXml(result);
+                xn = xmlDoc.SelectSingleNode("./user/screen_name");
+                // An empty reply or a missing screen_name also returns early and leaves Account
+                // unchanged.
+                if (xn == null)
+                    return;
+                Account = xn.InnerText;
+            }
+            catch (Exception ex)
+            {
+                iTunBack.Common.UtilityTools.DebugLog.WriteException(ex);
+                // On any error the account name is cleared, then base.DoGetAcount still runs.
+                Account = String.Empty;
+            }
+            base.DoGetAcount();
+        }
+
+
+        protected override void DoSignOut()
+        {
+            base.DoSignOut();
+            // Ends the WinINet browser session so session cookies from the embedded browser are
+            // dropped, and the next sign-in shows the login page again.
+            iTunBack.Common.UtilityTools.WinApi.InternetSetOption(IntPtr.Zero,
+            iTunBack.Common.UtilityTools.WinApi.INTERNET_OPTION_END_BROWSER_SESSION, IntPtr.Zero, 0);
+
+            accessToken = String.Empty;
+            tokenSecret = String.Empty;
+            Account = String.Empty;
+            oAuth.Token = String.Empty;
+            oAuth.TokenSecret = String.Empty;
+            iTunBack.Common.ShareModule.SysSettings.TwitterToken = String.Empty;
+            // tokenSecret was emptied just above, so this also stores an empty secret.
+            iTunBack.Common.ShareModule.SysSettings.TwitterTokenSecret  = tokenSecret;
+            DeleteCookies();
+
+        }
+
+
+        #endregion
+    }
+}
