@@ -21,6 +21,9 @@ using TORDEREX.BLL.ShareModule;
 
 namespace iTunBack.UI
 {
+    public delegate void BackupFilesEvent(AppleDevice deviceobj);
+    public delegate void ChangeDeviceRefreshUIEvent();
+
     /// <summary>
     /// Page that lists the checked device items, copies them through commonTaskDownLoadFiles,
     /// animates each finished item out of the list and then shows the finish page. Most callbacks
@@ -1961,8 +1964,10 @@ namespace iTunBack.UI
                         {
                             string temp = lbinfo.Text;
                             lbinfo.Links.Clear();
-                            // Link data 1 makes lklb_LinkClicked open the register form. The link
-                            // covers the first place where the localized "register" word appears.
+                            // Link data 0 makes lklb_LinkClicked open GetMoreFileForm, link data 1 the
+                            // register form. Each link covers the first place where its localized
+                            // phrase appears.
+                            lbinfo.Links.Add(temp.IndexOf(ML.GetText("INFO_StrGetMorefile", PrjConst.StrGetMorefile)), ML.GetText("INFO_StrGetMorefile", PrjConst.StrGetMorefile).Length, 0);
                             lbinfo.Links.Add(temp.IndexOf(ML.GetText("INFO_Strregister", "register")), ML.GetText("INFO_Strregister", "register").Length, 1);//设置register超链接
                             lbinfo.TabStop = false;
                         }
@@ -2360,6 +2365,7 @@ namespace iTunBack.UI
         {
             using (FacebookShareForm facebookshareform = new FacebookShareForm())
             {
+                facebookshareform.ShareCompleteRefreshUIEvent += new ShareCompleteEvent(facebookshareform_ShareCompleteRefreshUIEvent);
                 (this.TopContainer as iTunbackMainForm).ShowMask();
                 facebookshareform.ShowDialog(this);
                 (this.TopContainer as iTunbackMainForm).HideMask(); 
@@ -2392,6 +2398,7 @@ namespace iTunBack.UI
         {
             using (TwitterShareForm twittershareform = new TwitterShareForm())
             {
+                twittershareform.ShareCompleteRefreshUIEvent += new ShareCompleteEvent(twittershareform_ShareCompleteRefreshUIEvent);
                 (this.TopContainer as iTunbackMainForm).ShowMask();
                 twittershareform.ShowDialog(this);
                 (this.TopContainer as iTunbackMainForm).HideMask(); 

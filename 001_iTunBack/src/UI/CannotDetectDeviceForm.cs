@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 namespace iTunBack.UI
 {
+    public delegate void CloseFormDelegate();
+
     /// <summary>
     /// 说明：无法检测到设备时的引导窗口
     /// </summary>

@@ -9,6 +9,9 @@ using iTunBack.iTransferMgr;
 using iTunBack.Common.UtilityTools;
 namespace iTunBack.UI
 {
+    public delegate void CheckBoxValueChangedEvent();
+    public delegate void PlaylistCheckBoxValueChangedEvent(bool isChecked);
+
     [ToolboxItem(true)]
     public partial class DeviceAlbumItem : GUserControl
     {

@@ -12,9 +12,12 @@ using iTunBack.Common.ShareModule;
 using iTunBack.Common.UtilityTools;
 using iTunBack.iTransferMgr;
 using System.IO;
+using MiroLio;
 
 namespace iTunBack.UI
 {
+    public delegate void ShareSucessRefreshUIEvent(bool success);
+
     public class GetMoreFileForm : GHostForm
     {
         private const string haveShareFaceBook = "HadShareFaceBook";

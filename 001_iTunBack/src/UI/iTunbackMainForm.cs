@@ -22,6 +22,17 @@ using WUL.Animation;
 
 namespace iTunBack.UI
 {
+    /// <summary>
+    /// 主窗体当前的页面状态
+    /// </summary>
+    public enum BackupStatus
+    {
+        bsWelcome,
+        bsChooseFile,
+        bsBackingup,
+        bsBackedup
+    }
+
     public partial class iTunbackMainForm : GHostForm
     {
         const int WM_iTunesModalogMsg = 0x52D; //自定义消息,当遇到iTunes弹出模态框的时候，发送此消息给本窗体句柄
@@ -418,8 +429,9 @@ namespace iTunBack.UI
                         // The file-choice page is built lazily on the first connection and reused
                         // afterwards. Switching to it happens only when the first device arrives,
                         // so a second connected device does not pull the user off their current
-                        // page.
-                        if (this.deviceManager.DeviceList.Count == 1)//如果没有选择过固件，则切换到ChooseFile界面)
+                        // page. Devices present at start may all be in the list before the first
+                        // event is handled here, so a page not yet built also counts as the first.
+                        if (choosefilepage == null || this.deviceManager.DeviceList.Count == 1)//如果没有选择过固件，则切换到ChooseFile界面)
                         {
                             if (choosefilepage == null)
                             {
@@ -437,9 +449,6 @@ namespace iTunBack.UI
                             backupstatus = BackupStatus.bsChooseFile;
                         }
 
-                        // choosefilepage is created only in the branch above. If the first Connect
-                        // event arrives while the list already holds more than one device, this
-                        // line runs with a null page, and the catch below logs the exception.
                         this.choosefilepage.DisplayChangeDeviceBtn(GetDeviceListCount()>1,e);
                         #endregion
                         break;
@@ -706,6 +715,7 @@ namespace iTunBack.UI
             //取得iTunes的版本，绑定activeX
             DebugLog.WriteString("iTunBack UI iTunbackMainForm iTunbackMainForm_Shown: 开始检测创建设备、iTunes管理对象Transfer");
             InitData();//初始化数据
+            SetiTunesModalDialogCallBack();
 
             // When auto update is off, the menu item and its separator are removed from the strip
             // for good. Setting Visible first also hides them before removal.

@@ -9,6 +9,15 @@ using System.Timers;
 namespace iTunBack.UI
 {
     /// <summary>
+    /// 提示窗体种类：一般提示（自动关闭），iTunes 模态框提示（模态框消失后关闭）
+    /// </summary>
+    public enum TipsFormTpye
+    {
+        tfGeneral,
+        ftiTunesModalDialog
+    }
+
+    /// <summary>
     /// 提示信息窗体
     /// </summary>
     public class iTunesModalDialoagTipsForm : GHostForm

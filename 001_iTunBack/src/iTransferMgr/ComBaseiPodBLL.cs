@@ -43,7 +43,7 @@ namespace iTunBack.iTransferMgr
                     iTransferLib.GetiPodBLLMgr(out iPodBBLL);
                     if (iPodBBLL != IntPtr.Zero)
                     {
-                        baseIPodB = (IBaseiPodBLL)Marshal.GetTypedObjectForIUnknown(iPodBBLL, typeof(IBaseiPodBLL));
+                        baseIPodB = (IBaseiPodBLL)Marshal.GetObjectForIUnknown(iPodBBLL);
                         Marshal.AddRef(iPodBBLL);
                     }
                     iTunBack.Common.UtilityTools.DebugLog.WriteString("iTransferLib ComBaseiPodBLL :Out ");

@@ -34,7 +34,7 @@ namespace iTunBack.iTransferMgr
                 (VoidReturnHandler)delegate()
                 {
                     //将baseiTransfer对象初始化为iTransfer 对应的指针
-                    baseiTransfer = (iTransfer)Marshal.GetTypedObjectForIUnknown(pDevice, typeof(iTransfer));
+                    baseiTransfer = (iTransfer)Marshal.GetObjectForIUnknown(pDevice);
                 }, null);
 
             iTunBack.Common.UtilityTools.DebugLog.WriteString("iTransferLib ComBaseiTransfer :Out ");

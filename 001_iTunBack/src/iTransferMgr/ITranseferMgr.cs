@@ -18,6 +18,17 @@ namespace iTunBack.iTransferMgr
         public static Version device3_2_0_0 = new Version("3.2.0.0");
     }
 
+    /// <summary>
+    /// 备份任务：从设备导出，再添加到 iTunes
+    /// </summary>
+    public interface ICommonTask
+    {
+        bool DownloadFromDevice();
+        bool AddToiTunes();
+        bool GetDownloaded();
+        bool GetAdded();
+    }
+
     public class CommonTask : ICommonTask
     {
         protected ITunes iTunes;
@@ -220,5 +231,55 @@ namespace iTunBack.iTransferMgr
         }
         
 
+    }
+
+    /// <summary>
+    /// 媒体文件（音乐、视频、播客等）的备份任务
+    /// </summary>
+    public class MediaTask : CommonTask
+    {
+        public MediaTask(ITunes itunes, MediaMgr deviceFiles, DeviceFileItem item) : base(itunes, deviceFiles, item) { }
+    }
+
+    /// <summary>
+    /// 播放列表项（如语音备忘录列表）的备份任务：文件导出后放入它所属的播放列表
+    /// </summary>
+    public class MediaPlayListTask : CommonTask
+    {
+        public MediaPlayListTask(ITunes itunes, MediaMgr deviceFiles, DeviceFileItem item) : base(itunes, deviceFiles, item) { }
+
+        public override bool AddToiTunes()
+        {
+            MediaPlayListItem playListItem = item as MediaPlayListItem;
+            if (iTunes == null || playListItem == null || !File.Exists(item.FilePath))
+                return false;
+            added = AddPlayListFileToiTunes(playListItem.BelongAlbumTitle);
+            item.IniTunes = added;
+            return added;
+        }
+    }
+
+    /// <summary>
+    /// 书籍的备份任务
+    /// </summary>
+    public class BookTask : CommonTask
+    {
+        public BookTask(ITunes itunes, BookMgr deviceFiles, DeviceFileItem item) : base(itunes, deviceFiles, item) { }
+    }
+
+    /// <summary>
+    /// 铃声的备份任务
+    /// </summary>
+    public class RingtoneTask : CommonTask
+    {
+        public RingtoneTask(ITunes itunes, RingtoneMgr deviceFiles, DeviceFileItem item) : base(itunes, deviceFiles, item) { }
+    }
+
+    /// <summary>
+    /// 照片的导出任务
+    /// </summary>
+    public class PhotoTask : CommonTask
+    {
+        public PhotoTask(ITunes itunes, PhotoMgr deviceFiles, DeviceFileItem item) : base(itunes, deviceFiles, item) { }
     }
 }

@@ -19,12 +19,12 @@ namespace iTunBack.iTransferMgr
         private iTunesState state = iTunesState.isiTunesOK;    //iTunes状态
         public ITunes(Transfer transfer)
         {
-            UtilityTools.DebugLog.WriteString("iTunBack UI iTunes ITunes: enter");
+            DebugLog.WriteString("iTunBack UI iTunes ITunes: enter");
             this.transfer = transfer;
             comBaseiPodBll = new ComBaseiPodBLL();
             iTunesNotifyEvent = new ComSyncEvent(OniTunesNotifyEvent);
             newCreatorPlayListAlbum = new List<string>();
-            UtilityTools.DebugLog.WriteString("iTunBack UI iTunes ITunes: sucess out");
+            DebugLog.WriteString("iTunBack UI iTunes ITunes: sucess out");
             // Must exist before AddMedia is called, because it is the lock object there.
             addfileObje = new object();
         }

@@ -258,9 +258,9 @@ namespace iTunBack.iTransferMgr
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UIGetPhotoIDbyIndex(uint index);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int UIGetPhotoInfoByIndex(uint index, [Out, MarshalAs(UnmanagedType.Struct)] ref PhotoInfo pInfo);
+		int UIGetPhotoInfoByIndex(uint index, [MarshalAs(UnmanagedType.Struct)] ref PhotoInfo pInfo);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int UIGetPhotoInfoByID(uint ulID, [Out, MarshalAs(UnmanagedType.Struct)] ref PhotoInfo pInfo);
+		int UIGetPhotoInfoByID(uint ulID, [MarshalAs(UnmanagedType.Struct)] ref PhotoInfo pInfo);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UIClearPhoto();
 		[MethodImpl(MethodImplOptions.PreserveSig)]
@@ -305,11 +305,11 @@ namespace iTunBack.iTransferMgr
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UIGetAllCount();
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int UIGetAudioByIndex(int iIndex, [Out, MarshalAs(UnmanagedType.Struct)] ref DeviceFileInfo pMediaInfo);
+		int UIGetAudioByIndex(int iIndex, [MarshalAs(UnmanagedType.Struct)] ref DeviceFileInfo pMediaInfo);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UIGetAudioByFileName([MarshalAs(UnmanagedType.LPWStr)]string pFileName, ref DeviceFileInfo pMediaInfo );
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int UIGetVideoByIndex(int iIndex, [Out, MarshalAs(UnmanagedType.Struct)] ref DeviceFileInfo pMediaInfo);
+		int UIGetVideoByIndex(int iIndex, [MarshalAs(UnmanagedType.Struct)] ref DeviceFileInfo pMediaInfo);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UIGetVideoByFileName([MarshalAs(UnmanagedType.LPWStr)]string pFileName, ref DeviceFileInfo pMediaInfo);
 		[MethodImpl(MethodImplOptions.PreserveSig)]

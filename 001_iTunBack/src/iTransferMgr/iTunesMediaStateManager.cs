@@ -10,6 +10,15 @@ namespace iTunBack.iTransferMgr
     {
         public uint ID;
     }
+    public class PlayListAlbum
+    {
+        public string Name;
+        public List<PlayListitem> items = new List<PlayListitem>();
+    }
+    public class PlayList
+    {
+        public List<PlayListAlbum> items = new List<PlayListAlbum>();
+    }
     /// <summary>
     /// Keeps the library's tracks sorted by cleaned title so that lookups can binary-search them,
     /// and keeps the playlists so membership can be checked by track ID.

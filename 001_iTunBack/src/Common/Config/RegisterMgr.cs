@@ -4,6 +4,18 @@ using WUL.Reg;
 namespace iTunBack.Common.Config
 {
     /// <summary>
+    /// 注册状态：未注册、试用次数用完、已注册
+    /// </summary>
+    public enum RegisterType
+    {
+        None,
+        TrialDue,
+        Registered
+    }
+
+    public delegate void RegisterEventHandle(object sender, RegisterEventArgs e);
+
+    /// <summary>
     /// Carries the registration state reported by RegisterChanged.
     /// </summary>
     public class RegisterEventArgs

@@ -141,12 +141,17 @@ namespace iTunBack.Common.Config
         {
             if (File.Exists(filePath))
             {
-                Image srcImage = Image.FromFile(filePath);
+                // Read through a file stream, which takes the same path forms as File.Exists above;
+                // Image.FromFile hands the path to the imaging library as it is. The stream stays
+                // open until the copy below is made.
+                FileStream stream = File.OpenRead(filePath);
+                Image srcImage = Image.FromStream(stream);
                 // The copy lets the source be disposed at once, so the file is not held locked
                 // while the image is in use.
                 Image image = new Bitmap(srcImage);
                 srcImage.Dispose();
                 srcImage = null;
+                stream.Dispose();
                 return image;
             }
             else

@@ -12,6 +12,8 @@ using WUL.Localization;
 
 namespace iTunBack.Common.ShareModule
 {
+    public delegate void CustomerSurveyCompeleteEvent(bool hasSubmit);
+
     /// <summary>
     /// Loads the survey page and animates a loading label until the page arrives. Once the survey
     /// has loaded, any navigation away from the two survey URLs counts as a submission: it raises

@@ -6,9 +6,19 @@ using System.Security.Cryptography;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Win32;
+using MiroLio;
 
 namespace iTunBack.Common.ShareModule
 {
+    [Flags]
+    public enum ShareType
+    {
+        None = 0,
+        FaceBook = 1,
+        Twitter = 2,
+        All = FaceBook | Twitter
+    }
+
    #region SysUtil
 
 	public static class SysUtil

@@ -6,6 +6,51 @@ using Microsoft.Win32;
 namespace iTunBack.Common.UtilityTools
 {
     /// <summary>
+    /// 重名文件的改名方式
+    /// </summary>
+    public enum ExpandFileMode
+    {
+        Bracket,
+        ExpandBracket,
+        ExpandUnderLine,
+        UnderLine,
+        ExpandWindows
+    }
+
+    /// <summary>
+    /// 退出 Windows 的方式（ExitWindowsEx 的 EWX_ 标志）
+    /// </summary>
+    public enum ExitWindowFlag
+    {
+        LogOff = 0,
+        ShutDown = 1,
+        Reboot = 2,
+        Force = 4,
+        PowerOff = 8,
+        ForceIfHung = 0x10
+    }
+
+    /// <summary>
+    /// 操作系统版本
+    /// </summary>
+    public enum SystemVersion
+    {
+        UnKnown,
+        Unix,
+        NT351,
+        NT40,
+        Win2000,
+        XP,
+        Vista,
+        Win7,
+        Win32S,
+        Win95,
+        Win98,
+        WinMe,
+        WinCE
+    }
+
+    /// <summary>
     /// 公共方法的工具类
     /// </summary>
     public static class CommonFunUtils

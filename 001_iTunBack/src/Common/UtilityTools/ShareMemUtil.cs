@@ -25,9 +25,9 @@ namespace iTunBack.Common.UtilityTools
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
                 }
                 StreamWriter sw = new StreamWriter(path);
-                // Convert.ToInt32 throws on a handle that does not fit in 32 bits; the catch then
-                // shows the error.
-                sw.Write(Convert.ToInt32(handle));
+                // ToInt32 throws on a handle that does not fit in 32 bits; the catch then shows the
+                // error.
+                sw.Write(handle.ToInt32());
                 sw.Close();
             }
             catch (Exception ex)

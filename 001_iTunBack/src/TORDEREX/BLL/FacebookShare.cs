@@ -6,6 +6,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using iTunBack.Common.Config;
 using iTunBack.Common.ShareModule;
 using iTunBack.Common.UtilityTools;
 using TORDEREX.BLL.ShareModule;
@@ -20,12 +21,12 @@ namespace TORDEREX.BLL
         private const string sSecret = "YOUR_FACEBOOK_APP_SECRET";
         private const string sRequestScope = "publish_stream,user_photos,photo_upload";
         private const string sRedirectUrl = "http://www.facebook.com/connect/login_success.html";
-        private const string sAlbumsUrl = "https://graph.facebook.com/me/albums";
+        private readonly string sAlbumsUrl = new LinkMgr().FacebookGraphUrl + "/me/albums";
 
-        private const string sPhotosUrl = "https://graph.facebook.com/me/photos";
-        private const string sWallPhotoUrlFormat = "https://graph.facebook.com/{0}/photos";
-        private const string sMessageUrl = "https://graph.facebook.com/me/feed";
-        private const string sLinkUrl = "https://graph.facebook.com/me/links";
+        private readonly string sPhotosUrl = new LinkMgr().FacebookGraphUrl + "/me/photos";
+        private readonly string sWallPhotoUrlFormat = new LinkMgr().FacebookGraphUrl + "/{0}/photos";
+        private readonly string sMessageUrl = new LinkMgr().FacebookGraphUrl + "/me/feed";
+        private readonly string sLinkUrl = new LinkMgr().FacebookGraphUrl + "/me/links";
 
         private const string sAccessTokenStart = "#access_token=";
         private string userId;
@@ -290,8 +291,6 @@ namespace TORDEREX.BLL
                 
                 OnShareComplate(ShareResult.srNetError, e.Message);
             }
-
-            OnShareComplate(ShareResult.srFail, ML.GetText("INF_FacebookShareFail", "Share Fail"));
         }
 
         public void ShareLink(string sMessage, string sLink)
@@ -348,7 +347,6 @@ namespace TORDEREX.BLL
                 DebugLog.WriteException(e);
                 OnShareComplate(ShareResult.srNetError, e.Message);
             }
-            OnShareComplate(ShareResult.srFail, ML.GetText("FacebookShareFail", "Share Fail"));
         }
 
         private void FaceBookLogin_Navigated(object sender, WebBrowserNavigatedEventArgs e)
@@ -565,7 +563,7 @@ namespace TORDEREX.BLL
             }
 
             string strPostData = "access_token=" + accessToken;
-            string url = "https://graph.facebook.com/me/picture?" + strPostData;
+            string url = new LinkMgr().FacebookGraphUrl + "/me/picture?" + strPostData;
 
             try
             {
@@ -669,7 +667,7 @@ namespace TORDEREX.BLL
             }
 
             // Only id and name are requested. The token is masked as "***" in the log below.
-            string url = "https://graph.facebook.com/me?fields=id,name&" + "access_token=" + accessToken;
+            string url = new LinkMgr().FacebookGraphUrl + "/me?fields=id,name&" + "access_token=" + accessToken;
 
             if (!string.IsNullOrEmpty(url))
             {

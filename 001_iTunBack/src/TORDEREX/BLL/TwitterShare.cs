@@ -171,7 +171,7 @@ namespace TORDEREX.BLL
                 return;
             }
 
-            string resource_url = "http://api.twitter.com/1/statuses/update.xml";
+            string resource_url = new iTunBack.Common.Config.LinkMgr().TwitterApiUrl + "/1/statuses/update.xml";
 
             // Line breaks become spaces so the status is sent as one line.
             msg = msg.Replace("\r", " ").Replace("\n", " ");
@@ -180,27 +180,27 @@ namespace TORDEREX.BLL
             string nameValueQueryString = "status=" + msg;
 
             string result = String.Empty;
+            XmlDocument xmlDoc = new XmlDocument();
+            // No resolver, so loading the reply never fetches external DTDs or entities.
+            xmlDoc.XmlResolver = null;
             try
             {
                 result = oAuth.oAuthWebRequest(oAuthTwitter.Method.POST, resource_url, nameValueQueryString);
+                xmlDoc.LoadXml(result);
             }
             catch(Exception ex)
             {
-                // Transport errors are reported as a network failure carrying the exception
-                // message, not as a plain share failure.
+                // Transport errors and a reply that is not XML are reported as a network failure
+                // carrying the exception message, not as a plain share failure.
                 OnShareComplate(ShareModule.ShareResult.srNetError,ex.Message );
                 return;
             }
            
-            XmlDocument xmlDoc = new XmlDocument();
-            // No resolver, so loading the reply never fetches external DTDs or entities.
-            xmlDoc.XmlResolver = null;
-            xmlDoc.LoadXml(result);
             // The post counts as successful only when the reply contains a non-empty status id.
             XmlNode xn = xmlDoc.SelectSingleNode("./status/id");
             if (xn != null && !String.IsNullOrEmpty(xn.InnerText))
             {
-                string source = String.Format(@"https://twitter.com/#!/SampleAccount/status/{0}", xn.InnerText);
+                string source = String.Format(@"https://twitter.com/#!/{0}/status/{1}", Account, xn.InnerText);
                 OnShareComplate(ShareModule.ShareResult.srSuccess, source);
             }
             else
@@ -289,7 +289,7 @@ namespace TORDEREX.BLL
             }
             try
             {
-                result = oAuth.oAuthWebRequest(oAuthTwitter.Method.GET, "http://twitter.com/account/verify_credentials.xml", String.Empty);
+                result = oAuth.oAuthWebRequest(oAuthTwitter.Method.GET, new iTunBack.Common.Config.LinkMgr().TwitterUrl + "/account/verify_credentials.xml", String.Empty);
                 if (String.IsNullOrEmpty(result))
                     return;
                 XmlDocument xmlDoc = new XmlDocument();

@@ -5,6 +5,17 @@ using WUL.Localization;
 
 namespace TORDEREX.BLL.ShareModule
 {
+    public enum ShareResult
+    {
+        srSuccess,
+        srFail,
+        srNetError,
+        srGetAccountErr,
+        srCancelByUser
+    }
+
+    public delegate void ShareCompleteEvent(ShareResult Result, string MsgOrUrl);
+
     /// <summary>
     /// Base for one social sharing platform. Subclasses override DoShare, DoGetAcount, DoSignOut
     /// and ShowAuthorization, and report results through the protected On... methods.
