@@ -62,8 +62,14 @@ namespace WUL.Ctrls
             {
                 g.TextRenderingHint = TextRenderingHint;
                 Size text = Size.Ceiling(g.MeasureString(Text, Font));
-                return new Size(text.Width + Padding.Horizontal, Math.Max(text.Height, Font.Height) + Padding.Vertical);
+                return new Size(text.Width + 2 * TextPad + Padding.Horizontal, Math.Max(text.Height, Font.Height) + Padding.Vertical);
             }
+        }
+
+        /// <summary>Room GDI+ on Windows keeps left and right of a line, 1/6 em at 96 dpi; libgdiplus keeps none.</summary>
+        private int TextPad
+        {
+            get { return (int)Math.Round(Font.SizeInPoints / 4.5f); }
         }
 
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
@@ -103,9 +109,9 @@ namespace WUL.Ctrls
             get
             {
                 Rectangle r = ClientRectangle;
-                r.X += Padding.Left;
+                r.X += Padding.Left + TextPad;
                 r.Y += Padding.Top;
-                r.Width -= Padding.Horizontal;
+                r.Width -= Padding.Horizontal + 2 * TextPad;
                 r.Height -= Padding.Vertical;
                 return r;
             }

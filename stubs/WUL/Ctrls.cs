@@ -60,8 +60,8 @@ namespace WUL.Ctrls
 
     /// <summary>
     /// Base of every WUL control. WUL's controls are windowless and see-through: here each is a
-    /// transparent WinForms control that paints its parent under itself, and Opacity fades the
-    /// control and its WUL children (0 leaves only the parent's background).
+    /// transparent WinForms control that paints its parent under itself (a label also the labels under
+    /// it), and Opacity fades the control and its WUL children (0 leaves only the parent's background).
     /// </summary>
     public class GControl : ScrollableControl
     {
@@ -159,24 +159,52 @@ namespace WUL.Ctrls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            double o = OutOfView ? 0 : EffectiveOpacity;
+            PaintFaded(e.Graphics, e.ClipRectangle, OutOfView ? 0 : EffectiveOpacity);
+            base.OnPaint(e);
+        }
+
+        /// <summary>Paints the content with opacity o.</summary>
+        private void PaintFaded(Graphics g, Rectangle clip, double o)
+        {
             if (o >= 1)
             {
-                PaintContent(e.Graphics, e.ClipRectangle);
+                PaintContent(g, clip);
             }
             else if (o > 0 && Width > 0 && Height > 0)
             {
                 // Painted off-screen, then blended with the control's opacity.
                 using (Bitmap bitmap = new Bitmap(Width, Height))
                 {
-                    using (Graphics g = Graphics.FromImage(bitmap))
+                    using (Graphics bg = Graphics.FromImage(bitmap))
                     {
-                        PaintContent(g, ClientRectangle);
+                        PaintContent(bg, ClientRectangle);
                     }
-                    DrawImage(e.Graphics, bitmap, ClientRectangle, o);
+                    DrawImage(g, bitmap, ClientRectangle, o);
                 }
             }
-            base.OnPaint(e);
+        }
+
+        /// <summary>A label's window hides the labels under it: repaint the labels over the changed part.</summary>
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            base.OnInvalidated(e);
+            Control parent = Parent;
+            if (!(this is GLabel) || parent == null)
+            {
+                return;
+            }
+            Rectangle r = e.InvalidRect;
+            r.Offset(Left, Top);
+            for (int i = parent.Controls.IndexOf(this) - 1; i >= 0; i--)
+            {
+                GLabel over = parent.Controls[i] as GLabel;
+                Rectangle part = Rectangle.Intersect(r, parent.Controls[i].Bounds);
+                if (over != null && !part.IsEmpty)
+                {
+                    part.Offset(-over.Left, -over.Top);
+                    over.Invalidate(part);
+                }
+            }
         }
 
         /// <summary>Draws what the control shows, over its background.</summary>
@@ -199,6 +227,25 @@ namespace WUL.Ctrls
             InvokePaintBackground(parent, pe);
             InvokePaint(parent, pe);
             g.Restore(state);
+            int index = parent.Controls.IndexOf(this);
+            if (!(this is GLabel) || index < 0)
+            {
+                return;
+            }
+            // WUL paints windowless in z-order, so the text of transparent labels under a label shows through it.
+            for (int i = parent.Controls.Count - 1; i > index; i--)
+            {
+                GLabel under = parent.Controls[i] as GLabel;
+                if (under != null && under.Visible && under.BackColor.A == 0 && under.Bounds.IntersectsWith(Bounds))
+                {
+                    state = g.Save();
+                    g.TranslateTransform(under.Left - Left, under.Top - Top);
+                    Rectangle r = clip;
+                    r.Offset(-under.Left, -under.Top);
+                    under.PaintFaded(g, r, under.EffectiveOpacity);
+                    g.Restore(state);
+                }
+            }
         }
 
         internal static void DrawImage(Graphics g, Image image, Rectangle rect, double alpha)
