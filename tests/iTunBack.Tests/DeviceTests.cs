@@ -1,0 +1,396 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using iTunBack.Common.Config;
+using iTunBack.Common.Forms;
+using iTunBack.iTransferMgr;
+using iTunBack.UI;
+using WUL.Ctrls;
+using Xunit;
+
+namespace iTunBack.Tests
+{
+    /// <summary>
+    /// One Transfer for all device tests: the native manager and ComBaseiPodBLL are process-wide. The
+    /// devices folder ($ITUNBACK_DEVICES) and the cancel marker's folder ($TEMP) are the fixture's own,
+    /// set before the native library is first used; iTunes is the library under $HOME.
+    /// </summary>
+    public class DeviceFixture : IDisposable
+    {
+        public readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
+        public readonly Transfer Transfer;
+        readonly string root;
+        readonly List<ConnectionEventArgs> events = new List<ConnectionEventArgs>();
+
+        public DeviceFixture()
+        {
+            root = Path.Combine(Path.GetTempPath(), "iTunBackDeviceTests-" + Run);
+            Directory.CreateDirectory(Path.Combine(root, "devices"));
+            Environment.SetEnvironmentVariable("ITUNBACK_DEVICES", Path.Combine(root, "devices"));
+            Environment.SetEnvironmentVariable("TEMP", root);
+            Transfer = new Transfer();
+            Transfer.DeviceManager.Connection += Record;
+            Transfer.DeviceManager.DefaultDeviceChange += Record;
+        }
+
+        void Record(object sender, ConnectionEventArgs e)
+        {
+            lock (events)
+            {
+                events.Add(e);
+                Monitor.PulseAll(events);
+            }
+        }
+
+        /// <summary>"Connect Name", "Changed Name", "Eject Name" in the order the manager raised them.</summary>
+        public List<string> Events
+        {
+            get { lock (events) return events.Select(e => e.ConnectState + " " + e.AppleDevice.Title).ToList(); }
+        }
+
+        public AppleDevice WaitFor(string title, ConnectionState state)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            lock (events)
+            {
+                while (true)
+                {
+                    ConnectionEventArgs e = events.Find(x => x.ConnectState == state && x.AppleDevice.Title == title);
+                    if (e != null) return e.AppleDevice;
+                    Assert.True(watch.ElapsedMilliseconds < 20000, state + " of " + title + " not raised");
+                    Monitor.Wait(events, 500);
+                }
+            }
+        }
+
+        public string DeviceDir(string name)
+        {
+            return Path.Combine(root, "devices", name);
+        }
+
+        /// <summary>
+        /// A device folder as the stand-in reads it: each file ("Music/X.mp3", or "path=text") holds its
+        /// own path as its few bytes; device.txt comes last. Waits for the connect.
+        /// </summary>
+        public AppleDevice Connect(string name, string model, params string[] files)
+        {
+            foreach (string file in files)
+            {
+                string[] parts = file.Split('=');
+                string path = Path.Combine(DeviceDir(name), parts[0]);
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, parts[parts.Length - 1]);
+            }
+            Directory.CreateDirectory(DeviceDir(name));
+            File.WriteAllText(Path.Combine(DeviceDir(name), "device.txt"), "Name=" + name + "\nModel=" + model + "\nVersion=4.3.3\n");
+            return WaitFor(name, ConnectionState.Connect);
+        }
+
+        public void Remove(AppleDevice device)
+        {
+            Directory.Delete(DeviceDir(device.Title), true);
+            WaitFor(device.Title, ConnectionState.Eject);
+        }
+
+        public void RemoveAll()
+        {
+            foreach (AppleDevice device in Transfer.DeviceManager.DeviceList)
+            {
+                Remove(device);
+            }
+            Directory.Delete(Path.Combine(root, "devices"), true);
+            Directory.CreateDirectory(Path.Combine(root, "devices"));
+        }
+
+        /// <summary>Adds a track of that title and size to the iTunes library, through the program.</summary>
+        public void AddToLibrary(string title, long size)
+        {
+            string path = Path.Combine(root, "library", title + ".mp3");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (FileStream file = File.Create(path)) file.SetLength(size);
+            DeviceFileInfo info = new DeviceFileInfo();
+            info.Title = title;
+            Assert.True(Transfer.ITunes.AddMedia(info, path));
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                RemoveAll();
+            }
+            finally
+            {
+                Transfer.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Device jobs through the program's own classes. Each test starts with no device and 20 trial
+    /// copies, and leaves the trial count as it found it.
+    /// </summary>
+    public class DeviceTests : IClassFixture<DeviceFixture>, IDisposable
+    {
+        readonly DeviceFixture fx;
+        readonly RegisterMgr registerMgr = RegisterMgr.GetRegisterMgr();
+        readonly int trialBefore;
+
+        static string ITunesDir { get { return Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Music", "iTunes"); } }
+
+        public DeviceTests(DeviceFixture fx)
+        {
+            this.fx = fx;
+            trialBefore = registerMgr.TimesLeft;
+            registerMgr.SaveGrace(20 - trialBefore);
+        }
+
+        public void Dispose()
+        {
+            registerMgr.SaveGrace(trialBefore - registerMgr.TimesLeft);
+            fx.RemoveAll();
+        }
+
+        [Fact]
+        public void DevicesConnectAndLeaveAsTheirFoldersComeAndGo()
+        {
+            AppleDeviceManager manager = fx.Transfer.DeviceManager;
+            int before = fx.Events.Count;
+            AppleDevice cat = fx.Connect("Cat's iPhone", "iPhone 4");
+            AppleDevice dan = fx.Connect("Dan's iPod", "iPod touch 4");
+            Assert.Equal("iPhone 4", cat.Info.TypeName);
+            Assert.Equal("iPod touch 4", dan.Info.TypeName);
+            Assert.Equal(new[] { cat, dan }, manager.DeviceList);
+
+            fx.Remove(cat);
+            fx.WaitFor(dan.Title, ConnectionState.Changed);
+            Assert.Equal(new[] { dan }, manager.DeviceList);
+            Assert.Same(dan, manager.DefaultDevice);
+            fx.Remove(dan);
+            Assert.Empty(manager.DeviceList);
+            Assert.Null(manager.DefaultDevice);
+            Assert.Equal(new[] { "Connect Cat's iPhone", "Changed Cat's iPhone", "Connect Dan's iPod", "Eject Cat's iPhone", "Changed Dan's iPod", "Eject Dan's iPod" },
+                fx.Events.Skip(before));
+        }
+
+        [Fact]
+        public void ItemsAreListedByCategoryAndMarkedWhenITunesHoldsTheSameTitleOfAboutTheSameSize()
+        {
+            fx.AddToLibrary("Held", 100 * 1024);
+            fx.AddToLibrary("Far", 600 * 1024);
+            AppleDevice eve = fx.Connect("Eve's iPhone", "iPhone 4", "Music/Held.mp3", "Music/Far.mp3", "Music/New.mp3", "Movies/Trip.m4v",
+                "TV Shows/Pilot.m4v", "Podcasts/Talk.mp3", "ePub/Guide.epub", "PDF/Manual.pdf", "Audiobooks/Story.m4b", "Ringtones/Bell.m4r",
+                "Playlists/Road.txt=New.mp3");
+            eve.isCurrOperateDevice = true;   // as the main window sets it for the chosen device
+
+            Assert.Equal("dfaitAudio: Far Held New | dfaitPlaylist: New | dfaitVideo: Trip | dfaitTVShow: Pilot | dfaitPodcast: Talk", Albums(eve.Medias));
+            Assert.Equal("dfaitEbook: Guide Manual | dfaitAudioBook: Story", Albums(eve.Books));
+            Assert.Equal("dfaitRingtone: Bell", Albums(eve.Ringtones));
+            Assert.Equal(new[] { "Held" }, eve.Medias.Items.Where(i => i.IniTunes).Select(i => i.Title));
+        }
+
+        static string Albums(DeviceFileMgr files)
+        {
+            return string.Join(" | ", files.AlbumItems.Where(a => a.Items.Count > 0)
+                .Select(a => a.Type + ": " + string.Join(" ", a.Items.Select(i => i.Title).OrderBy(t => t))));
+        }
+
+        [Fact]
+        public void TheMainWindowShowsTheDeviceLetsAlbumsBeCheckedAndChangesDevice()
+        {
+            fx.AddToLibrary("Kept", 10);
+            using (iTunbackMainForm form = new iTunbackMainForm())
+            {
+                IntPtr handle = form.Handle;   // device events are marshalled to this thread
+                // The main window's InitData, on the shared Transfer instead of a new one.
+                form.GetType().GetField("transfer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fx.Transfer);
+                form.GetType().GetField("deviceManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fx.Transfer.DeviceManager);
+                ConnectionHandler connection = Handler(form, "DeviceConnection"), change = Handler(form, "ChangeCurrDevice");
+                fx.Transfer.DeviceManager.Connection += connection;
+                fx.Transfer.DeviceManager.DefaultDeviceChange += change;
+                try
+                {
+                    AnimatedPageControl pages = Field<AnimatedPageControl>(form, "PagesMgr");
+                    AppleDevice ann = fx.Connect("Ann's iPhone", "iPhone 4", "Music/One.mp3", "Music/Two.mp3", "Music/Kept.mp3", "ePub/Guide.epub");
+                    ChooseFilePage page = null;
+                    PumpUntil(() => (page = pages.ActivePage as ChooseFilePage) != null && Rows(page).Count == 2);
+                    Assert.Equal(ann.Title, Field<GLabel>(page, "lbDeviceName").Text);
+                    Assert.Equal(new[] { "dfaitAudio 3", "dfaitEbook 1" }, Rows(page).Select(r => ((DeviceFileAlbumItem)r.Tag).Type + " " + r.FileCount).OrderBy(s => s));
+
+                    DeviceAlbumItem music = Rows(page).Single(r => ((DeviceFileAlbumItem)r.Tag).Type == DeviceFileAlbumItemType.dfaitAudio);
+                    Click(Field<GCheckBox>(music, "CheckBox"));
+                    Assert.Equal(new[] { "One", "Two" }, ann.CheckItems.Select(i => i.Title).OrderBy(t => t));
+
+                    AppleDevice bob = fx.Connect("Bob's iPod", "iPod touch 4", "Movies/Trip.m4v");
+                    Click(Field<GButton>(page, "btnChangeDevice"));
+                    Click(Field<DeviceListBox>(form, "pnlDevice").ListBox.Items.Cast<GCustomListItem>().Single(i => i.Tag == bob));
+                    PumpUntil(() => Field<AppleDevice>(page, "device") == bob && Rows(page).Count == 1);
+                    Assert.Same(bob, fx.Transfer.DeviceManager.DefaultDevice);
+                    Assert.Equal(bob.Title, Field<GLabel>(page, "lbDeviceName").Text);
+                    Assert.Equal(DeviceFileAlbumItemType.dfaitVideo, ((DeviceFileAlbumItem)Rows(page)[0].Tag).Type);
+
+                    fx.Remove(ann);
+                    fx.Remove(bob);
+                    PumpUntil(() => pages.ActivePage is WelComePage);
+                }
+                finally
+                {
+                    fx.Transfer.DeviceManager.Connection -= connection;
+                    fx.Transfer.DeviceManager.DefaultDeviceChange -= change;
+                }
+            }
+        }
+
+        static ConnectionHandler Handler(object target, string name)
+        {
+            return (ConnectionHandler)Delegate.CreateDelegate(typeof(ConnectionHandler), target, target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance));
+        }
+
+        static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        static List<DeviceAlbumItem> Rows(ChooseFilePage page)
+        {
+            return Field<GPanel>(page, "pnlAlbums").Controls.OfType<DeviceAlbumItem>().ToList();
+        }
+
+        static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        static void PumpUntil(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 20000, "the window did not get there");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        [Fact]
+        public void ABackupCopiesTheCheckedItemsIntoTheITunesMediaFolderAndLibrary()
+        {
+            string[] files = { "Music/Walk " + fx.Run + ".mp3", "Music/Ride " + fx.Run + ".m4a", "Movies/Trip " + fx.Run + ".m4v" };
+            AppleDevice fay = Chosen("Fay's iPod", files);
+            DownLoadFilesArgs result = Backup(fay, null);
+            Assert.Equal(3, result.BackupList.Count);
+            Assert.Empty(result.BackupFailedList);
+            string library = File.ReadAllText(Path.Combine(ITunesDir, "iTunes Music Library.xml"));
+            foreach (string file in files)
+            {
+                Assert.Equal(file, File.ReadAllText(Copied(Path.GetFileName(file))));
+                Assert.Contains("<string>" + Path.GetFileNameWithoutExtension(file) + "</string>", library);
+            }
+            Assert.Equal(17, registerMgr.TimesLeft);
+            fay.ReInitAlbum();
+            Assert.All(fay.Medias.Items, i => Assert.True(i.IniTunes));
+        }
+
+        [Fact]
+        public void ATrialTakesOneCopyPerFileAndStopsWhenNoneIsLeft()
+        {
+            registerMgr.SaveGrace(1 - registerMgr.TimesLeft);
+            AppleDevice gus = Chosen("Gus's iPhone", "Music/Aria " + fx.Run + ".mp3", "Music/Ballad " + fx.Run + ".mp3");
+            DownLoadFilesArgs result = Backup(gus, null);
+            Assert.Single(result.BackupList);
+            Assert.True(File.Exists(Copied("Aria " + fx.Run + ".mp3")));
+            Assert.False(File.Exists(Copied("Ballad " + fx.Run + ".mp3")));
+            Assert.Equal(0, registerMgr.TimesLeft);
+        }
+
+        [Fact]
+        public void CancelKeepsTheFinishedFilesOnlyAndTheNextBackupRunsAgain()
+        {
+            string[] titles = { "One " + fx.Run, "Two " + fx.Run, "Three " + fx.Run };
+            AppleDevice hal = Chosen("Hal's iPod", titles.Select(t => "Music/" + t + ".mp3").ToArray());
+            DownLoadFilesArgs result = Backup(hal, delegate(CommonTaskDownLoadFiles copier, DownLoadFileArgs e)
+            {
+                if (e.Index == 1 && e.State == DownLoadState.dlsBegin) copier.Cancel();
+            });
+            Assert.Equal(2, result.BackupList.Count);
+            Assert.Same(result.BackupList[1], Assert.Single(result.BackupFailedList));
+            Assert.Equal(new[] { true, false, false }, titles.Select(t => File.Exists(Copied(t + ".mp3"))));
+            Assert.Equal(19, registerMgr.TimesLeft);
+
+            Assert.Empty(Backup(hal, null).BackupFailedList);
+            Assert.All(titles, t => Assert.True(File.Exists(Copied(t + ".mp3"))));
+        }
+
+        [Fact]
+        public void AFileThatCannotBeCopiedEndsInTheFailedListAndTakesNoTrialCopy()
+        {
+            string kept = "Kept " + fx.Run, lost = "Lost " + fx.Run;
+            AppleDevice ida = Chosen("Ida's iPhone", "Music/" + kept + ".mp3", "Music/" + lost + ".mp3");
+            File.Delete(Path.Combine(fx.DeviceDir(ida.Title), "Music", lost + ".mp3"));
+            DownLoadFilesArgs result = Backup(ida, null);
+            Assert.Equal(2, result.BackupList.Count);
+            Assert.Equal(lost, ((CommonTask)Assert.Single(result.BackupFailedList)).FileItem.Title);
+            Assert.True(File.Exists(Copied(kept + ".mp3")));
+            Assert.False(File.Exists(Copied(lost + ".mp3")));
+            Assert.DoesNotContain("<string>" + lost + "</string>", File.ReadAllText(Path.Combine(ITunesDir, "iTunes Music Library.xml")));
+            Assert.Equal(19, registerMgr.TimesLeft);
+        }
+
+        static string Copied(string fileName)
+        {
+            return Path.Combine(ITunesDir, "iTunes Media", "iTunBack", "Media", fileName);
+        }
+
+        /// <summary>Connects the device, makes it the chosen one as the main window does and checks all its media.</summary>
+        AppleDevice Chosen(string name, params string[] files)
+        {
+            AppleDevice device = fx.Connect(name, "iPod touch 4", files);
+            device.isCurrOperateDevice = true;
+            device.Medias.Items.ForEach(i => i.Checked = true);
+            return device;
+        }
+
+        /// <summary>
+        /// Backs up the checked items the way BackupPage does: one CommonTask per item, a
+        /// CommonTaskDownLoadFiles on its own thread, each copied file added to iTunes and, for a trial,
+        /// one copy taken and the backup cancelled when none is left. Returns the one DownLoadFiles.
+        /// </summary>
+        DownLoadFilesArgs Backup(AppleDevice device, Action<CommonTaskDownLoadFiles, DownLoadFileArgs> onFile)
+        {
+            CommonTaskDownLoadFiles copier = new CommonTaskDownLoadFiles();
+            foreach (DeviceFileItem item in device.CheckItems)
+            {
+                copier.Items.Add(CommonTask.GetCommonTask(fx.Transfer.ITunes, device, item));
+            }
+            copier.DownLoadFile += delegate(DownLoadFilesBase sender, DownLoadFileArgs e)
+            {
+                if (onFile != null) onFile(copier, e);
+                if (e.State == DownLoadState.dlsEnd && e.Succes && ((ICommonTask)sender.Items[e.Index]).AddToiTunes() && !registerMgr.Registered)
+                {
+                    registerMgr.Save();
+                    if (registerMgr.TimesLeft <= 0) copier.Cancel();
+                }
+            };
+            List<DownLoadFilesArgs> ends = new List<DownLoadFilesArgs>();
+            Thread copying = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            copier.DownLoadFiles += delegate(DownLoadFilesBase sender, DownLoadFilesArgs e)
+            {
+                lock (ends) ends.Add(e);
+                copying = Thread.CurrentThread;
+                done.Set();
+            };
+            copier.IsThread = true;
+            copier.Start();
+            Assert.True(done.WaitOne(30000));
+            Assert.True(copying.Join(10000));
+            lock (ends) return Assert.Single(ends);
+        }
+    }
+}
