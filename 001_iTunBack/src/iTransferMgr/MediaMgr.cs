@@ -95,7 +95,7 @@ namespace iTunBack.iTransferMgr
                 // can be fetched by that index.
                 for (int i = 1; i < albumNumber; i++)
                 {
-                    if (appleDevice == null && !appleDevice.isCurrOperateDevice)
+                    if (appleDevice == null || !appleDevice.isCurrOperateDevice)
                     {
                         return;
                     }
@@ -329,7 +329,7 @@ namespace iTunBack.iTransferMgr
                 // never filed into any album.
                 for (int i = 0; i < stepCount; i++)
                 {
-                    if (appleDevice == null && !appleDevice.isCurrOperateDevice)
+                    if (appleDevice == null || !appleDevice.isCurrOperateDevice)
                     {
                         return;
                     }
@@ -415,7 +415,7 @@ namespace iTunBack.iTransferMgr
 
                 foreach (MediaAlbumItem albumItem in this.playlistAlbums)
                 {
-                    if (appleDevice == null && !appleDevice.isCurrOperateDevice)
+                    if (appleDevice == null || !appleDevice.isCurrOperateDevice)
                     {
                         return;
                     }
@@ -473,7 +473,7 @@ namespace iTunBack.iTransferMgr
                 // in the library, but not under this playlist, join the voice memo album.
                 foreach (MediaAlbumItem albumItem in this.playlistAlbums)
                 {
-                    if (appleDevice == null && !appleDevice.isCurrOperateDevice)
+                    if (appleDevice == null || !appleDevice.isCurrOperateDevice)
                     {
                         return;
                     }
@@ -508,7 +508,7 @@ namespace iTunBack.iTransferMgr
 
                 foreach (MediaAlbumItem albumItem in this.playlistAlbums)
                 {
-                    if (appleDevice == null && !appleDevice.isCurrOperateDevice)
+                    if (appleDevice == null || !appleDevice.isCurrOperateDevice)
                     {
                         return;
                     }
