@@ -374,7 +374,7 @@ namespace WUL.Ctrls
 
         public GCustomListItem SelectedItem
         {
-            get { return selectedIndex >= 0 ? items[selectedIndex] : null; }
+            get { return selectedIndex >= 0 && selectedIndex < items.Count ? items[selectedIndex] : null; }
         }
 
         public event EventHandler SelectedIndexChanged;

@@ -235,6 +235,12 @@ namespace iTunBack.Tests
                     Assert.Equal(bob.Title, Field<GLabel>(page, "lbDeviceName").Text);
                     Assert.Equal(DeviceFileAlbumItemType.dfaitVideo, ((DeviceFileAlbumItem)Rows(page)[0].Tag).Type);
 
+                    // A second change, once the pop-up's fade-in is over: the list is rebuilt with a device selected.
+                    PumpUntil(() => !Field<WUL.Animation.Storyboard>(form, "devicePnlStoryboard").IsRuning);
+                    Click(Field<GButton>(page, "btnChangeDevice"));
+                    Click(Field<DeviceListBox>(form, "pnlDevice").ListBox.Items.Cast<GCustomListItem>().Single(i => i.Tag == ann));
+                    PumpUntil(() => Field<AppleDevice>(page, "device") == ann && Rows(page).Count == 2);
+
                     fx.Remove(ann);
                     fx.Remove(bob);
                     PumpUntil(() => pages.ActivePage is WelComePage);
