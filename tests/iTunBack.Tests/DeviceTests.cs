@@ -287,10 +287,10 @@ namespace iTunBack.Tests
         [Fact]
         public void ABackupCopiesTheCheckedItemsIntoTheITunesMediaFolderAndLibrary()
         {
-            string[] files = { "Music/Walk " + fx.Run + ".mp3", "Music/Ride " + fx.Run + ".m4a", "Movies/Trip " + fx.Run + ".m4v" };
+            string[] files = { "Music/Walk " + fx.Run + ".mp3", "Music/Ride " + fx.Run + ".m4a", "Movies/Trip " + fx.Run + ".m4v", "Voice Memos/Memo " + fx.Run + ".m4a" };
             AppleDevice fay = Chosen("Fay's iPod", files);
             DownLoadFilesArgs result = Backup(fay, null);
-            Assert.Equal(3, result.BackupList.Count);
+            Assert.Equal(4, result.BackupList.Count);
             Assert.Empty(result.BackupFailedList);
             string library = File.ReadAllText(Path.Combine(ITunesDir, "iTunes Music Library.xml"));
             foreach (string file in files)
@@ -298,7 +298,9 @@ namespace iTunBack.Tests
                 Assert.Equal(file, File.ReadAllText(Copied(Path.GetFileName(file))));
                 Assert.Contains("<string>" + Path.GetFileNameWithoutExtension(file) + "</string>", library);
             }
-            Assert.Equal(17, registerMgr.TimesLeft);
+            Assert.Equal(16, registerMgr.TimesLeft);
+            DeviceFileItem memo = fay.Medias.Items.Single(i => i.Owner.Type == DeviceFileAlbumItemType.dfaitSound);
+            Assert.True(new iTunesMediaStateManager().PlayListTaskInList("Voice Memos", memo.Info));
             fay.ReInitAlbum();
             Assert.All(fay.Medias.Items, i => Assert.True(i.IniTunes));
         }

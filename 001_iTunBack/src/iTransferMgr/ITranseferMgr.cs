@@ -251,9 +251,10 @@ namespace iTunBack.iTransferMgr
         public override bool AddToiTunes()
         {
             MediaPlayListItem playListItem = item as MediaPlayListItem;
-            if (iTunes == null || playListItem == null || !File.Exists(item.FilePath))
+            if (iTunes == null || !File.Exists(item.FilePath))
                 return false;
-            added = AddPlayListFileToiTunes(playListItem.BelongAlbumTitle);
+            // A voice memo that iTunes lacks is the media item itself, in the album that stands for its playlist.
+            added = AddPlayListFileToiTunes(playListItem != null ? playListItem.BelongAlbumTitle : item.Owner.AliasName);
             item.IniTunes = added;
             return added;
         }
