@@ -76,14 +76,14 @@ namespace iTunBack.Tests
             Assert.True(share.HasLogined);
             Assert.True(SpinWait.SpinUntil(() => share.UserId == ShareServer.UserId && share.Account == ShareServer.UserName, 10000));
             share.ShareComplate += OnShareComplate;
-            share.Share(new[] { "Copy songs & more", "http://www.vendor.example/mobile/ipod-to-itunes/", "true" });
+            share.Share(new[] { "Songs & videos + more 100%25 back", "http://www.vendor.example/mobile/ipod-to-itunes/", "true" });
 
             KeyValuePair<ShareResult, string> result = WaitForResult();
             Post post = Assert.Single(server.Posts);
             Assert.Equal(ShareResult.srSuccess, result.Key);
             Assert.Equal("http://www.facebook.com/permalink.php?story_fbid=" + post.Id + "&id=" + ShareServer.UserId, result.Value);
             Assert.Equal("/me/links", post.Path);
-            Assert.Equal("Copy songs & more", post.Text);
+            Assert.Equal("Songs & videos + more 100%25 back", post.Text);
             Assert.Equal("http://www.vendor.example/mobile/ipod-to-itunes/", post.Link);
             Assert.True(SpinWait.SpinUntil(() => SysSettings.FacebookWallPhotosAlbumId == ShareServer.WallPhotosAlbumId, 10000));
         }
@@ -109,13 +109,13 @@ namespace iTunBack.Tests
             TwitterShare share = new TwitterShare(new WebBrowser());
             Assert.True(SpinWait.SpinUntil(() => share.Account == ShareServer.ScreenName, 10000));
             share.ShareComplate += OnShareComplate;
-            share.Share(new[] { "Copied my songs with iTunBack http://www.vendor.example/" });
+            share.Share(new[] { "Songs & videos + more 100% back http://www.vendor.example/" });
 
             KeyValuePair<ShareResult, string> result = WaitForResult();
             Post post = Assert.Single(server.Posts);
             Assert.Equal(ShareResult.srSuccess, result.Key);
             Assert.Equal("https://twitter.com/#!/tester/status/" + post.Id, result.Value);
-            Assert.Equal("Copied my songs with iTunBack http://www.vendor.example/", post.Text);
+            Assert.Equal("Songs & videos + more 100% back http://www.vendor.example/", post.Text);
             Assert.Equal("tw-token", post.Token);
         }
 

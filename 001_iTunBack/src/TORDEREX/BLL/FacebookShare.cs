@@ -239,7 +239,7 @@ namespace TORDEREX.BLL
         private void ShareMessage(string sMessage)
         {
             string url = sMessageUrl;
-            string body = string.Format("message={0}&access_token={1}", sMessage.Replace("&", HttpUtility.UrlEncode("&")).Replace("\r", " ").Replace("\n", " "), accessToken);
+            string body = string.Format("message={0}&access_token={1}", HttpUtility.UrlEncode(sMessage.Replace("\r", " ").Replace("\n", " ")), accessToken);
             byte[] postData = Encoding.UTF8.GetBytes(body);
             string rTxt = string.Empty;
 
@@ -296,7 +296,7 @@ namespace TORDEREX.BLL
         public void ShareLink(string sMessage, string sLink)
         {
             string url = sLinkUrl;
-            string body = string.Format("message={0}&link={1}&access_token={2}", sMessage.Replace("&", HttpUtility.UrlEncode("&")).Replace("\r", " ").Replace("\n", " "), sLink, accessToken);
+            string body = string.Format("message={0}&link={1}&access_token={2}", HttpUtility.UrlEncode(sMessage.Replace("\r", " ").Replace("\n", " ")), sLink, accessToken);
             byte[] postData = Encoding.UTF8.GetBytes(body);
             string rTxt = string.Empty;
 

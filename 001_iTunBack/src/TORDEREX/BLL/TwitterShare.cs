@@ -177,7 +177,7 @@ namespace TORDEREX.BLL
             msg = msg.Replace("\r", " ").Replace("\n", " ");
 
 
-            string nameValueQueryString = "status=" + msg;
+            string nameValueQueryString = "status=" + HttpUtility.UrlEncode(msg);
 
             string result = String.Empty;
             XmlDocument xmlDoc = new XmlDocument();
