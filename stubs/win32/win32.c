@@ -1,16 +1,51 @@
 /* Stand-in for the few Windows API functions (user32, kernel32, advapi32, wininet) that iTunBack's WinApi
  * declares. Those libraries don't exist here; this library answers as a desktop without such windows would:
  * FindWindow finds no window, SendMessage and FlashWindowEx do nothing, token and shutdown calls are refused,
- * GetDiskFreeSpaceEx reports the real free space of the path's file system. iTunBack.exe.config maps the
- * Windows library names to libwin32.so. Strings arrive as UTF-16 (CharSet.Unicode). */
+ * GetDiskFreeSpaceEx reports the real free space of the path's file system. The one window it knows is the
+ * iTunes stand-in's pop-up (stubs/WS_TRANSFER): FindWindow of class "iTunesCustomModalDialog" returns a handle
+ * while the file "iTunes Modal Dialog" exists in $HOME/Music/iTunes, and SendMessage(that handle, WM_CLOSE)
+ * closes the pop-up by removing the file. iTunBack.exe.config maps the Windows library names to libwin32.so.
+ * Strings arrive as UTF-16 (CharSet.Unicode). */
 #include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
+#include <unistd.h>
 #include <sys/statvfs.h>
 
 typedef int BOOL;
 
-void *FindWindow(const uint16_t *className, const uint16_t *windowName) { return 0; }
-void *SendMessage(void *hWnd, uint32_t msg, int wParam, int lParam) { return 0; }
+#define WM_CLOSE 0x0010
+/* The handle of the iTunes pop-up: any value that is not 0. */
+#define ITUNES_DIALOG ((void *)(intptr_t)0x1D1A)
+
+static void DialogFile(char *path, size_t size)
+{
+    const char *home = getenv("HOME");
+    snprintf(path, size, "%s/Music/iTunes/iTunes Modal Dialog", home ? home : "");
+}
+
+void *FindWindow(const uint16_t *className, const uint16_t *windowName)
+{
+    static const char dialogClass[] = "iTunesCustomModalDialog";
+    char path[1024];
+    size_t i = 0;
+    if (!className) return 0;
+    while (dialogClass[i] && className[i] == (uint16_t)dialogClass[i]) i++;
+    if (dialogClass[i] || className[i]) return 0;
+    DialogFile(path, sizeof(path));
+    return access(path, F_OK) == 0 ? ITUNES_DIALOG : 0;
+}
+
+void *SendMessage(void *hWnd, uint32_t msg, int wParam, int lParam)
+{
+    char path[1024];
+    if (hWnd == ITUNES_DIALOG && msg == WM_CLOSE) {
+        DialogFile(path, sizeof(path));
+        unlink(path);
+    }
+    return 0;
+}
 int GetWindowLong(void *hWnd, int index) { return 0; }
 BOOL ShowWindow(void *hWnd, int cmdShow) { return 0; }
 BOOL SetForegroundWindow(void *hWnd) { return 0; }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Reflection;
 using iTunBack.Common.Config;
 using iTunBack.Common.Forms;
@@ -18,6 +20,36 @@ namespace iTunBack.Tests
                     .GetField("PagesMgr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 Assert.IsType<WelComePage>(pages.ActivePage);
                 Assert.Equal(BackupStatus.bsWelcome, iTunbackMainForm.backupstatus);
+            }
+        }
+
+        [Fact]
+        public void DuringATrialBackupTheITunesPopUpIsClosedAndOtherwiseLeftAlone()
+        {
+            string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Music", "iTunes");
+            string popUp = Path.Combine(dir, "iTunes Modal Dialog");
+            Directory.CreateDirectory(dir);
+            Assert.False(RegisterMgr.GetRegisterMgr().Registered);
+            using (iTunbackMainForm form = new iTunbackMainForm())
+            {
+                MethodInfo notify = typeof(iTunbackMainForm).GetMethod("CallbackiTunesModaldialogHandle", BindingFlags.NonPublic | BindingFlags.Instance);
+                try
+                {
+                    File.WriteAllText(popUp, "");
+                    iTunbackMainForm.backupstatus = BackupStatus.bsBackingup;
+                    notify.Invoke(form, new object[] { IntPtr.Zero, IntPtr.Zero, 6, 0 });
+                    Assert.False(File.Exists(popUp));
+
+                    File.WriteAllText(popUp, "");
+                    iTunbackMainForm.backupstatus = BackupStatus.bsChooseFile;
+                    notify.Invoke(form, new object[] { IntPtr.Zero, IntPtr.Zero, 6, 0 });
+                    Assert.True(File.Exists(popUp));
+                }
+                finally
+                {
+                    iTunbackMainForm.backupstatus = BackupStatus.bsWelcome;
+                    File.Delete(popUp);
+                }
             }
         }
 
