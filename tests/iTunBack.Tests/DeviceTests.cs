@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using iTunBack.Common.Config;
@@ -174,7 +175,7 @@ namespace iTunBack.Tests
             Assert.Same(dan, manager.DefaultDevice);
             fx.Remove(dan);
             Assert.Empty(manager.DeviceList);
-            Assert.Null(manager.DefaultDevice);
+            Assert.True(SpinWait.SpinUntil(() => manager.DefaultDevice == null, 5000));   // cleared just after the Eject event
             Assert.Equal(new[] { "Connect Cat's iPhone", "Changed Cat's iPhone", "Connect Dan's iPod", "Eject Cat's iPhone", "Changed Dan's iPod", "Eject Dan's iPod" },
                 fx.Events.Skip(before));
         }
@@ -207,13 +208,7 @@ namespace iTunBack.Tests
             fx.AddToLibrary("Kept", 10);
             using (iTunbackMainForm form = new iTunbackMainForm())
             {
-                IntPtr handle = form.Handle;   // device events are marshalled to this thread
-                // The main window's InitData, on the shared Transfer instead of a new one.
-                form.GetType().GetField("transfer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fx.Transfer);
-                form.GetType().GetField("deviceManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fx.Transfer.DeviceManager);
-                ConnectionHandler connection = Handler(form, "DeviceConnection"), change = Handler(form, "ChangeCurrDevice");
-                fx.Transfer.DeviceManager.Connection += connection;
-                fx.Transfer.DeviceManager.DefaultDeviceChange += change;
+                System.Action detach = Attach(form);
                 try
                 {
                     AnimatedPageControl pages = Field<AnimatedPageControl>(form, "PagesMgr");
@@ -247,10 +242,95 @@ namespace iTunBack.Tests
                 }
                 finally
                 {
-                    fx.Transfer.DeviceManager.Connection -= connection;
-                    fx.Transfer.DeviceManager.DefaultDeviceChange -= change;
+                    detach();
                 }
             }
+        }
+
+        [Fact]
+        public void BackupsInARowFromTheMainWindowCopyEachChosenSongOnceWithinTheTrial()
+        {
+            string[] five = Enumerable.Range(1, 5).Select(n => "First " + n + " " + fx.Run).ToArray();
+            string[] many = Enumerable.Range(1, 18).Select(n => "Second " + n.ToString("00") + " " + fx.Run).ToArray();
+            List<string> summaries = new List<string>();
+            using (iTunbackMainForm form = new iTunbackMainForm())
+            using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer())
+            {
+                // The window is shown for its pages to be visible; its Shown handler (the real InitData) is left out.
+                form.Shown -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, typeof(iTunbackMainForm).GetMethod("iTunbackMainForm_Shown", BindingFlags.NonPublic | BindingFlags.Instance));
+                form.Show();
+                System.Action detach = Attach(form);
+                // The modal "Task Finished" summary: its text is kept and it is closed as its OK button would.
+                ok.Interval = 100;
+                ok.Tick += delegate
+                {
+                    foreach (BackupCompletedForm summary in Application.OpenForms.OfType<BackupCompletedForm>().ToList())
+                    {
+                        summaries.Add(Field<GLabel>(summary, "lbSuccess").Text);
+                        summary.Close();
+                    }
+                };
+                ok.Start();
+                try
+                {
+                    BackUpMusic(form, fx.Connect("Kim's iPod", "iPod touch 4", five.Select(t => "Music/" + t + ".mp3").ToArray()), summaries);
+                    Assert.Equal("5 songs have been copied to iTunes Library.", summaries[0]);
+                    Assert.Equal(15, registerMgr.TimesLeft);
+
+                    BackUpMusic(form, fx.Connect("Lee's iPhone", "iPhone 4", many.Select(t => "Music/" + t + ".mp3").ToArray()), summaries);
+                    Assert.Equal("15 songs have been copied to iTunes Library.", summaries[1]);
+                    Assert.Equal(0, registerMgr.TimesLeft);
+                    string library = File.ReadAllText(Path.Combine(ITunesDir, "iTunes Music Library.xml"));
+                    foreach (string title in five.Concat(many.Take(15)))
+                    {
+                        Assert.True(File.Exists(Copied(title + ".mp3")), title + " not copied");
+                        Assert.Single(Regex.Matches(library, "<string>" + title + "</string>").Cast<Match>());
+                    }
+                    Assert.All(many.Skip(15), t => Assert.False(File.Exists(Copied(t + ".mp3"))));
+                }
+                finally
+                {
+                    detach();
+                }
+            }
+        }
+
+        /// <summary>
+        /// On the file-choice page of the device just connected: ticks Music, presses Backup, waits for the
+        /// summary and the finish page, then removes the device.
+        /// </summary>
+        void BackUpMusic(iTunbackMainForm form, AppleDevice device, List<string> summaries)
+        {
+            AnimatedPageControl pages = Field<AnimatedPageControl>(form, "PagesMgr");
+            int ended = summaries.Count + 1;
+            ChooseFilePage page = null;
+            PumpUntil(() => (page = pages.ActivePage as ChooseFilePage) != null && Field<AppleDevice>(page, "device") == device && Rows(page).Count == 1);
+            Click(Field<GCheckBox>(Rows(page)[0], "CheckBox"));
+            Click(Field<GButton>(page, "btnBackup"));
+            PumpUntil(() => summaries.Count >= ended && iTunbackMainForm.backupstatus == BackupStatus.bsBackedup);
+            fx.Remove(device);
+            PumpUntil(() => pages.ActivePage is WelComePage);
+        }
+
+        /// <summary>
+        /// The main window's InitData, on the shared Transfer instead of a new one; the action returned
+        /// undoes it, so that closing the window leaves the shared Transfer alone.
+        /// </summary>
+        System.Action Attach(iTunbackMainForm form)
+        {
+            IntPtr handle = form.Handle;   // device events are marshalled to this thread
+            FieldInfo transfer = typeof(iTunbackMainForm).GetField("transfer", BindingFlags.NonPublic | BindingFlags.Instance);
+            transfer.SetValue(form, fx.Transfer);
+            typeof(iTunbackMainForm).GetField("deviceManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fx.Transfer.DeviceManager);
+            ConnectionHandler connection = Handler(form, "DeviceConnection"), change = Handler(form, "ChangeCurrDevice");
+            fx.Transfer.DeviceManager.Connection += connection;
+            fx.Transfer.DeviceManager.DefaultDeviceChange += change;
+            return delegate
+            {
+                fx.Transfer.DeviceManager.Connection -= connection;
+                fx.Transfer.DeviceManager.DefaultDeviceChange -= change;
+                transfer.SetValue(form, null);
+            };
         }
 
         static ConnectionHandler Handler(object target, string name)

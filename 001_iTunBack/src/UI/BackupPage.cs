@@ -1168,6 +1168,7 @@ namespace iTunBack.UI
             copyedFileCont = 0;
             AnimationIndex = 0;
             DownloadedFileBegin = false;
+            DownloadedEvent.Reset();
             isCancel = false;
             lbpercent.Text = "0%";
             currentBackIndex = 0;
