@@ -185,15 +185,28 @@ namespace iTunBack.Tests
         {
             fx.AddToLibrary("Held", 100 * 1024);
             fx.AddToLibrary("Far", 600 * 1024);
+            fx.AddToLibrary("Atlas", 10);
+            fx.AddToLibrary("Epic", 5L << 30);   // a library track above 4 GB
             AppleDevice eve = fx.Connect("Eve's iPhone", "iPhone 4", "Music/Held.mp3", "Music/Far.mp3", "Music/New.mp3", "Movies/Trip.m4v",
-                "TV Shows/Pilot.m4v", "Podcasts/Talk.mp3", "ePub/Guide.epub", "PDF/Manual.pdf", "Audiobooks/Story.m4b", "Ringtones/Bell.m4r",
-                "Playlists/Road.txt=New.mp3");
+                "TV Shows/Pilot.m4v", "Podcasts/Talk.mp3", "ePub/Guide.epub", "ePub/Atlas.epub", "PDF/Manual.pdf", "Audiobooks/Story.m4b",
+                "Ringtones/Bell.m4r", "Playlists/Road.txt=New.mp3", "DCIM/Shot.jpg", "DCIM/Clip.mov");
             eve.isCurrOperateDevice = true;   // as the main window sets it for the chosen device
 
             Assert.Equal("dfaitAudio: Far Held New | dfaitPlaylist: New | dfaitVideo: Trip | dfaitTVShow: Pilot | dfaitPodcast: Talk", Albums(eve.Medias));
-            Assert.Equal("dfaitEbook: Guide Manual | dfaitAudioBook: Story", Albums(eve.Books));
+            Assert.Equal("dfaitEbook: Atlas Guide Manual | dfaitAudioBook: Story", Albums(eve.Books));
             Assert.Equal("dfaitRingtone: Bell", Albums(eve.Ringtones));
+            Assert.Equal("dfaitCamera: Clip.mov Shot.jpg", Albums(eve.Photos));
             Assert.Equal(new[] { "Held" }, eve.Medias.Items.Where(i => i.IniTunes).Select(i => i.Title));
+            // The track iTunes holds comes back with the book it matched.
+            Assert.NotEqual(0u, eve.Books.Items.Single(i => i.Title == "Atlas").Info.dwTrackID);
+            DeviceFileInfo epic = new DeviceFileInfo();
+            epic.Title = "Epic";
+            epic.size = unchecked((uint)(5L << 30));
+            Assert.True(new iTunesMediaStateManager().TaskInList(epic));
+
+            AppleDevice sam = fx.Connect("Sam's iPod", "iPod shuffle 3", "Music/Tune.mp3");
+            sam.isCurrOperateDevice = true;
+            Assert.Equal(0, sam.Medias.VideosCount);   // a shuffle has no Movie album
         }
 
         static string Albums(DeviceFileMgr files)
@@ -239,6 +252,8 @@ namespace iTunBack.Tests
                     fx.Remove(ann);
                     fx.Remove(bob);
                     PumpUntil(() => pages.ActivePage is WelComePage);
+                    Assert.Null(Field<AppleDevice>(page, "device"));   // the page keeps nothing of the device that left
+                    Assert.Empty(Rows(page));
                 }
                 finally
                 {
@@ -253,6 +268,7 @@ namespace iTunBack.Tests
             string[] five = Enumerable.Range(1, 5).Select(n => "First " + n + " " + fx.Run).ToArray();
             string[] many = Enumerable.Range(1, 18).Select(n => "Second " + n.ToString("00") + " " + fx.Run).ToArray();
             List<string> summaries = new List<string>();
+            string popUp = Path.Combine(ITunesDir, "iTunes Modal Dialog");
             using (iTunbackMainForm form = new iTunbackMainForm())
             using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer())
             {
@@ -264,6 +280,14 @@ namespace iTunBack.Tests
                 ok.Interval = 100;
                 ok.Tick += delegate
                 {
+                    // The first backup ends under an iTunes pop-up that stays until the backup page
+                    // waits for it to close; the window's own pop-up closing is held off till then.
+                    if (File.Exists(popUp))
+                    {
+                        Field<System.Timers.Timer>(form, "ScaniTunesModaldialog").Stop();
+                        BackupPage backup = Field<AnimatedPageControl>(form, "PagesMgr").ActivePage as BackupPage;
+                        if (backup != null && Field<System.Timers.Timer>(backup, "tMonitoriTunesDialog").Enabled) File.Delete(popUp);
+                    }
                     foreach (BackupCompletedForm summary in Application.OpenForms.OfType<BackupCompletedForm>().ToList())
                     {
                         summaries.Add(Field<GLabel>(summary, "lbSuccess").Text);
@@ -273,7 +297,10 @@ namespace iTunBack.Tests
                 ok.Start();
                 try
                 {
+                    Directory.CreateDirectory(ITunesDir);
+                    File.WriteAllText(popUp, "");
                     BackUpMusic(form, fx.Connect("Kim's iPod", "iPod touch 4", five.Select(t => "Music/" + t + ".mp3").ToArray()), summaries);
+                    Assert.False(File.Exists(popUp));
                     Assert.Equal("5 songs have been copied to iTunes Library.", summaries[0]);
                     Assert.Equal(15, registerMgr.TimesLeft);
 
@@ -291,6 +318,7 @@ namespace iTunBack.Tests
                 finally
                 {
                     detach();
+                    File.Delete(popUp);
                 }
             }
         }
@@ -380,9 +408,17 @@ namespace iTunBack.Tests
             }
             Assert.Equal(16, registerMgr.TimesLeft);
             DeviceFileItem memo = fay.Medias.Items.Single(i => i.Owner.Type == DeviceFileAlbumItemType.dfaitSound);
-            Assert.True(new iTunesMediaStateManager().PlayListTaskInList("Voice Memos", memo.Info));
+            iTunesMediaStateManager state = new iTunesMediaStateManager();
+            Assert.True(state.PlayListTaskInList("Voice Memos", memo.Info));
             fay.ReInitAlbum();
             Assert.All(fay.Medias.Items, i => Assert.True(i.IniTunes));
+
+            // The playlist renamed in iTunes: read again, the memo is under the new name only.
+            string libraryPath = Path.Combine(ITunesDir, "iTunes Music Library.xml");
+            File.WriteAllText(libraryPath, File.ReadAllText(libraryPath).Replace("<string>Voice Memos</string>", "<string>Old Memos</string>"));
+            state.ReInit();
+            Assert.False(state.PlayListTaskInList("Voice Memos", memo.Info));
+            Assert.True(state.PlayListTaskInList("Old Memos", memo.Info));
         }
 
         [Fact]
@@ -428,6 +464,22 @@ namespace iTunBack.Tests
             Assert.False(File.Exists(Copied(lost + ".mp3")));
             Assert.DoesNotContain("<string>" + lost + "</string>", File.ReadAllText(Path.Combine(ITunesDir, "iTunes Music Library.xml")));
             Assert.Equal(19, registerMgr.TimesLeft);
+        }
+
+        [Fact]
+        public void ANativeCallReturnsToItsCallerWhateverItDoes()
+        {
+            using (Synchronizer runner = new Synchronizer(ApartmentState.STA))
+            {
+                IAsyncResult failed = runner.BeginInvoke(new VoidReturnHandler(delegate { throw new InvalidOperationException(); }), null);
+                Assert.True(failed.AsyncWaitHandle.WaitOne(5000));
+                Assert.Null(runner.EndInvoke(failed));
+            }
+            using (ComBaseiPodBLL manager = new ComBaseiPodBLL())
+            {
+                DeviceFileInfo info = new DeviceFileInfo();
+                Assert.False(manager.GetMediaId3Info("Music/Song.mp3", 1, ref info));   // the stand-in reads no tags
+            }
         }
 
         static string Copied(string fileName)

@@ -1522,7 +1522,8 @@ namespace iTunBack.UI
         /// <summary>
         /// Replays queued files into iTunes on a pool thread. Cancel or a device change stops the
         /// loop, but the queues are still cleared. Both autoResetEvent and monitoriTunesDialogClose
-        /// are signalled so that waiters in either handler resume.
+        /// are signalled so that waiters in either handler resume; with nothing queued,
+        /// monitoriTunesDialogClose is signalled at once.
         /// </summary>
         private void BackupDownLoadedTask()
         {
@@ -1556,6 +1557,10 @@ namespace iTunBack.UI
                 // Runs asynchronously so the calling callback can block on the events without
                 // deadlocking the replay.
                 func.BeginInvoke(null, null);
+            }
+            else
+            {
+                monitoriTunesDialogClose.Set();
             }
         }
 
@@ -1791,12 +1796,14 @@ namespace iTunBack.UI
             if (iTunbackMainForm.IsExistsiTunesModalDialog())
             {
                 DebugLog.WriteString("iTunBack UI BackupPate DownLoadFiles:有模态窗体，开启监控模态窗体关闭的Timer");
+                // A signal left by an earlier replay or backup must not end the wait below early.
+                this.monitoriTunesDialogClose.Reset();
                 tMonitoriTunesDialog.Enabled = true;
                 tMonitoriTunesDialog.Start();
                 this.monitoriTunesDialogClose.WaitOne();
                 DebugLog.WriteString("iTunBack UI BackupPate DownLoadFiles:等待模态窗体关闭的信号");
                 // The event is reset between the two waits so the second wait blocks until
-                // BackupDownLoadedTask sets it.
+                // BackupDownLoadedTask sets it, at once when nothing was queued.
                 this.monitoriTunesDialogClose.Reset();
                 BackupDownLoadedTask();
                 this.monitoriTunesDialogClose.WaitOne();
@@ -1830,7 +1837,7 @@ namespace iTunBack.UI
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new DownLoadFilesEvent(DownLoadFiles), downLoadFilesBase, downloadFilesArgs);
+                this.Invoke(new VoidReturnHandler(AllFileBackupFinishRefreshUI));
             }
             else
             {

@@ -248,11 +248,12 @@ namespace iTunBack.UI
                 XmlHelper.Save<CustomerSurveyInfo>(filenamepath, info);
                 if (wc != null)
                 {
-                    wc.Credentials = new NetworkCredential("feedback", "<FTP_PASSWORD>");
+                    LinkMgr linkMgr = new LinkMgr();
+                    wc.Credentials = new NetworkCredential(linkMgr.FeedbackFtpUser, linkMgr.FeedbackFtpPassword);
                     // Path.Combine is used on an FTP address, which joins with a slash here
                     // because the base contains no backslash; the upload is synchronous and blocks
                     // the UI thread until it finishes or fails.
-                    wc.UploadFile(Path.Combine("ftp://203.0.113.10/itunback_feedback", filename), filenamepath);
+                    wc.UploadFile(Path.Combine(linkMgr.FeedbackFtpPath, filename), filenamepath);
                 }
             }
             catch (Exception)

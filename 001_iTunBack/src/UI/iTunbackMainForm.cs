@@ -342,6 +342,9 @@ namespace iTunBack.UI
                 // pop-up, or when notification code 7 reports it gone.
                 if (!tipsFormShow)
                 {
+                    // The flag is set before the tip is marshalled, so a tick or notification
+                    // that arrives while the form is opening sees it already set.
+                    tipsFormShow = true;
                     // The tip form has to be created on the UI thread, so calls from the timer or
                     // native callback are marshalled with a blocking Invoke. That also holds the
                     // caller until the tip has been shown.
@@ -349,9 +352,6 @@ namespace iTunBack.UI
                     {
                         iTunBack.Common.UtilityTools.Action callback = delegate
                         {
-                            // The flag is set inside the UI-thread delegate before ShowMsg, so a
-                            // tick that arrives while the form is opening sees it already set.
-                            tipsFormShow = true;
                             DoFlashTaskBar();
                             string Msg = WUL.Localization.ML.GetText("INFO_StriTunesModalDialogTips", "Please close the popup window of iTunes to continue.");
                             iTunesModalDialoagTipsForm iTunesModalTipForm = new iTunesModalDialoagTipsForm();
@@ -361,7 +361,6 @@ namespace iTunBack.UI
                     }
                     else
                     {
-                        tipsFormShow = true;
                         string Msg = WUL.Localization.ML.GetText("INFO_StriTunesModalDialogTips", "Please close the popup window of iTunes to continue.");
                         iTunesModalDialoagTipsForm iTunesModalTipForm = new iTunesModalDialoagTipsForm();
                         iTunesModalTipForm.ShowMsg(Msg, TipsFormTpye.ftiTunesModalDialog, new Point(0, 0));
@@ -455,8 +454,9 @@ namespace iTunBack.UI
                     case ConnectionState.Eject:
                         #region 拔出设备，判断目录里是否有数据，如果有，则可恢复，反之则退出该页面返回到选择页面
                         DebugLog.WriteString("iTunBack UI iTunbackMainForm OnDeviceConnect: Eject Device:" + e.AppleDevice.Title);
-                        // The flag is cleared before the check below, so the refresh inside it
-                        // reads the value just set.
+                        // The flag is cleared here; whether it was the operated device is kept for
+                        // the refresh below.
+                        bool wasCurrOperateDevice = e.AppleDevice.isCurrOperateDevice;
                         e.AppleDevice.isCurrOperateDevice = false;
                         pnlDevice.Visible = false;
                             // During a backup the eject is left to the backup page, which reports
@@ -473,7 +473,7 @@ namespace iTunBack.UI
                                 }
                                 if (choosefilepage != null)
                                 {
-                                    if(e.AppleDevice.isCurrOperateDevice)choosefilepage.ChangeDeviceRefreshUI();
+                                    if(wasCurrOperateDevice)choosefilepage.ChangeDeviceRefreshUI();
                                     choosefilepage.DisplayChangeDeviceBtn(GetDeviceListCount() > 1, e);
                                 }
                             }
@@ -667,6 +667,7 @@ namespace iTunBack.UI
                 {
                     wc.Dispose();
                 }
+                ScaniTunesModaldialog.Dispose();
             }
             catch (Exception exp)
             {
@@ -789,10 +790,11 @@ namespace iTunBack.UI
 
         private void iTunbackMainForm_MouseDown(object sender, MouseEventArgs e)
         {
-            // e.Location is in form coordinates while ClientRectangle starts at the panel's own
-            // origin. Because of that, a click hides the list unless it falls in the form's
-            // top-left area of the panel's size.
-            if (!pnlDevice.ClientRectangle.Contains(e.Location))
+            // e.Location is in form coordinates, while the panel's Bounds are in those of pnlBk, so
+            // they are moved by pnlBk's position: a click outside the panel hides the list.
+            Rectangle deviceListBounds = pnlDevice.Bounds;
+            deviceListBounds.Offset(pnlBk.Location);
+            if (!deviceListBounds.Contains(e.Location))
             {
                 pnlDevice.Visible = false;
             }
@@ -1012,7 +1014,6 @@ namespace iTunBack.UI
                     Point pt = this.ClientToWindow(new Point(0, 0));
                     dc.TranslateTransform(-pt.X, -pt.Y);
                     this.PaintMask(args);
-                    this.PaintMask(args);
                     dc.TranslateTransform(pt.X, pt.Y);
                 }
                 finally
@@ -1109,8 +1110,8 @@ namespace iTunBack.UI
                 XmlHelper.Save<CustomerSurveyInfo>(saveFileFullPath, sInfo);
                 if (wc != null)
                 {
-                    wc.Credentials = new NetworkCredential("feedback", "<FTP_PASSWORD>");
-                    wc.UploadFile(System.IO.Path.Combine("ftp://203.0.113.1/itunback_feedback", saveFileName), saveFileFullPath);
+                    wc.Credentials = new NetworkCredential(linkMgr.FeedbackFtpUser, linkMgr.FeedbackFtpPassword);
+                    wc.UploadFile(System.IO.Path.Combine(linkMgr.FeedbackFtpPath, saveFileName), saveFileFullPath);
                 }
             }
             catch(Exception)

@@ -364,10 +364,11 @@ namespace iTunBack.iTransferMgr
             {
                 StringBuilder ver = new StringBuilder("", 10);
                 comBaseiPodBll.GetiTunesVerWithoutRuniTunes(ver);
-                // The System.Version constructor throws if the text is empty or is not two to four
-                // numeric parts. If no version is written back, this getter throws and never
-                // returns null. ITunesSupport reads it, so it inherits the same behaviour.
-                return new Version(ver.ToString());
+                // Text that is empty or is not two to four numeric parts, as when no version is
+                // written back, gives 0.0, which is below every iTunes version: ITunesSupport then
+                // reports false for devices that need a minimum iTunes version.
+                Version version;
+                return Version.TryParse(ver.ToString(), out version) ? version : new Version(0, 0);
             }
         }
 

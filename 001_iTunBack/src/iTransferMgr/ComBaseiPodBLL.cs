@@ -108,13 +108,20 @@ namespace iTunBack.iTransferMgr
         {
             // The path is normalised before it crosses to native code.
             filePath = CheckFilePath.CheckFilePathWithStandard(filePath);
-            return (baseIPodB == null) ? false : (bool)runner.Invoke(new BooleanRetMediaInfoParamHandler(delegate(ref DeviceFileInfo mediaInfo)
+            // The delegate writes its ref argument into this array, which is copied back below.
+            object[] args = new object[] { fileInfo };
+            bool bResult = (baseIPodB == null) ? false : (bool)runner.Invoke(new BooleanRetMediaInfoParamHandler(delegate(ref DeviceFileInfo mediaInfo)
             {
-                IntPtr mediaInfoPointer = IntPtr.Zero;
+                // The native call fills a structure that it is given room for.
+                IntPtr mediaInfoPointer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(DeviceFileInfo)));
+                Marshal.StructureToPtr(mediaInfo, mediaInfoPointer, false);
                 bool result = baseIPodB.GetMediaId3Info(filePath, fileType, mediaInfoPointer);
                 mediaInfo = (DeviceFileInfo)Marshal.PtrToStructure(mediaInfoPointer, typeof(DeviceFileInfo));
+                Marshal.FreeHGlobal(mediaInfoPointer);
                 return result;
-            }), new object[] { fileInfo });
+            }), args);
+            fileInfo = (DeviceFileInfo)args[0];
+            return bResult;
         }
 
         public bool AddFileToiTunesLib(string filePath)
@@ -145,7 +152,9 @@ namespace iTunBack.iTransferMgr
                 {
                     IntPtr pTaskInfo = Marshal.AllocHGlobal(Marshal.SizeOf(taskInfo));
                     Marshal.StructureToPtr(taskInfo, pTaskInfo, false);
-                    return baseIPodB.AddMusicToiTunesLib(pTaskInfo, filePath, callbackPtr);
+                    bool added = baseIPodB.AddMusicToiTunesLib(pTaskInfo, filePath, callbackPtr);
+                    Marshal.FreeHGlobal(pTaskInfo);
+                    return added;
                 }), null);
             }
             catch (Exception)

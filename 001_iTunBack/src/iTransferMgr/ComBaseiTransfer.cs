@@ -121,7 +121,11 @@ namespace iTunBack.iTransferMgr
         }
         public int FindTrack(ref DeviceFileInfo taskInfo)
         {
-            return (int)runner.Invoke(new FindBookTrackEventHandle(this.FindTrackOnRunner), new object[] { taskInfo });
+            // The delegate writes its ref argument into the array, which is copied back to the caller.
+            object[] args = new object[] { taskInfo };
+            int result = (int)runner.Invoke(new FindBookTrackEventHandle(this.FindTrackOnRunner), args);
+            taskInfo = (DeviceFileInfo)args[0];
+            return result;
         }
 
 
@@ -260,10 +264,13 @@ namespace iTunBack.iTransferMgr
                 callBackPointer = Marshal.GetFunctionPointerForDelegate(callBack);
             }
 
-            return (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo deviceInfox)
+            object[] args = new object[] { mediaInfo };
+            bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo deviceInfox)
                 {
                     return baseiTransfer.UIGetMediaFromiPhone(savePath, ref deviceInfox, callBackPointer);
-                }, new object[] { mediaInfo });
+                }, args);
+            mediaInfo = (DeviceFileInfo)args[0];
+            return result;
         }
 
 
@@ -287,13 +294,16 @@ namespace iTunBack.iTransferMgr
             {
                 callBackPointer = Marshal.GetFunctionPointerForDelegate(callBack);
             }
-            return (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo deviceInfox)
+            object[] args = new object[] { taskInfo };
+            bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo deviceInfox)
                 {
                     // The extension comes from the converted path and includes the dot, so
                     // "D:\Music\a.mp3" gives ".mp3". A path with no extension gives an empty
                     // string.
                     return baseiTransfer.UISendMediaToiPhone(ref deviceInfox, filePath, Path.GetExtension(filePath), callBackPointer);
-                }, new object[] { taskInfo });
+                }, args);
+            taskInfo = (DeviceFileInfo)args[0];
+            return result;
         }
 
 
@@ -386,10 +396,13 @@ namespace iTunBack.iTransferMgr
         /// <returns>成功返回1，失败返回0</returns>
         public int FindPlaylist(string pInName, ref IntPtr pOutItem)
         {
-            return (int)runner.Invoke((IntReturnIntptrHandler)delegate(ref IntPtr outItem)
+            object[] args = new object[] { pOutItem };
+            int result = (int)runner.Invoke((IntReturnIntptrHandler)delegate(ref IntPtr outItem)
             {
                 return baseiTransfer.UIFindPlaylist(pInName, ref outItem);
-            }, new object[] { pOutItem });
+            }, args);
+            pOutItem = (IntPtr)args[0];
+            return result;
         }
 
 
@@ -440,7 +453,7 @@ namespace iTunBack.iTransferMgr
 
             return (bool)runner.Invoke((BoolReturnHandler)delegate()
                 {
-                    return baseiTransfer.UIUptoiTunes(ref taskInfo, filePath, System.IntPtr.Zero);
+                    return baseiTransfer.UIUptoiTunes(ref taskInfo, filePath, callBackPointer);
                 }, null);
         }
 
@@ -471,7 +484,8 @@ namespace iTunBack.iTransferMgr
         {
             int res = 0;
             pFileName = CheckFilePath.CheckFilePathWithStandard(pFileName);
-            return (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
+            object[] args = new object[] { pMediaInfo };
+            bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
                 res = baseiTransfer.UIGetAudioByFileName(pFileName, ref taskinfo);
                 // Only a native result of exactly 1 becomes true; 0, negative values and any other
@@ -482,7 +496,9 @@ namespace iTunBack.iTransferMgr
                     return true;
                 }
                 return false;
-            }, new object[] { pMediaInfo });
+            }, args);
+            pMediaInfo = (DeviceFileInfo)args[0];
+            return result;
 
         }
 
@@ -497,7 +513,8 @@ namespace iTunBack.iTransferMgr
         {
             int res = 0;
 
-            return (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
+            object[] args = new object[] { pMediaInfo };
+            bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
                 res = baseiTransfer.UIGetAudioByIndex(iIndex, ref taskinfo);
                 if (res == 1)
@@ -505,7 +522,9 @@ namespace iTunBack.iTransferMgr
                     return true;
                 }
                 return false;
-            }, new object[] { pMediaInfo });
+            }, args);
+            pMediaInfo = (DeviceFileInfo)args[0];
+            return result;
         }
 
 
@@ -519,7 +538,8 @@ namespace iTunBack.iTransferMgr
         {
             int res = 0;
             pFileName = CheckFilePath.CheckFilePathWithStandard(pFileName);
-            return (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
+            object[] args = new object[] { pMediaInfo };
+            bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
                 res = baseiTransfer.UIGetVideoByFileName(pFileName, ref taskinfo);
                 if (res == 1)
@@ -527,7 +547,9 @@ namespace iTunBack.iTransferMgr
                     return true;
                 }
                 return false;
-            }, new object[] { pMediaInfo });
+            }, args);
+            pMediaInfo = (DeviceFileInfo)args[0];
+            return result;
 
         }
 
@@ -542,7 +564,8 @@ namespace iTunBack.iTransferMgr
         {
             int res = 0;
 
-            return (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
+            object[] args = new object[] { pMediaInfo };
+            bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
                 res = baseiTransfer.UIGetVideoByIndex(iIndex, ref taskinfo);
                 if (res == 1)
@@ -550,7 +573,9 @@ namespace iTunBack.iTransferMgr
                     return true;
                 }
                 return false;
-            }, new object[] { pMediaInfo });
+            }, args);
+            pMediaInfo = (DeviceFileInfo)args[0];
+            return result;
         }
 
         /// <summary>
@@ -621,12 +646,16 @@ namespace iTunBack.iTransferMgr
             ref Int32 outWidth, ref Int32 outHeight)
         {
             outFileName = CheckFilePath.CheckFilePathWithStandard(outFileName);
-            return (UInt32)runner.Invoke(new SaveOutArtworkImageByImageIDHandler
+            object[] args = new object[] { outWidth, outHeight };
+            UInt32 result = (UInt32)runner.Invoke(new SaveOutArtworkImageByImageIDHandler
                 (delegate(ref Int32 outW, ref Int32 outH)
             {
                 return (UInt32)baseiTransfer.UISaveOutArtworkImageByImageID
                     (outFileName, imageID, imageFormat, ref outW, ref outH);
-            }), new object[] { outWidth, outHeight });
+            }), args);
+            outWidth = (Int32)args[0];
+            outHeight = (Int32)args[1];
+            return result;
         }
 
 
@@ -644,12 +673,16 @@ namespace iTunBack.iTransferMgr
             ref Int32 outWidth, ref Int32 outHeight)
         {
             outFileName = CheckFilePath.CheckFilePathWithStandard(outFileName);
-            return (UInt32)runner.Invoke(new SaveOutArtworkImageByImageIDHandler
+            object[] args = new object[] { outWidth, outHeight };
+            UInt32 result = (UInt32)runner.Invoke(new SaveOutArtworkImageByImageIDHandler
                 (delegate(ref Int32 outW, ref Int32 outH)
                 {
                     return (UInt32)baseiTransfer.UISaveOutArtworkImageBySongID
                         (outFileName, SongID, imageFormat, ref outW, ref outH);
-                }), new object[] { outWidth, outHeight });
+                }), args);
+            outWidth = (Int32)args[0];
+            outHeight = (Int32)args[1];
+            return result;
          }
 
         /// <summary>

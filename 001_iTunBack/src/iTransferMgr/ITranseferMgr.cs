@@ -140,8 +140,7 @@ namespace iTunBack.iTransferMgr
 
         /// <summary>
         /// Creates the playlist only when iTunes has neither it nor a record of it, then adds the
-        /// file by path. Returns false if creation fails. Exceptions are logged and leave the last
-        /// result in place.
+        /// file by path. Returns false if creation fails. Exceptions are logged and give false.
         /// </summary>
         public bool AddPlayListFileToiTunes(string playListName)
         {
@@ -175,6 +174,7 @@ namespace iTunBack.iTransferMgr
             {
                 DebugLog.WriteString("iTunBack UI CommonTask AddPlayListFileToiTunes:异常了");
                 DebugLog.WriteException(e);
+                bsucceed = false;
             }
             return bsucceed;
         }

@@ -68,7 +68,7 @@ namespace iTunBack.iTransferMgr
             {
                 try
                 {
-                    addFileResult = comBaseiPodBll.AddFileToiTunesLib(taskInfo, filePath, null);
+                    addFileResult = comBaseiPodBll.AddFileToiTunesLib(taskInfo, filePath, callback);
                     // The one-millisecond pause is taken while the lock is still held, so
                     // consecutive adds are always spaced apart.
                     Thread.Sleep(1);

@@ -516,8 +516,8 @@ namespace iTunBack.iTransferMgr
                     if (albumItem.Type == DeviceFileAlbumItemType.dfaitPlaylist)
                     {
                         playlistAlbumItem.Items.AddRange(albumItem.Items);
-                        // The count covers every playlist album, including the ones retyped to
-                        // voice memos, not only those merged here.
+                        // The count covers the playlists merged here that hold songs missing from
+                        // iTunes.
                         playlistAlbumItem.NeedCopyPlayListAlbumCount = this.GetNeedCopyPlayListCount();
                     }
                 }
@@ -705,8 +705,9 @@ namespace iTunBack.iTransferMgr
             {
                 int index = this.FindMediaAlbumItemIndex(DeviceFileAlbumItemType.dfaitVideo);
 
-                // If there is no Movie album, for example on shuffle models, the index is -1 and
-                // the indexer throws.
+                // There is no Movie album on shuffle models, for example: then there are no videos.
+                if (index < 0)
+                    return 0;
                 return this.albumItems[index].Items.Count;
             }
         }
@@ -763,7 +764,8 @@ namespace iTunBack.iTransferMgr
             int num = 0;
             foreach (DeviceFileAlbumItem album in this.playlistAlbums)
             {
-                num++;
+                if (album.Type == DeviceFileAlbumItemType.dfaitPlaylist && album.albunIniTunes)
+                    num++;
             }
             return num;
         }

@@ -289,6 +289,7 @@ namespace iTunBack.iTransferMgr
                         down = false;
                         break;
                 }
+                return down;
             }
             return false;
         }
@@ -381,6 +382,7 @@ namespace iTunBack.iTransferMgr
                     comBaseiTransfer.GetVideoNameByIndex(i, vedioname);
                     String fileName = vedioname.ToString();
                     PhotoItem fileItem = new PhotoItem(item, DeviceFileItemType.dfitCameraVideo, -1, fileName);
+                    item.Items.Add(fileItem);
                 }
             }
         }

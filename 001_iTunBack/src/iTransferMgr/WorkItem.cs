@@ -39,13 +39,15 @@ namespace iTunBack.iTransferMgr
                 // The return value is stored before the event is set, so a waiter woken by the
                 // event sees the result.
                 MethodReturnedValue = this.method.DynamicInvoke(mArgs);
-                // If DynamicInvoke throws, the catch swallows it and neither the event nor
-                // Completed is set.
-                this.manualResetEvent.Set(); // signal event complete
-                this.Completed = true;
             }
             catch (Exception)
             {
+                // If DynamicInvoke throws, the result stays null; the waiter is still released.
+            }
+            finally
+            {
+                this.manualResetEvent.Set(); // signal event complete
+                this.Completed = true;
             }
         }
         public Object AsyncState

@@ -328,7 +328,7 @@ namespace iTunBack.iTransferMgr
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UIFindPlaylistItme(IntPtr pInItem, uint dwItemID );
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int UIGetPlayListItem(string pOutName, int iInIndex, [MarshalAs(UnmanagedType.I4)] ref int pOutSmart );
+		int UIGetPlayListItem([Out, MarshalAs(UnmanagedType.LPWStr)]StringBuilder pOutName, int iInIndex, [MarshalAs(UnmanagedType.I4)] ref int pOutSmart );
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		bool UIUptoiTunesLibByID([MarshalAs(UnmanagedType.LPWStr)]string pcFilePath, int lInPlaylistID );
 		[MethodImpl(MethodImplOptions.PreserveSig)]

@@ -53,6 +53,8 @@ namespace iTunBack.iTransferMgr
 
         public void ReInit()
         {
+            // The playlists are read again from the file, so the ones read before are dropped.
+            playList.items.Clear();
             InitList();
         }
 
@@ -154,9 +156,9 @@ namespace iTunBack.iTransferMgr
 						        workListItem.pfiletype = innerText;
                                 break;
                             case "Size":
-                                // Sizes above uint.MaxValue (about 4 GB) make uint.Parse throw an
-                                // OverflowException.
-                                workListItem.size = uint.Parse(innerText);
+                                // Sizes above uint.MaxValue (about 4 GB) keep their low 32 bits, as
+                                // the device's 32-bit size field holds them.
+                                workListItem.size = (uint)ulong.Parse(innerText);
                                 break;
                             case "Total Time":
                                 workListItem.length = uint.Parse(innerText);
@@ -349,7 +351,10 @@ namespace iTunBack.iTransferMgr
         public bool PlayListTaskInList(string albumName, DeviceFileInfo info)
         {
             // When no track matches, the new DeviceFileInfo that comes back has the default
-            // dwTrackID. That ID is still looked up in the playlist.
+            // dwTrackID. That ID is still looked up in the playlist. Without a library file there
+            // is no track to find.
+            if (iTunesTaskList == null)
+                return false;
             DeviceFileInfo taskInfo = FindSameTask(info);
             return FindTaskInPlayList(albumName, taskInfo.dwTrackID);
         }

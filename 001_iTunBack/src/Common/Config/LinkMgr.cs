@@ -64,6 +64,24 @@ namespace iTunBack.Common.Config
         }
 
         /// <summary>
+        /// 调查结果上传的 FTP 地址和帐号；密码只在配置文件里，程序中不带
+        /// </summary>
+        public string FeedbackFtpPath
+        {
+            get { return ReadLink("FeedbackFtpPath", PrjConst.FtpPath); }
+        }
+
+        public string FeedbackFtpUser
+        {
+            get { return ReadLink("FeedbackFtpUser", PrjConst.FtpUserName); }
+        }
+
+        public string FeedbackFtpPassword
+        {
+            get { return iniConfig.ReadString(PrjConst.StrHttpSec, "FeedbackFtpPassword", string.Empty); }
+        }
+
+        /// <summary>
         /// 启动时自动检查更新；配置 [System] AutoUpdate=0 时关闭
         /// </summary>
         public bool AutoUpdate

@@ -436,7 +436,6 @@ namespace iTunBack.Common.Config
 
         #region FeedBack Data
         public const string FtpUserName = "feedback";
-        public const string FtpPassward = "<FTP_PASSWORD>";
         public const string FtpPath = "ftp://203.0.113.10/itunback_feedback";
         public const bool isTest = true;
         #endregion
