@@ -132,6 +132,28 @@ namespace iTunBack.Tests
         }
 
         [Fact]
+        public void ATwitterAuthorizePageWithoutTheCodeIsPassedOver()
+        {
+            TwitterShare share = new TwitterShare(new WebBrowser());   // no page loads here, so it holds no code
+            bool answered = false;
+            share.AuthorizationSuccess += delegate { answered = true; };
+            share.AuthorizetionFail += delegate { answered = true; };
+            typeof(TwitterShare).GetMethod("innerExplor_Navigated", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(share, new object[] { null, new WebBrowserNavigatedEventArgs(new Uri("https://api.twitter.com/oauth/authorize")) });
+            Assert.False(answered);
+        }
+
+        [Fact]
+        public void ShareSettingsReadBackAsSetAndBothNetworksAreOnAtFirst()
+        {
+            Assert.Equal(ShareType.All, SysUtil.GetShareType());
+            SysUtil.SetShare(ShareType.FaceBook, false);
+            Assert.Equal(ShareType.Twitter, SysUtil.GetShareType());
+            SysUtil.SetShare(ShareType.All, true);
+            Assert.Equal(ShareType.All, SysUtil.GetShareType());
+        }
+
+        [Fact]
         public void oAuthTwitterSwapsThePinForAnAccessTokenThatPosts()
         {
             oAuthTwitter oAuth = new oAuthTwitter();

@@ -263,12 +263,12 @@ namespace iTunBack.Common.ShareModule
 		{
 			ShareType type = ShareType.All;
 			string share = ReadSystemEncryptStr2(StrSystemSec, StrShareFaceBook);
-			if (share == "" || share.ToLower() == "true")
+			if (share != "" && share.ToLower() != "true")
 			{
 				type = type & ~ShareType.FaceBook;
 			}
 			share = ReadSystemEncryptStr2(StrSystemSec, StrShareTwitter);
-			if (share == "" || share.ToLower() == "true")
+			if (share != "" && share.ToLower() != "true")
 			{
 				type = type & ~ShareType.Twitter;
 			}
@@ -328,8 +328,9 @@ namespace iTunBack.Common.ShareModule
 			{
 				//从注册表中读出默认浏览器的可执行文件路径  
 				string KeyPath = @"http\shell\open\command";
-				string defaultBrowser = ((string)Registry.ClassesRoot.OpenSubKey(KeyPath, false).GetValue
-				(null, null)).Split('"')[1];
+				string defaultBrowser;
+				using (RegistryKey browserKey = Registry.ClassesRoot.OpenSubKey(KeyPath, false))
+					defaultBrowser = ((string)browserKey.GetValue(null, null)).Split('"')[1];
 				if (openInNewWindow)
 				{
 					using (System.Diagnostics.Process proc = new System.Diagnostics.Process())

@@ -207,9 +207,9 @@ namespace TORDEREX.BLL
             var keyValueList = new Dictionary<string, string>();
 
             keyValueList.Add("access_token", accessToken);
-            // The message goes out as form data, so a raw '&' is encoded to keep it from starting
-            // a new field, and line breaks become spaces.
-            keyValueList.Add("message", sMessage.Replace("&", HttpUtility.UrlEncode("&")).Replace("\r", " ").Replace("\n", " "));
+            // The message goes out as a multipart field, which is taken as it is, so only line
+            // breaks become spaces.
+            keyValueList.Add("message", sMessage.Replace("\r", " ").Replace("\n", " "));
 
             // Without a known album the photo goes to me/photos. The album lookup is started if it
             // is not already running, and the caller waits for it at most 3000 ms; if it is still
@@ -577,7 +577,10 @@ namespace TORDEREX.BLL
                     {
                         using (Stream Stream = httpresponse.GetResponseStream())
                         {
-                            imgUserHead = Image.FromStream(Stream);
+                            // A copy is kept, since an image read from a stream needs the stream
+                            // while it lives and this one is closed below.
+                            using (Image picture = Image.FromStream(Stream))
+                                imgUserHead = new Bitmap(picture);
                             // GotUserHeadPic is raised on the worker thread, so UI handlers have
                             // to marshal back to the form's thread.
                             OnGotUserPic(EventArgs.Empty);

@@ -232,11 +232,16 @@ namespace TORDEREX.BLL
             else if (navUrl.StartsWith("https://api.twitter.com/oauth/authorize"))
             {
                 String doc = innerExplorer.DocumentText;
-                // The code is read from the page HTML between these two fixed markup fragments. If
-                // the page layout changes, the markers no longer match.
+                // The code is read from the page HTML between these two fixed markup fragments. A
+                // page without them (a denied login, an error page, a document not loaded yet)
+                // holds no code, and nothing is done with it.
                 int find = doc.IndexOf("<kbd aria-labelledby=\"code-desc\"><code>",0);
+                if (find == -1)
+                    return;
                 find = find + "<kbd aria-labelledby=\"code-desc\"><code>".Length;
                 int last = doc.IndexOf("</code></kbd>", find);
+                if (last == -1)
+                    return;
                 string oauth_verifier = doc.Substring(find, last - find);
                 
                 #region oAuth
@@ -291,15 +296,14 @@ namespace TORDEREX.BLL
             {
                 result = oAuth.oAuthWebRequest(oAuthTwitter.Method.GET, new iTunBack.Common.Config.LinkMgr().TwitterUrl + "/account/verify_credentials.xml", String.Empty);
                 if (String.IsNullOrEmpty(result))
-                    return;
+                    throw new XmlException("Empty account reply");
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.LoadXml(result);
                 xn = xmlDoc.SelectSingleNode("./user/screen_name");
-                // An empty reply or a missing screen_name also returns early and leaves Account
-                // unchanged.
+                // An empty reply or a missing screen_name is handled as any other failure below.
                 if (xn == null)
-                    return;
+                    throw new XmlException("No screen_name in the account reply");
                 Account = xn.InnerText;
             }
             catch (Exception ex)

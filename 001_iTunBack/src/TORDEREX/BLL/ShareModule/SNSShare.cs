@@ -119,13 +119,16 @@ namespace TORDEREX.BLL.ShareModule
             {
                 this.DoShare(obj);
             }
-            catch
+            catch (Exception e)
             {
-                // Only a user cancel raises ShareComplate from here. Any other exception ends the
-                // thread without an event.
+                // A user cancel is reported as such, any other exception as a failed share.
                 if (cancelByUser)
                 {
                     OnShareComplate(ShareResult.srCancelByUser,ML.GetText("INF_Share_Canceled!"));
+                }
+                else
+                {
+                    OnShareComplate(ShareResult.srFail, e.Message);
                 }
             }
         }
