@@ -43,8 +43,9 @@ namespace MiroLio
             if (!CloseLog && fileWriter != null)
             {
                 string sText = "#{0}-{1}-{2}  {3}:{4}:{5}#    {6}";
-                string line = string.Format(sText, DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
-                    DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second, text);
+                DateTime now = DateTime.Now;   // one instant for every field of the stamp
+                string line = string.Format(sText, now.Year, now.Month, now.Day,
+                    now.Hour, now.Minute, now.Second, text);
                 fileWriter.WriteLine(line);
             }
         }

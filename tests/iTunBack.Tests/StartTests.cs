@@ -1,10 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using iTunBack.Common.Config;
 using iTunBack.Common.Forms;
 using iTunBack.Common.UtilityTools;
 using iTunBack.UI;
+using WUL.Ctrls;
 using Xunit;
 
 namespace iTunBack.Tests
@@ -50,6 +53,19 @@ namespace iTunBack.Tests
                     iTunbackMainForm.backupstatus = BackupStatus.bsWelcome;
                     File.Delete(popUp);
                 }
+            }
+        }
+
+        [Fact]
+        public void AMessageShownAgainHoldsOnlyItsOwnButtons()
+        {
+            using (MsgForm form = new MsgForm())
+            {
+                form.InitButton(MessageBoxButtons.YesNo);   // the steps of ShowMsg, twice
+                form.InitBtnLocation();
+                form.InitButton(MessageBoxButtons.OK);
+                form.InitBtnLocation();
+                Assert.Equal(new[] { "BtnOk" }, form.Controls.OfType<GButton>().Select(b => b.Name));
             }
         }
 

@@ -81,6 +81,8 @@ namespace iTunBack.UI
             {
                 components.Dispose();
             }
+            // A prompt answered with Yes or No stops polling here.
+            if (disposing) monitorDeviceStatustimer.Dispose();
             base.Dispose(disposing);
         }
 

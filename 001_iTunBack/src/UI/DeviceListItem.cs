@@ -23,6 +23,7 @@ namespace iTunBack.UI
             // BackgroundSkin, whose setter writes to skinPart.
             this.skinPart = new WUL.Ctrls.GControlSkinHelper(this);
             InitializeComponent();
+            this.imageTop = this.image.Top;
             this.Disposed += new EventHandler(GDoubleBufferControl_Disposed);
 
             //图片放大动画 
@@ -138,15 +139,17 @@ namespace iTunBack.UI
         private Storyboard scaleStoryboard = new Storyboard();
 
         private bool mouseIn = false;
+        private int imageTop;   // the picture's rest position
 
         protected override void OnMouseEnter(EventArgs e)
         {
             base.OnMouseEnter(e);
             this.mouseIn = true;
             scaleStoryboard.Reset();
-            // Starts from the current Top and rises 5 pixels, e.g. from 0 to -5.
-            scaleAnimation.FromValue = this.image.Top;
-            scaleAnimation.ToValue = this.image.Top-5;
+            // Starts from the picture's rest position and rises 5 pixels, e.g. from 0 to -5, even
+            // when the drop back down is not over yet.
+            scaleAnimation.FromValue = this.imageTop;
+            scaleAnimation.ToValue = this.imageTop-5;
             scaleStoryboard.Begin();
         }
 

@@ -340,11 +340,17 @@ namespace iTunBack.Common.Config
             g.Clear(bgColor);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             g.DrawImage(img, new Rectangle(0, 0, iNewW, iNewH), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
-            ReImg.Save(strSavePathFile, System.Drawing.Imaging.ImageFormat.Jpeg);
-            g.Dispose();
-            ReImg.Dispose();
-            img.Dispose();
-            img = null;
+            try
+            {
+                ReImg.Save(strSavePathFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
+            finally
+            {
+                g.Dispose();
+                ReImg.Dispose();
+                img.Dispose();
+                img = null;
+            }
         }
 
         /// <summary>

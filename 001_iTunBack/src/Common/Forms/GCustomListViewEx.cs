@@ -126,6 +126,8 @@ namespace iTunBack.Common.Forms
                             r.Height = h;
                         }
                     }
+                    b1.Dispose();
+                    b2.Dispose();
                 }
             }
             base.OnPaint(e);
@@ -166,12 +168,12 @@ namespace iTunBack.Common.Forms
                             #region fillRow
                             if (FillRow)
                             {
-                                if (itemRect.Right < clipRect.Width)
+                                if (itemRect.Right < clipRect.Right)
                                 {
-                                    // The item clip is widened to the clip rectangle's width so
-                                    // the row fill is not cut at the item's edge. Example: left 0,
-                                    // right 300, clip width 500 gives width 500.
-                                    itemRect.Width = clipRect.Width - itemRect.Left;
+                                    // The item clip is widened to the clip rectangle's right edge
+                                    // so the row fill is not cut at the item's edge. Example: left
+                                    // 0, right 300, clip right 500 gives width 500.
+                                    itemRect.Width = clipRect.Right - itemRect.Left;
                                 }
                             }
                             #endregion

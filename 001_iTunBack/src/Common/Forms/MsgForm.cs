@@ -313,7 +313,11 @@ namespace iTunBack.Common.Forms
         public virtual void InitButton(System.Windows.Forms.MessageBoxButtons btn)
         {
             // Arrays are filled in reverse reading order because InitBtnLocation puts btns[0] on
-            // the right. OKCancel therefore reads "OK  Cancel" from left to right.
+            // the right. OKCancel therefore reads "OK  Cancel" from left to right. The buttons of
+            // an earlier showing of this form are removed first.
+            if (btns != null)
+                foreach (GButton oldButton in btns)
+                    oldButton.Dispose();
             if(btn == MessageBoxButtons.OK)
             {
                 // A single OK button.
@@ -347,10 +351,10 @@ namespace iTunBack.Common.Forms
                     }
                     else if (btn.ToString() == "YesNo")
                     {
-                        btns[0].Text = "Yes";
-                        btns[1].Text = "No";
-                        btns[0].Name = "BtnYes";
-                        btns[1].Name = "BtnNo";
+                        btns[0].Text = "No";
+                        btns[1].Text = "Yes";
+                        btns[0].Name = "BtnNo";
+                        btns[1].Name = "BtnYes";
                     }
                 }
                 else if (btn == System.Windows.Forms.MessageBoxButtons.AbortRetryIgnore || btn == System.Windows.Forms.MessageBoxButtons.YesNoCancel)

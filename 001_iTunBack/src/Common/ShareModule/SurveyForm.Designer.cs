@@ -371,7 +371,7 @@ namespace iTunBack.Common.ShareModule
             this.chbSecond5.Size = new System.Drawing.Size(79, 17);
             this.chbSecond5.TabIndex = 12;
             this.chbSecond5.TabStop = true;
-            this.chbSecond5.Text = "5000-1000";
+            this.chbSecond5.Text = "5000-10000";
             // 
             // chbSecond4
             // 

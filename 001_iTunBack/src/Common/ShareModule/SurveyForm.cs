@@ -268,7 +268,6 @@ namespace iTunBack.Common.ShareModule
 
             }
 
-            // Question 3's "Other" text is validated in btnSubmit_Click but is not appended here.
             string thridTitle = "Q2071"; //第三个题目
             if (this.chbThree1.Checked)
             {
@@ -294,6 +293,7 @@ namespace iTunBack.Common.ShareModule
             if (this.chbThree6.Checked)
             {
                 sb.Append(string.Format(thridTitle + @"[]={0}&", "N6"));
+                sb.Append(string.Format(thridTitle + @"O6={0}&", HttpUtility.UrlEncode(this.edtThirthed.Text.Trim())));
 
             }
 

@@ -24,11 +24,13 @@ namespace iTunBack.Common.UtilityTools
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
                 }
-                StreamWriter sw = new StreamWriter(path);
-                // ToInt32 throws on a handle that does not fit in 32 bits; the catch then shows the
-                // error.
-                sw.Write(handle.ToInt32());
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(path))
+                {
+                    // ToInt32 throws on a handle that does not fit in 32 bits; the file is closed
+                    // and the catch then shows the error.
+                    sw.Write(handle.ToInt32());
+                    sw.Close();
+                }
             }
             catch (Exception ex)
             {
