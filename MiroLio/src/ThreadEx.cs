@@ -91,9 +91,7 @@ namespace MiroLio
 
         public static ThreadEx ParseThreadEx(Object obj)
         {
-            ThreadEx result = obj as ThreadEx;
-            if (result != null) return result;
-            return null;
+            return obj as ThreadEx;
         }
 
         public static Object PareObject(Object obj)
