@@ -511,7 +511,7 @@ namespace iTunBack.Tests
             copier.DownLoadFile += delegate(DownLoadFilesBase sender, DownLoadFileArgs e)
             {
                 if (onFile != null) onFile(copier, e);
-                if (e.State == DownLoadState.dlsEnd && e.Succes && ((ICommonTask)sender.Items[e.Index]).AddToiTunes() && !registerMgr.Registered)
+                if (e.State == DownLoadState.dlsEnd && e.Success && ((ICommonTask)sender.Items[e.Index]).AddToiTunes() && !registerMgr.Registered)
                 {
                     registerMgr.Save();
                     if (registerMgr.TimesLeft <= 0) copier.Cancel();

@@ -1341,7 +1341,7 @@ namespace iTunBack.UI
         /// 
         private void HasiTuneModaldiagDownLoadsingleFileFnished(DownLoadFilesBase sender, DownLoadFileArgs e)
         {
-            if (e.State == DownLoadState.dlsEnd && e.Succes)
+            if (e.State == DownLoadState.dlsEnd && e.Success)
             {
                 
                     ICommonTask commontask = sender.Items[e.Index] as ICommonTask;   
@@ -1423,7 +1423,7 @@ namespace iTunBack.UI
             CommonTask currcommontask = commontask as CommonTask;
             if (commontask == null || currcommontask == null)
                 return;//此处发生异常
-            if (e.Succes)
+            if (e.Success)
             {
                 try
                 {
@@ -1496,7 +1496,7 @@ namespace iTunBack.UI
         {
             if (iTunbackMainForm.IsExistsiTunesModalDialog())//如果存在模态窗体只备份到文件用
             {
-                if (e.State == DownLoadState.dlsEnd && e.Succes)
+                if (e.State == DownLoadState.dlsEnd && e.Success)
                 {
                     this.TaskFileArgs.Add(e);
                     this.TaskLists.Add(sender);

@@ -26,7 +26,7 @@ namespace iTunBack.iTransferMgr
         /// </summary>
         protected override void OnComNotifyEvent(IntPtr iPodBaseBLL, StringBuilder fileName, int code, int param)
         {
-            downLoadSucces = true;
+            downLoadSuccess = true;
             DebugLog.WriteString(@"iTunBack UI BookMgr OnComNotifyEvent:DownLoad Finished code = " + code.ToString());
             downLoadFileEvent.Set();
         }
@@ -92,11 +92,11 @@ namespace iTunBack.iTransferMgr
             }
             item.FilePath = filePath;
             DeviceFileInfo mediaInfo = item.Info;
-            downLoadSucces = true;
+            downLoadSuccess = true;
             downLoadFileEvent.Reset();
             comBaseiTransfer.GetMediaFromiPhone(filePath, ref mediaInfo, comNotifyEvent);	//导出文件
             downLoadFileEvent.WaitOne();
-            return downLoadSucces;
+            return downLoadSuccess;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace iTunBack.iTransferMgr
 
         /// <summary>
         /// Each item is downloaded by the task itself; a stopped thread skips the item without
-        /// setting Succes.
+        /// setting Success.
         /// </summary>
         protected override void OnDownLoadFileMethod(DownLoadFilesBase sender, ref DownLoadFileArgs e)
         {
@@ -39,7 +39,7 @@ namespace iTunBack.iTransferMgr
             }
             CommonTask task = sender.Items[e.Index] as CommonTask;
             ICommonTask itask = task as ICommonTask;
-            e.Succes = itask.DownloadFromDevice();
+            e.Success = itask.DownloadFromDevice();
         }
         /// <summary>
         /// Cancelling only creates the marker file and closes it at once; the short sleep gives the

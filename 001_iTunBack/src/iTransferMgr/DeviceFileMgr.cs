@@ -86,7 +86,7 @@ namespace iTunBack.iTransferMgr
         #endregion
 
         protected bool isInitData = false;
-        protected bool downLoadSucces = true; // 记录数据是否成功导出
+        protected bool downLoadSuccess = true; // 记录数据是否成功导出
 
         /// <summary>
         /// AutoResetEvent lets one waiter through per Set. ManualResetEvent stays signalled until
@@ -292,15 +292,15 @@ namespace iTunBack.iTransferMgr
         /// 导出文件
         /// 参数 : ref bool downLoadArtWork 表示是否成功导出文件封面
         /// </summary>
-        public void DowdLoadItem(DeviceFileItem item, ref bool downLoadMedia, ref bool downLoadArtWork)
+        public void DownLoadItem(DeviceFileItem item, ref bool downLoadMedia, ref bool downLoadArtWork)
         {
-            DowdLoadItemFile(item, ref downLoadMedia);
+            DownLoadItemFile(item, ref downLoadMedia);
 
             // Art is attempted only after the media export succeeds. Otherwise downLoadArtWork
             // keeps the caller's value.
             if (downLoadMedia)
             {
-                DowdLoadItemArtWork(item, ref downLoadArtWork);
+                DownLoadItemArtWork(item, ref downLoadArtWork);
             }
         }
 
@@ -308,7 +308,7 @@ namespace iTunBack.iTransferMgr
         /// 导出文件
         /// 参数 : ref bool downLoadMedia 表示是否成功导出文件
         /// </summary>
-        public void DowdLoadItemFile(DeviceFileItem item, ref bool downLoadMedia)
+        public void DownLoadItemFile(DeviceFileItem item, ref bool downLoadMedia)
         {
             string filePath = GetFileItemFilePath(item);
             // May be null when every numbered folder is taken.
@@ -320,7 +320,7 @@ namespace iTunBack.iTransferMgr
         /// 导出文件封面
         /// 参数 : ref bool downLoadArtWork 表示是否成功导出文件封面
         /// </summary>
-        public void DowdLoadItemArtWork(DeviceFileItem item, ref bool downLoadArtWork)
+        public void DownLoadItemArtWork(DeviceFileItem item, ref bool downLoadArtWork)
         {
             string artWorkPath = GetFileItemArtWorkFilePath(item);
 

@@ -27,7 +27,7 @@ namespace iTunBack.iTransferMgr
 
         public int Index { get; set; }
         public int Count { get; set; }
-        public bool Succes { get; set; }
+        public bool Success { get; set; }
         public DownLoadState State { get; set; }
     }
 
@@ -52,7 +52,7 @@ namespace iTunBack.iTransferMgr
 
     /// <summary>
     /// 逐项下载 Items：对每一项先引发 DownLoadFile(dlsBegin)，再由 DownLoadFileMethod 完成下载并设置
-    /// Succes，然后引发 DownLoadFile(dlsEnd)；全部结束或取消后引发一次 DownLoadFiles。
+    /// Success，然后引发 DownLoadFile(dlsEnd)；全部结束或取消后引发一次 DownLoadFiles。
     /// Items may grow while the download runs; the events come on the download thread.
     /// </summary>
     public class DownLoadFilesBase
@@ -116,7 +116,7 @@ namespace iTunBack.iTransferMgr
                 if (DownLoadFileMethod != null) DownLoadFileMethod(this, ref args);
                 args.State = DownLoadState.dlsEnd;
                 backupList.Add(items[i]);
-                if (!args.Succes) backupFailedList.Add(items[i]);
+                if (!args.Success) backupFailedList.Add(items[i]);
                 if (DownLoadFile != null) DownLoadFile(this, args);
             }
             if (DownLoadFiles != null)

@@ -194,7 +194,7 @@ namespace iTunBack.iTransferMgr
             bool downloading = false;
             if (!this.item.DownloadFile)
             {
-                deviceFiles.DowdLoadItem(item, ref downloaded, ref downloading);
+                deviceFiles.DownLoadItem(item, ref downloaded, ref downloading);
             }
             this.downloaded = downloaded;
             return downloaded;

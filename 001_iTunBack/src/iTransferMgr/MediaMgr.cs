@@ -45,7 +45,7 @@ namespace iTunBack.iTransferMgr
         {
             if (code == 2) // fail
             {
-                this.downLoadSucces = false;
+                this.downLoadSuccess = false;
             }
             DebugLog.WriteString("iTunBack UI MediaMgr OnComNotifyEvent:DownLoad Finished code = " + code);
             // The signal is sent for every code, not just for success, so DownLoadFile is released
@@ -227,7 +227,7 @@ namespace iTunBack.iTransferMgr
             DeviceFileInfo info = item.Info;
             // The flag is set to true before every transfer. Only a notify code of 2 clears it, so
             // any other code ends the wait as a success.
-            this.downLoadSucces = true;
+            this.downLoadSuccess = true;
             // The event is reset before the call so a signal left from an earlier file can't
             // release this wait at once.
             this.downLoadFileEvent.Reset();
@@ -237,7 +237,7 @@ namespace iTunBack.iTransferMgr
             // thread waits forever.
             this.downLoadFileEvent.WaitOne();
 
-            return this.downLoadSucces;
+            return this.downLoadSuccess;
         }
 
         protected override bool DownLoadFileItemArtWork(DeviceFileItem item, string artPath)
