@@ -131,7 +131,7 @@ namespace iTunBack.iTransferMgr
         /// <summary>
         /// 取消下载或导入
         /// </summary>
-        public bool CanceDownFileFormDevice()
+        public bool CancelDownFileFromDevice()
         {
             return comBaseiPodBll.CancelOperator();
         }
@@ -149,7 +149,7 @@ namespace iTunBack.iTransferMgr
         /// </summary>
         /// <param name="type">指定的字符串</param>
         /// <returns>检查结果</returns>
-        public bool CheckDeciveContainType(string type)
+        public bool CheckDeviceContainType(string type)
         {
             return PrjUtil.StringContains(info.TypeName, type);
         }

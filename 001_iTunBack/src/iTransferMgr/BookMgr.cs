@@ -46,11 +46,11 @@ namespace iTunBack.iTransferMgr
             DebugLog.WriteString("iTunBack UI BookMgr InitAlbumItems: 初始化书籍专辑列表");
             base.InitAlbumItems();
             //电子书专辑
-            BookAlbumItem eBookAlbum = new BookAlbumItem(DeviceFileAlbumItemType.dfaitEbook, 0, ML.GetText("INF_StrEbook", "iBooks"));
-            albumItems.Add(eBookAlbum);
+            BookAlbumItem bookAlbum = new BookAlbumItem(DeviceFileAlbumItemType.dfaitEbook, 0, ML.GetText("INF_StrEbook", "iBooks"));
+            albumItems.Add(bookAlbum);
             //有声书专辑
-            eBookAlbum = new BookAlbumItem(DeviceFileAlbumItemType.dfaitAudioBook, 1, ML.GetText("INF_StrAudioBookType", "AudioBook"));
-            albumItems.Add(eBookAlbum);
+            bookAlbum = new BookAlbumItem(DeviceFileAlbumItemType.dfaitAudioBook, 1, ML.GetText("INF_StrAudioBookType", "AudioBook"));
+            albumItems.Add(bookAlbum);
             DebugLog.WriteString("iTunBack UI BookMgr InitAlbumItems: 初始化书籍专辑列表完成");
         }
 
@@ -112,15 +112,15 @@ namespace iTunBack.iTransferMgr
                 {
                     Directory.CreateDirectory(dir);
                 }
-                int fileFormat = 0;
                 int width = 0;
+                int height = 0;
                 if (item.Info.ulArtworkID == 1)
                 {
-                    comBaseiTransfer.SaveOutArtworkImageBySongID(artPath, item.Info.dbid, 0, ref fileFormat, ref width);
+                    comBaseiTransfer.SaveOutArtworkImageBySongID(artPath, item.Info.dbid, 0, ref width, ref height);
                 }
                 else if (item.Info.ulArtworkID > 1)
                 {
-                    comBaseiTransfer.SaveOutArtworkImageByImageID(artPath, (int)(item.Info.ulArtworkID), 0, ref fileFormat, ref width);
+                    comBaseiTransfer.SaveOutArtworkImageByImageID(artPath, (int)(item.Info.ulArtworkID), 0, ref width, ref height);
                 }
                 // The path is recorded even when no file is written; only the image load depends
                 // on the file existing.
@@ -231,21 +231,21 @@ namespace iTunBack.iTransferMgr
         {
             get
             {
-                uint bookNum = 0;
-                uint audioBookNum = 0;
-                uint scrollerNum = 0;
+                uint epubCount = 0;
+                uint pdfCount = 0;
+                uint audioBookCount = 0;
                 // Any query failure is ignored; counts read before the failure are still added and
                 // the rest stay 0.
                 try
                 {
-                    bookNum = comBaseiTransfer.GetMediaNumber(0x400000);
-                    audioBookNum = comBaseiTransfer.GetMediaNumber(0x800000);
-                    scrollerNum = comBaseiTransfer.GetMediaNumber(8);
+                    epubCount = comBaseiTransfer.GetMediaNumber((uint)DeviceMediaType.Epub);
+                    pdfCount = comBaseiTransfer.GetMediaNumber((uint)DeviceMediaType.PDF);
+                    audioBookCount = comBaseiTransfer.GetMediaNumber((uint)DeviceMediaType.AudioBook);
                 }
                 catch (Exception)
                 {
                 }
-                return (int)(bookNum + audioBookNum + scrollerNum);
+                return (int)(epubCount + pdfCount + audioBookCount);
             }
         }
     }

@@ -38,13 +38,13 @@ namespace iTunBack.iTransferMgr
             {
                 runner.Invoke(new VoidReturnHandler(delegate()
                 {
-                    IntPtr iPodBBLL = IntPtr.Zero;
+                    IntPtr iPodBLLPtr = IntPtr.Zero;
                     iTunBack.Common.UtilityTools.DebugLog.WriteString("iTransferLib ComBaseiPodBLL :Enter ");
-                    iTransferLib.GetiPodBLLMgr(out iPodBBLL);
-                    if (iPodBBLL != IntPtr.Zero)
+                    iTransferLib.GetiPodBLLMgr(out iPodBLLPtr);
+                    if (iPodBLLPtr != IntPtr.Zero)
                     {
-                        baseIPodB = (IBaseiPodBLL)Marshal.GetObjectForIUnknown(iPodBBLL);
-                        Marshal.AddRef(iPodBBLL);
+                        baseIPodB = (IBaseiPodBLL)Marshal.GetObjectForIUnknown(iPodBLLPtr);
+                        Marshal.AddRef(iPodBLLPtr);
                     }
                     iTunBack.Common.UtilityTools.DebugLog.WriteString("iTransferLib ComBaseiPodBLL :Out ");
                 } 
@@ -72,9 +72,8 @@ namespace iTunBack.iTransferMgr
                 // delegate alive while native code holds the pointer. A later subscription
                 // replaces it.
                 comConnectNotifyEvent = connectCallBack;
-                int result = baseIPodB.NotificationSubscribe(Marshal.GetFunctionPointerForDelegate(comConnectNotifyEvent), receiver);
                 // The native call reports success as 1.
-                return (result == 1);
+                return (baseIPodB.NotificationSubscribe(Marshal.GetFunctionPointerForDelegate(comConnectNotifyEvent), receiver) == 1);
             }), null);
         }
 
@@ -165,7 +164,7 @@ namespace iTunBack.iTransferMgr
 
         public bool GetEpubOrPdfInfo(string filePath,
                                      string artWorkPath,
-                                     ref DeviceFileInfo taskInfo,int isEpab)
+                                     ref DeviceFileInfo taskInfo,int isEpub)
         {
             bool bResult = false;
             filePath = CheckFilePath.CheckFilePathWithStandard(filePath);
@@ -180,7 +179,7 @@ namespace iTunBack.iTransferMgr
             }
             bResult = (bool)runner.Invoke(new BoolReturnHandler(delegate()
             {
-                return (1 == baseIPodB.GetEpubOrPdfInfo(filePath, artWorkPath, ref taskInfoTemp, isEpab));
+                return (1 == baseIPodB.GetEpubOrPdfInfo(filePath, artWorkPath, ref taskInfoTemp, isEpub));
             }), null);
             // taskInfo is overwritten even when the native call fails.
             taskInfo = taskInfoTemp;

@@ -137,8 +137,7 @@ namespace iTunBack.iTransferMgr
         {
             return (bool)runner.Invoke((BoolReturnHandler)delegate()
             {
-                bool flag = baseiTransfer.UIGetIsCheckManuallyManage();
-                return flag;
+                return baseiTransfer.UIGetIsCheckManuallyManage();
             }, null);
         }
 
@@ -312,7 +311,7 @@ namespace iTunBack.iTransferMgr
         /// </summary>
         /// <param name="pnMusicSize">输出参数，audio 文件大小</param>
         /// <param name="pnMovieSize">输出参数，video 文件大小</param>
-        public void GetMeidaSize(ref UInt64 pnMusicSize, ref UInt64 pnMovieSize)
+        public void GetMediaSize(ref UInt64 pnMusicSize, ref UInt64 pnMovieSize)
         {
             // Both sizes start at 0 and are copied out only after Invoke returns. A size the
             // native call leaves unset comes back as 0.
@@ -349,12 +348,12 @@ namespace iTunBack.iTransferMgr
         public bool GetPlaylistInfoByIndex(uint pos, out DeviceFileAlbumInfo info)
         {
             bool returnValue;
-            DeviceFileAlbumInfo pageInfo = new DeviceFileAlbumInfo();
+            DeviceFileAlbumInfo playlistInfo = new DeviceFileAlbumInfo();
             returnValue = (bool)runner.Invoke((BoolReturnHandler)delegate()
                 {
-                    return baseiTransfer.UIGetPlaylistInfoByIndex(pos, out pageInfo);
+                    return baseiTransfer.UIGetPlaylistInfoByIndex(pos, out playlistInfo);
                 }, null);
-            info = pageInfo;
+            info = playlistInfo;
             return returnValue;
         }
 
@@ -410,13 +409,13 @@ namespace iTunBack.iTransferMgr
         /// 更新资料库指定指定播放列表
         /// </summary>
         /// <param name="pcFilePath">媒体文件完整路径不得为空，可文件间用"\t"分隔</param>
-        /// <param name="lInPlaylistIDe">播放列表ID</param>
+        /// <param name="lInPlaylistID">播放列表ID</param>
         /// <returns>成功返回1，失败返回0</returns>
-        public bool UptoiTunesLibByID(string pcFilePath, int lInPlaylistIDe)
+        public bool UptoiTunesLibByID(string pcFilePath, int lInPlaylistID)
         {
             return (bool)runner.Invoke((BoolReturnHandler)delegate()
             {
-                return baseiTransfer.UIUptoiTunesLibByID(pcFilePath, lInPlaylistIDe);
+                return baseiTransfer.UIUptoiTunesLibByID(pcFilePath, lInPlaylistID);
             }, null);
         }
 
@@ -482,16 +481,14 @@ namespace iTunBack.iTransferMgr
         /// <returns></returns>
         public bool GetAudioByFileName(string pFileName, ref DeviceFileInfo pMediaInfo)
         {
-            int res = 0;
             pFileName = CheckFilePath.CheckFilePathWithStandard(pFileName);
             object[] args = new object[] { pMediaInfo };
             bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
-                res = baseiTransfer.UIGetAudioByFileName(pFileName, ref taskinfo);
                 // Only a native result of exactly 1 becomes true; 0, negative values and any other
                 // value become false. GetAudioByIndex, GetVideoByFileName and GetVideoByIndex use
                 // the same rule.
-                if (res == 1)
+                if (baseiTransfer.UIGetAudioByFileName(pFileName, ref taskinfo) == 1)
                 {
                     return true;
                 }
@@ -511,13 +508,10 @@ namespace iTunBack.iTransferMgr
         /// <returns></returns>
         public bool GetAudioByIndex(int iIndex, ref DeviceFileInfo pMediaInfo)
         {
-            int res = 0;
-
             object[] args = new object[] { pMediaInfo };
             bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
-                res = baseiTransfer.UIGetAudioByIndex(iIndex, ref taskinfo);
-                if (res == 1)
+                if (baseiTransfer.UIGetAudioByIndex(iIndex, ref taskinfo) == 1)
                 {
                     return true;
                 }
@@ -536,13 +530,11 @@ namespace iTunBack.iTransferMgr
         /// <returns></returns>
         public bool GetVideoByFileName(string pFileName, ref DeviceFileInfo pMediaInfo)
         {
-            int res = 0;
             pFileName = CheckFilePath.CheckFilePathWithStandard(pFileName);
             object[] args = new object[] { pMediaInfo };
             bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
-                res = baseiTransfer.UIGetVideoByFileName(pFileName, ref taskinfo);
-                if (res == 1)
+                if (baseiTransfer.UIGetVideoByFileName(pFileName, ref taskinfo) == 1)
                 {
                     return true;
                 }
@@ -562,13 +554,10 @@ namespace iTunBack.iTransferMgr
         /// <returns></returns>
         public bool GetVideoByIndex(int iIndex, ref DeviceFileInfo pMediaInfo)
         {
-            int res = 0;
-
             object[] args = new object[] { pMediaInfo };
             bool result = (bool)runner.Invoke((TransferMediaToiPhoneHandler)delegate(ref DeviceFileInfo taskinfo)
             {
-                res = baseiTransfer.UIGetVideoByIndex(iIndex, ref taskinfo);
-                if (res == 1)
+                if (baseiTransfer.UIGetVideoByIndex(iIndex, ref taskinfo) == 1)
                 {
                     return true;
                 }
@@ -696,7 +685,7 @@ namespace iTunBack.iTransferMgr
                 // The argument is a null pointer, and only a result of exactly 1 counts as
                 // success. PhotoWrite and CancelAddPhoto instead treat any non-zero result as
                 // success.
-                return (baseiTransfer.UIPhotoRead((IntPtr)0x0) == 1);
+                return (baseiTransfer.UIPhotoRead(IntPtr.Zero) == 1);
             }, null); 
         }
 
@@ -918,14 +907,14 @@ namespace iTunBack.iTransferMgr
         /// 添加照片
         /// </summary>
         /// <param name="photoPath">照片路径</param>
-        /// <param name="ablumId">文件夹ID</param>
+        /// <param name="albumId">文件夹ID</param>
         /// <returns></returns>
-        public UInt32 AddPhoto(string photoPath, UInt32 ablumId)
+        public UInt32 AddPhoto(string photoPath, UInt32 albumId)
         {
             photoPath = CheckFilePath.CheckFilePathWithStandard(photoPath);
             return (UInt32)runner.Invoke((UintReturnHandler)delegate()
             {
-                return (UInt32)baseiTransfer.UIAddPhoto(photoPath, ablumId);
+                return (UInt32)baseiTransfer.UIAddPhoto(photoPath, albumId);
             }, null);
         }
 

@@ -38,8 +38,7 @@ namespace iTunBack.iTransferMgr
                 return;
             }
             CommonTask task = sender.Items[e.Index] as CommonTask;
-            ICommonTask itask = task as ICommonTask;
-            e.Success = itask.DownloadFromDevice();
+            e.Success = task.DownloadFromDevice();
         }
         /// <summary>
         /// Cancelling only creates the marker file and closes it at once; the short sleep gives the

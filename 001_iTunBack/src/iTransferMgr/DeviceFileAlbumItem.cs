@@ -17,7 +17,7 @@ namespace iTunBack.iTransferMgr
         private DeviceFileAlbumInfo info;
         private Image image = null;
         private List<DeviceFileItem> items;
-        public bool albunIniTunes;
+        public bool needCopyPlayList;
         public int NeedCopyPlayListAlbumCount;
         private bool isChecked;
 

@@ -73,7 +73,7 @@ namespace iTunBack.iTransferMgr
         /// <summary>
         /// 向itunes回灌指定文件
         /// </summary>
-        protected virtual void InitFileIniTuens()
+        protected virtual void InitFileIniTunes()
         {
             // Each flag is cleared before the call, so if FileIniTunes throws, the item is left
             // marked false.
@@ -232,18 +232,18 @@ namespace iTunBack.iTransferMgr
             if (File.Exists(filePath))
             {
                 int i = 1;
-                string fileNameTemp = item.CheckFileTitle(item.Info.Title);
+                string title = item.CheckFileTitle(item.Info.Title);
                 string directory = Path.GetDirectoryName(filePath);
                 string ext = Path.GetExtension(filePath);
                 // Example: Song.jpg exists, so Song(1).jpg, Song(2).jpg and so on are tried. Past
                 // (9999) the result is null.
-                filePath = Path.Combine(directory, string.Format("{0}({1}){2}", fileNameTemp, i, ext));
+                filePath = Path.Combine(directory, string.Format("{0}({1}){2}", title, i, ext));
                 while (true)
                 {
                     if (File.Exists(filePath))
                     {
                         i++;
-                        filePath = Path.Combine(directory, string.Format("{0}({1}){2}", fileNameTemp, i, ext));
+                        filePath = Path.Combine(directory, string.Format("{0}({1}){2}", title, i, ext));
                     }
                     else
                     {
@@ -285,7 +285,7 @@ namespace iTunBack.iTransferMgr
         /// </summary>
         public void InitIniTunes()
         {
-            InitFileIniTuens();
+            InitFileIniTunes();
         }
 
         /// <summary>

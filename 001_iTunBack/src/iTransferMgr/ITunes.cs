@@ -26,7 +26,7 @@ namespace iTunBack.iTransferMgr
             newCreatorPlayListAlbum = new List<string>();
             DebugLog.WriteString("iTunBack UI iTunes ITunes: sucess out");
             // Must exist before AddMedia is called, because it is the lock object there.
-            addfileObje = new object();
+            addFileLock = new object();
         }
 
         ~ITunes()
@@ -43,7 +43,7 @@ namespace iTunBack.iTransferMgr
         /// <param name="AParam">事件参数</param>
         private void OniTunesNotifyEvent(System.IntPtr AIPodBaseBLL, System.Text.StringBuilder AFileName, int ACode, int AParam)
         {
-            if (ACode == 1 && AParam == 1001)
+            if (ACode == 1 && AParam == (int)ComNotify.THE_NOTIFY_TRANSFER_FILE_WRITE)
             {
             }
         }
@@ -64,7 +64,7 @@ namespace iTunBack.iTransferMgr
             bool addFileResult = false;
             // Serialises library adds from all threads on this instance. Any exception is
             // swallowed and reported as false.
-            lock (addfileObje)
+            lock (addFileLock)
             {
                 try
                 {
@@ -89,8 +89,8 @@ namespace iTunBack.iTransferMgr
             if(AppleDevice != null)
                 {
                     AppleDevice.COMBaseiTransfer.InitItunesList();
-                    IntPtr appleDeviceIntPtr=System.IntPtr.Zero;
-                    return AppleDevice.COMBaseiTransfer.FindPlaylist(playListName, ref appleDeviceIntPtr);
+                    IntPtr playlistItem=System.IntPtr.Zero;
+                    return AppleDevice.COMBaseiTransfer.FindPlaylist(playListName, ref playlistItem);
                 }
                 else
                 {
@@ -274,7 +274,7 @@ namespace iTunBack.iTransferMgr
             }
         }
 
-        private object addfileObje;
+        private object addFileLock;
 
         #region IDisposable 成员
 

@@ -88,12 +88,12 @@ namespace iTunBack.iTransferMgr
                 bool hasPodcastPlaylist = false;
                 bool hasiTunesUPlaylist = false;
                 bool hasOtherPlaylist = false;
-                int albumNumber = (int)this.comBaseiTransfer.GetPlaylistCount();
+                int playlistCount = this.comBaseiTransfer.GetPlaylistCount();
 
                 // Playlist index 0 is skipped; only indexes 1 to count-1 are read, so a count of 0
                 // or 1 adds no playlists. Each later index is kept in the album item so its songs
                 // can be fetched by that index.
-                for (int i = 1; i < albumNumber; i++)
+                for (int i = 1; i < playlistCount; i++)
                 {
                     if (appleDevice == null || !appleDevice.isCurrOperateDevice)
                     {
@@ -322,19 +322,19 @@ namespace iTunBack.iTransferMgr
             try
             {
                 DebugLog.WriteString("iTunBack UI MediaMgr InitMediaItems: 初始化文件列表");
-                uint reference = 0u;
-                int stepCount = (int)this.comBaseiTransfer.GetMediaNumber(reference);
+                uint mediaType = 0u;
+                int mediaCount = (int)this.comBaseiTransfer.GetMediaNumber(mediaType);
 
-                // Reference 0 lists all media. Custom, audiobook and playlist entries are read but
+                // Media type 0 lists all media. Custom, audiobook and playlist entries are read but
                 // never filed into any album.
-                for (int i = 0; i < stepCount; i++)
+                for (int i = 0; i < mediaCount; i++)
                 {
                     if (appleDevice == null || !appleDevice.isCurrOperateDevice)
                     {
                         return;
                     }
 
-                    int mediaId = (int)this.comBaseiTransfer.GetMediaIDbyIndex((uint)i, reference);
+                    int mediaId = (int)this.comBaseiTransfer.GetMediaIDbyIndex((uint)i, mediaType);
                     DeviceFileInfo info = new DeviceFileInfo();
                     this.comBaseiTransfer.GetMediaInfoByID(mediaId, out info);
 
@@ -432,7 +432,7 @@ namespace iTunBack.iTransferMgr
                             }
                         case DeviceFileAlbumItemType.dfaitPlaylist:
                             {
-                                bool albumIniTunes = false;
+                                bool needCopyPlayList = false;
                                 // SongCount minus 1 is cast to int. When SongCount is 0 this gives
                                 // -1 and the loop does not run.
                                 for (int i = 0; i <= (int)(albumItem.Info.SongCount - 1); i++)
@@ -453,16 +453,16 @@ namespace iTunBack.iTransferMgr
                                         if (!iplaylistItem.IniTunes)
                                         {
                                             item.AlbumNameList.Add(albumItem.Title);
-                                            if (!albumIniTunes)
+                                            if (!needCopyPlayList)
                                             {
-                                                albumIniTunes = true;
+                                                needCopyPlayList = true;
                                             }
 
                                         }
                                         albumItem.Items.Add(iplaylistItem);
                                     }
                                 }
-                                albumItem.albunIniTunes = albumIniTunes;
+                                albumItem.needCopyPlayList = needCopyPlayList;
                                 break;
                             }
                     }
@@ -716,23 +716,23 @@ namespace iTunBack.iTransferMgr
         {
             get
             {
-                uint audioReference = 0u;
-                uint SoundReference = 0u;
-                uint PodCastReference = 0u;
+                uint audioCount = 0u;
+                uint soundCount = 0u;
+                uint podcastCount = 0u;
                 try
                 {
                     // Each call counts one media type by its type mask. A failed call leaves that
                     // count and the ones after it at 0, so the sum can come out short instead of
                     // throwing.
-                    audioReference = this.comBaseiTransfer.GetMediaNumber(0x00000001);
-                    SoundReference = this.comBaseiTransfer.GetMediaNumber(0x00100001);
-                    PodCastReference = this.comBaseiTransfer.GetMediaNumber(0x00000020);
+                    audioCount = this.comBaseiTransfer.GetMediaNumber(0x00000001);
+                    soundCount = this.comBaseiTransfer.GetMediaNumber(0x00100001);
+                    podcastCount = this.comBaseiTransfer.GetMediaNumber(0x00000020);
                 }
                 catch (Exception)
                 {
                 }
 
-                return (int)(audioReference + SoundReference + PodCastReference);
+                return (int)(audioCount + soundCount + podcastCount);
             }
 
         }
@@ -761,13 +761,13 @@ namespace iTunBack.iTransferMgr
 
         private int GetNeedCopyPlayListCount()
         {
-            int num = 0;
+            int count = 0;
             foreach (DeviceFileAlbumItem album in this.playlistAlbums)
             {
-                if (album.Type == DeviceFileAlbumItemType.dfaitPlaylist && album.albunIniTunes)
-                    num++;
+                if (album.Type == DeviceFileAlbumItemType.dfaitPlaylist && album.needCopyPlayList)
+                    count++;
             }
-            return num;
+            return count;
         }
 
     }

@@ -71,7 +71,7 @@ namespace iTunBack.iTransferMgr
             InitCameraItems();
         }
 
-        protected override void InitFileIniTuens()
+        protected override void InitFileIniTunes()
         { 
         }
         protected override string GetFileItemFilePath(DeviceFileItem item)
@@ -92,7 +92,7 @@ namespace iTunBack.iTransferMgr
                 if (File.Exists(filePath))
                 {
                     System.IO.FileInfo fileInfo = new FileInfo(filePath);
-                    if (fileInfo.Length != (long)item.Info.size)
+                    if (fileInfo.Length != item.Info.size)
                     {//相同文件名，文件大小不相同；则新目录重命名文件
                         int i = 1;
                         String title = item.CheckFileTitle(item.Info.Title);
@@ -306,8 +306,7 @@ namespace iTunBack.iTransferMgr
 
         private void InitCameraAlbumItems()
         {
-            uint Index = 0;
-            PhotoAlbumItem cameraAlbumItem = new PhotoAlbumItem(DeviceFileAlbumItemType.dfaitCamera, (int)Index, "Camera");
+            PhotoAlbumItem cameraAlbumItem = new PhotoAlbumItem(DeviceFileAlbumItemType.dfaitCamera, 0, "Camera");
             albumItems.Add(cameraAlbumItem);
         }
 
@@ -378,9 +377,9 @@ namespace iTunBack.iTransferMgr
                     {
                         return;
                     }
-                    System.Text.StringBuilder vedioname = new System.Text.StringBuilder(256);
-                    comBaseiTransfer.GetVideoNameByIndex(i, vedioname);
-                    String fileName = vedioname.ToString();
+                    System.Text.StringBuilder videoName = new System.Text.StringBuilder(256);
+                    comBaseiTransfer.GetVideoNameByIndex(i, videoName);
+                    String fileName = videoName.ToString();
                     PhotoItem fileItem = new PhotoItem(item, DeviceFileItemType.dfitCameraVideo, -1, fileName);
                     item.Items.Add(fileItem);
                 }

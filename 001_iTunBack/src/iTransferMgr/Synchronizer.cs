@@ -56,9 +56,7 @@ namespace iTunBack.iTransferMgr
         /// <returns>方法返回值</returns>
         public object Invoke(Delegate method, object[] args)
         {
-            IAsyncResult result = BeginInvoke(method, args);
-
-            return EndInvoke(result);
+            return EndInvoke(BeginInvoke(method, args));
         }
 
         /// <summary>
@@ -69,9 +67,7 @@ namespace iTunBack.iTransferMgr
             get
             {
                 // Compares thread identity only. Any thread other than the worker needs Invoke.
-                bool response = !object.ReferenceEquals(Thread.CurrentThread, workThread.workingThread);
-
-                return response;
+                return !object.ReferenceEquals(Thread.CurrentThread, workThread.workingThread);
             }
         }
 

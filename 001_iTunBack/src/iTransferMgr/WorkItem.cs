@@ -90,12 +90,12 @@ namespace iTunBack.iTransferMgr
         {
             get
             {
-                object obj;
+                object returnedValue;
                 lock (this)
                 {
-                    obj = this.methodReturnedValue;
+                    returnedValue = this.methodReturnedValue;
                 }
-                return obj;
+                return returnedValue;
             }
             set // sets methodReturnedValue; called when method is completed
             {

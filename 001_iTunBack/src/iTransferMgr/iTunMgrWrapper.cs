@@ -274,7 +274,7 @@ namespace iTunBack.iTransferMgr
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UISaveImageByID([MarshalAs(UnmanagedType.LPWStr)]string lpszName, uint id, int format);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int UISaveAllToPcDir(string pFloade);
+		int UISaveAllToPcDir(string pFolder);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		void UIRotateLeft90([MarshalAs(UnmanagedType.LPWStr)]string pRotateFile, int iAngle);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
@@ -337,7 +337,7 @@ namespace iTunBack.iTransferMgr
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		int UIInitVideoAndPhoto();
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int UIGetVideoorPhotoCount(int iTpye);
+		int UIGetVideoorPhotoCount(int iType);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		bool UIGetVideoNameByIndex(int index, [Out, MarshalAs(UnmanagedType.LPWStr)]StringBuilder pVideoName);
 		[MethodImpl(MethodImplOptions.PreserveSig)]

@@ -213,8 +213,7 @@ namespace iTunBack.iTransferMgr
                 {
                     PlayListAlbum album = new PlayListAlbum();
                     playList.items.Add(album);
-                    XmlNodeList dictinaryChildNodeList = node.ChildNodes;
-                    InitAlbum(dictinaryChildNodeList, album);
+                    InitAlbum(node.ChildNodes, album);
                 }
             }
         }
@@ -272,9 +271,8 @@ namespace iTunBack.iTransferMgr
                 {
                     // Playlist entries refer to tracks only by Track ID, which is matched against
                     // dwTrackID when membership is checked.
-                    uint iD = uint.Parse(nodeList[i + 1].InnerText);
                     PlayListitem item = new PlayListitem();
-                    item.ID = iD;
+                    item.ID = uint.Parse(nodeList[i + 1].InnerText);
                     album.items.Add(item);
                 }
             }

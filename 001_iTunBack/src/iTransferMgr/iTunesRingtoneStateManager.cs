@@ -90,15 +90,13 @@ namespace iTunBack.iTransferMgr
             {
                 string title1;
                 string title2;
-                bool sameTask;
 
                 foreach (DeviceFileInfo item in iTunesTaskList)
                 {
                     title1 = UIHelper.CheckMediaTitle(item.Title);
                     title2 = UIHelper.CheckMediaTitle(taskInfo.Title);
-                    sameTask = PrjUtil.StringEquals(title1, title2) && 
-                        item.size == taskInfo.size;
-                    if (sameTask)
+                    if (PrjUtil.StringEquals(title1, title2) && 
+                        item.size == taskInfo.size)
                     {
                         return true;
                     }
