@@ -55,7 +55,7 @@ namespace iTunBack.Tests
             File.Delete(IniPath);
         }
 
-        void OnShareComplate(ShareResult result, string msgOrUrl)
+        void OnShareComplete(ShareResult result, string msgOrUrl)
         {
             lock (results) results.Add(new KeyValuePair<ShareResult, string>(result, msgOrUrl));
             completed.Set();
@@ -75,7 +75,7 @@ namespace iTunBack.Tests
             FacebookShare share = new FacebookShare(new WebBrowser());
             Assert.True(share.HasLogined);
             Assert.True(SpinWait.SpinUntil(() => share.UserId == ShareServer.UserId && share.Account == ShareServer.UserName, 10000));
-            share.ShareComplate += OnShareComplate;
+            share.ShareComplete += OnShareComplete;
             share.Share(new[] { "Songs & videos + more 100%25 back", "http://www.vendor.example/mobile/ipod-to-itunes/", "true" });
 
             KeyValuePair<ShareResult, string> result = WaitForResult();
@@ -95,7 +95,7 @@ namespace iTunBack.Tests
             FacebookShare share = new FacebookShare(new WebBrowser());
             Thread test = Thread.CurrentThread;
             List<ShareResult> raised = new List<ShareResult>();
-            share.ShareComplate += delegate(ShareResult result, string msg) { if (Thread.CurrentThread == test) raised.Add(result); };
+            share.ShareComplete += delegate(ShareResult result, string msg) { if (Thread.CurrentThread == test) raised.Add(result); };
             share.ShareLink("hello", "http://www.vendor.example/");
             Assert.Equal(ShareResult.srNetError, Assert.Single(raised));
             Assert.Empty(server.Posts);
@@ -108,7 +108,7 @@ namespace iTunBack.Tests
             SysSettings.TwitterTokenSecret = "tw-secret";
             TwitterShare share = new TwitterShare(new WebBrowser());
             Assert.True(SpinWait.SpinUntil(() => share.Account == ShareServer.ScreenName, 10000));
-            share.ShareComplate += OnShareComplate;
+            share.ShareComplete += OnShareComplete;
             share.Share(new[] { "Songs & videos + more 100% back http://www.vendor.example/" });
 
             KeyValuePair<ShareResult, string> result = WaitForResult();
@@ -125,7 +125,7 @@ namespace iTunBack.Tests
             SysSettings.TwitterToken = "stale-token";
             SysSettings.TwitterTokenSecret = "tw-secret";
             TwitterShare share = new TwitterShare(new WebBrowser());
-            share.ShareComplate += OnShareComplate;
+            share.ShareComplete += OnShareComplete;
             share.Share(new[] { "hello" });
             Assert.Equal(ShareResult.srNetError, WaitForResult().Key);
             Assert.Empty(server.Posts);
@@ -137,8 +137,8 @@ namespace iTunBack.Tests
             TwitterShare share = new TwitterShare(new WebBrowser());   // no page loads here, so it holds no code
             bool answered = false;
             share.AuthorizationSuccess += delegate { answered = true; };
-            share.AuthorizetionFail += delegate { answered = true; };
-            typeof(TwitterShare).GetMethod("innerExplor_Navigated", BindingFlags.NonPublic | BindingFlags.Instance)
+            share.AuthorizationFail += delegate { answered = true; };
+            typeof(TwitterShare).GetMethod("innerExplorer_Navigated", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(share, new object[] { null, new WebBrowserNavigatedEventArgs(new Uri("https://api.twitter.com/oauth/authorize")) });
             Assert.False(answered);
         }

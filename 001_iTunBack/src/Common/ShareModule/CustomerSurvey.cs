@@ -24,7 +24,7 @@ namespace iTunBack.Common.ShareModule
         /// <summary>
         /// Both URLs are matched exactly, by ordinal-free CompareTo on the full string.
         /// </summary>
-        const string surveryURL = "http://support.vendor.example/cbs/index.php?module=content&submod=survey&method=show_survey&id=262";
+        const string surveyURL = "http://support.vendor.example/cbs/index.php?module=content&submod=survey&method=show_survey&id=262";
         const string jumpURL = "http://support.vendor.example/cbs/index.php?module=content&submod=survey&method=show_survey&id=262&revision=&iframe=1&jump_iframe=1";
         private GButton BtnClose;
         private WebBrowser webBrowser;
@@ -81,7 +81,7 @@ namespace iTunBack.Common.ShareModule
             this.webBrowser.Size = new System.Drawing.Size(580, 96);
             this.webBrowser.TabIndex = 0;
             this.webBrowser.Visible = false;
-            this.webBrowser.Navigating += new System.Windows.Forms.WebBrowserNavigatingEventHandler(this.webBroswer_Navigating);
+            this.webBrowser.Navigating += new System.Windows.Forms.WebBrowserNavigatingEventHandler(this.webBrowser_Navigating);
             this.webBrowser.DocumentCompleted += new System.Windows.Forms.WebBrowserDocumentCompletedEventHandler(this.webBrowser_DocumentCompleted);
             // 
             // imgLoading
@@ -184,12 +184,12 @@ namespace iTunBack.Common.ShareModule
             }
         }
 
-        private void webBroswer_Navigating(object sender, WebBrowserNavigatingEventArgs e)
+        private void webBrowser_Navigating(object sender, WebBrowserNavigatingEventArgs e)
         {
             // Each Navigating adds one and each DocumentCompleted subtracts one. A completion that
             // leaves a nonzero count is shown as no network.
             openCount++;
-            if ( e.Url.ToString().CompareTo(CustomerSurvey.surveryURL) != 0 && e.Url.ToString().CompareTo(CustomerSurvey.jumpURL) != 0 && surveyNetOpened)
+            if ( e.Url.ToString().CompareTo(CustomerSurvey.surveyURL) != 0 && e.Url.ToString().CompareTo(CustomerSurvey.jumpURL) != 0 && surveyNetOpened)
             {
                 // Further navigation is blocked so the page stays put while the close timer runs.
                 webBrowser.AllowNavigation = false;
@@ -206,7 +206,7 @@ namespace iTunBack.Common.ShareModule
 
         private void CustomerSurvey_Load(object sender, EventArgs e)
         {
-            webBrowser.Navigate(CustomerSurvey.surveryURL);
+            webBrowser.Navigate(CustomerSurvey.surveyURL);
         }
 
         public event CustomerSurveyCompeleteEvent ShareCompleteRefreshUIEvent
@@ -246,7 +246,7 @@ namespace iTunBack.Common.ShareModule
             }
             else//有网
             {
-                // This flag gates the submission check in webBroswer_Navigating, so navigations
+                // This flag gates the submission check in webBrowser_Navigating, so navigations
                 // during the first load are not counted.
                 surveyNetOpened = true;
                

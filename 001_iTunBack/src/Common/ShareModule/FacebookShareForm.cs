@@ -70,8 +70,7 @@ namespace iTunBack.Common.ShareModule
             using (FacebookShareForm form = new FacebookShareForm())
             {
                 form.Owner = Form.ActiveForm;
-                DialogResult result = form.ShowDialog();
-                return (result == DialogResult.OK);
+                return (form.ShowDialog() == DialogResult.OK);
             }
         }
 
@@ -111,7 +110,7 @@ namespace iTunBack.Common.ShareModule
             this.ShowSharePage();
         }
 
-        private void faceBookShare_AuthorizetionFail(object sender, EventArgs e)
+        private void faceBookShare_AuthorizationFail(object sender, EventArgs e)
         {
             this.ShowAuthorizationError();
         }
@@ -157,9 +156,9 @@ namespace iTunBack.Common.ShareModule
             // control exists and the handlers are attached before any authorization starts.
             this.Share = new FacebookShare(this.Browser);
             this.Share.AuthorizationSuccess += new EventHandler(this.faceBookShare_AuthorizationSuccess);
-            this.Share.AuthorizetionFail += new EventHandler(this.faceBookShare_AuthorizetionFail);
-            this.Share.ShareComplate += new ShareCompleteEvent(this.Share_ShareComplate);
-            this.Share.GotAcount += new EventHandler(this.Share_GotAcount);
+            this.Share.AuthorizationFail += new EventHandler(this.faceBookShare_AuthorizationFail);
+            this.Share.ShareComplete += new ShareCompleteEvent(this.Share_ShareComplete);
+            this.Share.GotAccount += new EventHandler(this.Share_GotAccount);
             this.Share.GotUserHeadPic += new EventHandler(this.Share_GotUserHeadPic);
             this.Share.Canceled += new EventHandler(this.Share_Canceled);
             // Without a stored sign-in, the loading page is shown first and the authorization flow
@@ -220,13 +219,13 @@ namespace iTunBack.Common.ShareModule
         }
 
         /// <summary>
-        /// Same thread marshalling as Share_ShareComplate.
+        /// Same thread marshalling as Share_ShareComplete.
         /// </summary>
-        private void Share_GotAcount(object sender, EventArgs e)
+        private void Share_GotAccount(object sender, EventArgs e)
         {
             if (base.InvokeRequired && !base.IsDisposed)
             {
-                base.Invoke(new EventHandler(this.Share_GotAcount), new object[] { sender, e });
+                base.Invoke(new EventHandler(this.Share_GotAccount), new object[] { sender, e });
             }
             else
             {
@@ -243,11 +242,11 @@ namespace iTunBack.Common.ShareModule
         /// with the same result and text, and returns. After disposal it falls through and touches
         /// the controls directly.
         /// </summary>
-        private void Share_ShareComplate(ShareResult Result, string msgOrUrl)
+        private void Share_ShareComplete(ShareResult Result, string msgOrUrl)
         {
             if (base.InvokeRequired && !base.IsDisposed)
             {
-                base.Invoke(new ShareCompleteEvent(this.Share_ShareComplate), new object[] { Result, msgOrUrl });
+                base.Invoke(new ShareCompleteEvent(this.Share_ShareComplete), new object[] { Result, msgOrUrl });
             }
             else
             {
@@ -278,7 +277,7 @@ namespace iTunBack.Common.ShareModule
                         // URL as its data, so llbLink_Click can open it; an empty URL leaves the
                         // click doing nothing.
                         this.llbLink.Links.Add(0, this.llbLink.Text.Length, msgOrUrl);
-                        this.ShowShareSucessPage();
+                        this.ShowShareSuccessPage();
                         break;
                     }
                     // A user cancel changes no page, but the refresh event below still fires with
@@ -351,7 +350,7 @@ namespace iTunBack.Common.ShareModule
             this.lblAccount.Visible = this.lblSignOut.Visible = (((this.pc.ActivePage != this.WebPage) && (this.pc.ActivePage != this.LoadingPage)) && !(this.pc.ActivePage == this.NetErrorPage));
         }
 
-        private void ShowShareSucessPage()
+        private void ShowShareSuccessPage()
         {
             this.pc.ActivePage = this.ShareSucessPage;
         }

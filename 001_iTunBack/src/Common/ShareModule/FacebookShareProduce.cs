@@ -214,18 +214,18 @@ namespace iTunBack.Common.ShareModule
             // Characters left are 420 minus the typed text minus the length of the localized
             // product info, which the post carries along. For example, 50 characters of info and
             // 100 typed give 270.
-            int num = 420 - edit.TextLength - GetMusicInfoLength();
-            lbRemainChars.Text = num.ToString();
+            int remainingChars = 420 - edit.TextLength - GetProduceInfoLength();
+            lbRemainChars.Text = remainingChars.ToString();
             // Share is enabled only while the count is between 0 and 419, so it turns off once the
             // limit is overrun.
-            btnShare.Enabled = (num < 420) && (num >= 0);
+            btnShare.Enabled = (remainingChars < 420) && (remainingChars >= 0);
         }
 
         /// <summary>
         /// 获取工具信息的长度
         /// </summary>
         /// <returns></returns>
-        private int GetMusicInfoLength()
+        private int GetProduceInfoLength()
         {
             // The length of the product info text loaded in OnLoad.
             return ProduceInfo.Length;

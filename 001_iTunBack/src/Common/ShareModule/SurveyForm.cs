@@ -40,11 +40,11 @@ namespace iTunBack.Common.ShareModule
         {
             // The button caption doubles as the form's state. After a successful post it reads the
             // localized "Close", and the next click only closes the dialog with OK. The check
-            // compares against the same localized text that line 108 sets.
+            // compares against the same localized text that the success branch sets.
             if (btnSubmit.Text != ML.GetText("INF_SurveryForm_Close", "Close"))
             {
                 // Every warning is hidden first, so only this pass's results can block submission
-                // at line 102.
+                // below.
                 lbNote1.Visible = false;
                 lbNote2.Visible = false;
                 lbnote3.Visible = false;
@@ -56,7 +56,7 @@ namespace iTunBack.Common.ShareModule
 
                 // True means nothing in the panel is checked. The checkboxes are multi-select, so
                 // one tick is enough, and that includes "Other".
-                if (CheckPanelHasSelectOneChoose(pnl1))
+                if (NoCheckBoxChecked(pnl1))
                 {
                     lbRequired1.Visible = true;
                 }
@@ -70,12 +70,12 @@ namespace iTunBack.Common.ShareModule
                     edtFrist.Select();
                 }
 
-                if (CheckPanelHasSelectOneChoose(pnl2))
+                if (NoCheckBoxChecked(pnl2))
                 {
                     lbRequired2.Visible = true;
                 }
 
-                if (CheckPanelHasSelectOneChoose(pnl3))
+                if (NoCheckBoxChecked(pnl3))
                 {
                     lbRequired3.Visible = true;
                 }
@@ -88,7 +88,7 @@ namespace iTunBack.Common.ShareModule
 
                 // Question 5 uses radio buttons, so it needs the radio variant of the panel check.
                 // Question 4 is never validated and may be sent with no answer.
-                if (CheckPanelHasSelectOneChoose1(pnl5))
+                if (NoRadioButtonChecked(pnl5))
                 {
                     lbRequired4.Visible = true;
                 }
@@ -119,7 +119,7 @@ namespace iTunBack.Common.ShareModule
                 }
                 // The result label and image are filled in by PostSurvey on every outcome, but
                 // pnlResult is shown only on success.
-                if (PostSurvery())
+                if (SubmitSurvey())
                 {
                     btnSubmit.Text = ML.GetText("INF_SurveryForm_Close", "Close");
                     this.pnlInput.Hide();
@@ -151,93 +151,93 @@ namespace iTunBack.Common.ShareModule
         /// Returns true when no direct child GCheckBox is checked, which is the "missing answer"
         /// case. Controls nested deeper are not inspected. An empty panel returns true.
         /// </summary>
-        private bool CheckPanelHasSelectOneChoose(GPanel ContainControl)
+        private bool NoCheckBoxChecked(GPanel ContainControl)
         {
-            bool bHasSelect = true;
+            bool bNoneChecked = true;
             foreach (GControl ctrl in ContainControl.Controls)
             {
                 if (ctrl is GCheckBox)
                 {
                     if ((ctrl as GCheckBox).Checked)
                     {
-                        bHasSelect = false;
+                        bNoneChecked = false;
                         break;
                     }
 
                 }
             }
-            return bHasSelect;
+            return bNoneChecked;
         }
         /// <summary>
         /// Same rule as above, but it counts GRadioButton children only.
         /// </summary>
-        private bool CheckPanelHasSelectOneChoose1(GPanel ContainControl)
+        private bool NoRadioButtonChecked(GPanel ContainControl)
         {
-            bool bHasSelect = true;
+            bool bNoneChecked = true;
             foreach (GControl ctrl in ContainControl.Controls)
             {
                 if (ctrl is GRadioButton)
                 {
                     if ((ctrl as GRadioButton).Checked)
                     {
-                        bHasSelect = false;
+                        bNoneChecked = false;
                         break;
                     }
                 }
             }
-            return bHasSelect;
+            return bNoneChecked;
         }
         /// <summary>
         /// Builds a form-encoded body. Multi-select answers repeat the same key with "[]", for
         /// example "Q2069[]=N1&amp;Q2069[]=N9&amp;Q2069O9=abc&amp;". N-numbers follow the control
         /// suffix, not the on-screen order.
         /// </summary>
-        private bool PostSurvery()
+        private bool SubmitSurvey()
         {
             StringBuilder sb = new StringBuilder();
-            string fristTitle = "Q2069";  //第一个题目
+            string firstTitle = "Q2069";  //第一个题目
             if (this.chbFrist1.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N1"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N1"));
             }
             if (this.chbFrist2.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N2"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N2"));
             }
             if (this.chbFrist3.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N3"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N3"));
             }
             if (this.chbFrist4.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N4"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N4"));
             }
             if (this.chbFrist5.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N5"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N5"));
 
             }
             if (this.chbFrist6.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N6"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N6"));
 
             }
             if (this.chbFrist7.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N7"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N7"));
 
             }
             if (this.chbFrist8.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N8"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N8"));
 
             }
             if (this.chbFrist9.Checked)
             {
-                sb.Append(string.Format(fristTitle + @"[]={0}&", "N9"));
+                sb.Append(string.Format(firstTitle + @"[]={0}&", "N9"));
                 // Free text is URL-encoded so that '&' or '=' typed by the user cannot split or
                 // add fields.
-                sb.Append(string.Format(fristTitle + @"O9={0}&", HttpUtility.UrlEncode(this.edtFrist.Text.Trim())));
+                sb.Append(string.Format(firstTitle + @"O9={0}&", HttpUtility.UrlEncode(this.edtFrist.Text.Trim())));
             }
 
             string secondTitle = "Q2070";  //第二个题目
@@ -268,32 +268,32 @@ namespace iTunBack.Common.ShareModule
 
             }
 
-            string thridTitle = "Q2071"; //第三个题目
+            string thirdTitle = "Q2071"; //第三个题目
             if (this.chbThree1.Checked)
             {
-                sb.Append(string.Format(thridTitle + @"[]={0}&", "N1"));
+                sb.Append(string.Format(thirdTitle + @"[]={0}&", "N1"));
             }
             if (this.chbThree2.Checked)
             {
-                sb.Append(string.Format(thridTitle + @"[]={0}&", "N2"));
+                sb.Append(string.Format(thirdTitle + @"[]={0}&", "N2"));
             }
             if (this.chbThree3.Checked)
             {
-                sb.Append(string.Format(thridTitle + @"[]={0}&", "N3"));
+                sb.Append(string.Format(thirdTitle + @"[]={0}&", "N3"));
             }
             if (this.chbThree4.Checked)
             {
-                sb.Append(string.Format(thridTitle + @"[]={0}&", "N4"));
+                sb.Append(string.Format(thirdTitle + @"[]={0}&", "N4"));
             }
             if (this.chbThree5.Checked)
             {
-                sb.Append(string.Format(thridTitle + @"[]={0}&", "N5"));
+                sb.Append(string.Format(thirdTitle + @"[]={0}&", "N5"));
 
             }
             if (this.chbThree6.Checked)
             {
-                sb.Append(string.Format(thridTitle + @"[]={0}&", "N6"));
-                sb.Append(string.Format(thridTitle + @"O6={0}&", HttpUtility.UrlEncode(this.edtThirthed.Text.Trim())));
+                sb.Append(string.Format(thirdTitle + @"[]={0}&", "N6"));
+                sb.Append(string.Format(thirdTitle + @"O6={0}&", HttpUtility.UrlEncode(this.edtThirthed.Text.Trim())));
 
             }
 

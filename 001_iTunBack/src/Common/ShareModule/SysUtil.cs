@@ -51,11 +51,11 @@ namespace iTunBack.Common.ShareModule
 
         public static string ReadSystemEncryptStr2(string sectionName, string identName)
         {
-            string s = GetAppCodeKey();
-            if (s != null)
+            string codeKey = GetAppCodeKey();
+            if (codeKey != null)
             {
-                string sIdentName = EncryStr(identName, s);
-                return DecryStr(iniConfig.ReadString(sectionName, sIdentName, ""), s);
+                string sIdentName = EncryStr(identName, codeKey);
+                return DecryStr(iniConfig.ReadString(sectionName, sIdentName, ""), codeKey);
             }
             return string.Empty;
         }
@@ -95,10 +95,10 @@ namespace iTunBack.Common.ShareModule
             new char[]	{'0', '1', '2', '3', '4', '5', '6', '7',
 						'8', '9', 'A', 'B', 'C', 'D', 'E', 'F' };
 
-        private static string ByteToHex(byte[] buf, int p0, int p1, object separator)
+        private static string ByteToHex(byte[] buf, int first, int last, object separator)
         {
             StringBuilder sb = new StringBuilder();
-            for (int i = p0; i <= p1; i++)
+            for (int i = first; i <= last; i++)
             {
                 if (i > 0 && separator != null)
                     sb.Append(separator);
@@ -323,7 +323,6 @@ namespace iTunBack.Common.ShareModule
 		/// <param name="openInNewWindow">是否新开一个浏览器窗口</param>
 		public static Boolean OpenUrl(String url, Boolean openInNewWindow)
 		{
-			Boolean result = true;
 			try
 			{
 				//从注册表中读出默认浏览器的可执行文件路径  
@@ -358,7 +357,7 @@ namespace iTunBack.Common.ShareModule
 					return false;
 				}
 			}
-			return result;
+			return true;
 		}
 
     }

@@ -67,9 +67,9 @@ namespace iTunBack.Common.ShareModule
             base.OnLoad(e);
             this.Share = new TwitterShare(this.Browser);
             this.Share.AuthorizationSuccess += new EventHandler(this.Share_AuthorizationSuccess);
-            this.Share.AuthorizetionFail += new EventHandler(this.Share_AuthorizetionFail);
-            this.Share.ShareComplate += new ShareCompleteEvent(this.Share_ShareComplate);
-            this.Share.GotAcount += new EventHandler(this.Share_GotAcount);
+            this.Share.AuthorizationFail += new EventHandler(this.Share_AuthorizationFail);
+            this.Share.ShareComplete += new ShareCompleteEvent(this.Share_ShareComplete);
+            this.Share.GotAccount += new EventHandler(this.Share_GotAccount);
             this.Share.Canceled += new EventHandler(this.Share_NetError);
             this.Share.OnNetError = new EventHandler(this.Share_NetError);
             if (!this.Share.HasLogined)
@@ -144,7 +144,7 @@ namespace iTunBack.Common.ShareModule
             this.ShowPage(this.ShareProucePage, null);
         }
 
-        private void Share_AuthorizetionFail(object sender, EventArgs e)
+        private void Share_AuthorizationFail(object sender, EventArgs e)
         {
             this.ShowPage(this.WebPage, null);
         }
@@ -164,11 +164,11 @@ namespace iTunBack.Common.ShareModule
             }
         }
 
-        private void Share_GotAcount(object sender, EventArgs e)
+        private void Share_GotAccount(object sender, EventArgs e)
         {
             if (base.InvokeRequired && !base.IsDisposed)
             {
-                base.Invoke(new EventHandler(this.Share_GotAcount), new object[] { sender, e });
+                base.Invoke(new EventHandler(this.Share_GotAccount), new object[] { sender, e });
             }
             else
             {
@@ -179,11 +179,11 @@ namespace iTunBack.Common.ShareModule
         /// <summary>
         /// Runs on the form's thread: switches to the result page, then tells the subscribers.
         /// </summary>
-        private void Share_ShareComplate(ShareResult Result, string msgOrUrl)
+        private void Share_ShareComplete(ShareResult Result, string msgOrUrl)
         {
             if (base.InvokeRequired && !base.IsDisposed)
             {
-                base.Invoke(new ShareCompleteEvent(this.Share_ShareComplate), new object[] { Result, msgOrUrl });
+                base.Invoke(new ShareCompleteEvent(this.Share_ShareComplete), new object[] { Result, msgOrUrl });
                 return;
             }
             this.btnRetry.Enabled = Result != ShareResult.srGetAccountErr;

@@ -57,7 +57,7 @@ namespace TORDEREX.BLL
             }
             else
             {
-                GetAcount();
+                GetAccount();
                 GetUserHeadPic();
                 // The album id saved in settings is reused, so the albums request runs only when
                 // no id is stored.
@@ -153,13 +153,13 @@ namespace TORDEREX.BLL
             private set { userId = value; }
         }
 
-        protected override void DoShare(object obj)
+        protected override void DoShare(object shareParams)
         {
             // Expected parameters: [0] the message, [1] an image path or the link, and optionally
             // [2] "true" to share a web page link.
-            var @params = (string[])obj;
+            var @params = (string[])shareParams;
 
-            if (obj == null)
+            if (shareParams == null)
             {
                 CommonTools.ShowError("Invalid Params!");
                 return;
@@ -238,14 +238,13 @@ namespace TORDEREX.BLL
 
         private void ShareMessage(string sMessage)
         {
-            string url = sMessageUrl;
             string body = string.Format("message={0}&access_token={1}", HttpUtility.UrlEncode(sMessage.Replace("\r", " ").Replace("\n", " ")), accessToken);
             byte[] postData = Encoding.UTF8.GetBytes(body);
             string rTxt = string.Empty;
 
             try
             {
-                var request = (HttpWebRequest)WebRequest.Create(url);
+                var request = (HttpWebRequest)WebRequest.Create(sMessageUrl);
                 request.Method = "POST";
                 using (Stream s = request.GetRequestStream())
                 {
@@ -275,10 +274,10 @@ namespace TORDEREX.BLL
                                 int oEnd = rTxt.IndexOf("\"", oStart);
                                 string oID = rTxt.Substring(oStart, oEnd - oStart);
                                 string rslt = string.Format("http://www.facebook.com/permalink.php?story_fbid={1}&id={0}", pID, oID);
-                                OnShareComplate(ShareResult.srSuccess, rslt);
+                                OnShareComplete(ShareResult.srSuccess, rslt);
                                 return;
                             }
-                            OnShareComplate(ShareResult.srFail, ML.GetText("INF_FacebookShareFail", "Share Fail"));
+                            OnShareComplete(ShareResult.srFail, ML.GetText("INF_FacebookShareFail", "Share Fail"));
                             return;
                         }
                     }
@@ -289,20 +288,19 @@ namespace TORDEREX.BLL
                 DebugLog.WriteString("Exception------------");
                 DebugLog.WriteException(e);
                 
-                OnShareComplate(ShareResult.srNetError, e.Message);
+                OnShareComplete(ShareResult.srNetError, e.Message);
             }
         }
 
         public void ShareLink(string sMessage, string sLink)
         {
-            string url = sLinkUrl;
             string body = string.Format("message={0}&link={1}&access_token={2}", HttpUtility.UrlEncode(sMessage.Replace("\r", " ").Replace("\n", " ")), sLink, accessToken);
             byte[] postData = Encoding.UTF8.GetBytes(body);
             string rTxt = string.Empty;
 
             try
             {
-                var request = (HttpWebRequest)WebRequest.Create(url);
+                var request = (HttpWebRequest)WebRequest.Create(sLinkUrl);
                 request.Method = "POST";
 
                 using (Stream s = request.GetRequestStream())
@@ -323,19 +321,19 @@ namespace TORDEREX.BLL
                             if (index != -1)
                             {
                                 // A link id has no owner part, so the value runs to the closing
-                                // quote and the owner id comes from UserId, which DoGetAcount
+                                // quote and the owner id comes from UserId, which DoGetAccount
                                 // fills in.
                                 int pStart = rTxt.IndexOf("\"", index + 4);
                                 int pEnd = rTxt.IndexOf("\"", pStart + 1);
                                 string pID = rTxt.Substring(pStart + 1, pEnd - pStart - 1);
-                                // UserId is empty until DoGetAcount has succeeded, and then the
+                                // UserId is empty until DoGetAccount has succeeded, and then the
                                 // permalink carries an empty id.
                                 string rslt = string.Format("http://www.facebook.com/permalink.php?story_fbid={0}&id={1}", pID, UserId);
-                                OnShareComplate(ShareResult.srSuccess, rslt);
+                                OnShareComplete(ShareResult.srSuccess, rslt);
 
                                 return;
                             }
-                            OnShareComplate(ShareResult.srFail, ML.GetText("FacebookShareFail", "Share Fail"));
+                            OnShareComplete(ShareResult.srFail, ML.GetText("FacebookShareFail", "Share Fail"));
 
                             return;
                         }
@@ -345,7 +343,7 @@ namespace TORDEREX.BLL
             catch (Exception e)
             {
                 DebugLog.WriteException(e);
-                OnShareComplate(ShareResult.srNetError, e.Message);
+                OnShareComplete(ShareResult.srNetError, e.Message);
             }
         }
 
@@ -387,7 +385,7 @@ namespace TORDEREX.BLL
 
                     //Save access token for reuse next time.
                     SysSettings.FacebookAccessToken = accessToken;
-                    GetAcount();
+                    GetAccount();
                     GetUserHeadPic();
                     // A new token may belong to a different user, so the cached album id is
                     // cleared both in memory and in settings before it is looked up again.
@@ -395,17 +393,17 @@ namespace TORDEREX.BLL
                     GetWallPhotoAlbumId();
                     // Account, picture and album lookups run on their own threads, so success is
                     // raised before they finish and their results arrive later.
-                    OnAuthorizetionSuccess(EventArgs.Empty);
+                    OnAuthorizationSuccess(EventArgs.Empty);
                 }
                 else
                 {
                     innerExplorer.ScrollBarsEnabled = true;
-                    OnAuthorizetionFail(EventArgs.Empty);
+                    OnAuthorizationFail(EventArgs.Empty);
                 }
             }
         }
 
-        private void HttpUploadFile(string url, string file, string paramName, string contentType, Dictionary<string, string> nvc)
+        private void HttpUploadFile(string url, string file, string paramName, string contentType, Dictionary<string, string> formFields)
         {
             string respStr = string.Empty;
 
@@ -425,15 +423,15 @@ namespace TORDEREX.BLL
                 wr.Credentials = CredentialCache.DefaultCredentials;
                 using (Stream rs = wr.GetRequestStream())
                 {
-                    const string nvcPattern = "Content-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}";
+                    const string fieldPattern = "Content-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}";
 
                     // Every text field gets its own part before the file part. Dictionary order
                     // decides the field order, and the server accepts them in any order.
-                    foreach (string name in nvc.Keys)
+                    foreach (string name in formFields.Keys)
                     {
                         rs.Write(boundarybytes, 0, boundarybytes.Length);
 
-                        string formitem = string.Format(nvcPattern, name, nvc[name]);
+                        string formitem = string.Format(fieldPattern, name, formFields[name]);
                         byte[] formitembytes = Encoding.UTF8.GetBytes(formitem);
                         rs.Write(formitembytes, 0, formitembytes.Length);
                     }
@@ -470,11 +468,11 @@ namespace TORDEREX.BLL
 
                 using (WebResponse wresp = wr.GetResponse())
                 {
-                    using (Stream stream2 = wresp.GetResponseStream())
+                    using (Stream responseStream = wresp.GetResponseStream())
                     {
-                        using (var sr2 = new StreamReader(stream2))
+                        using (var reader = new StreamReader(responseStream))
                         {
-                            respStr = sr2.ReadToEnd();
+                            respStr = reader.ReadToEnd();
 
                             // As in the other share calls, the first "id" in the response text is
                             // taken as the photo id, and the photo page link is built from it.
@@ -486,11 +484,11 @@ namespace TORDEREX.BLL
                                 int pEnd = respStr.IndexOf("\"", pStart + 1);
                                 string pID = respStr.Substring(pStart + 1, pEnd - pStart - 1);
                                 string rslt = string.Format("http://www.facebook.com/photo.php?fbid={0}", pID);
-                                OnShareComplate(ShareResult.srSuccess, rslt);
+                                OnShareComplete(ShareResult.srSuccess, rslt);
                             }
                             else
                             {
-                                OnShareComplate(ShareResult.srFail, ML.GetText("INF_FacebookShareFail", "Share Fail"));
+                                OnShareComplete(ShareResult.srFail, ML.GetText("INF_FacebookShareFail", "Share Fail"));
                             }
                         }
                     }
@@ -499,7 +497,7 @@ namespace TORDEREX.BLL
             catch (Exception e)
             {
                 DebugLog.WriteException(e);
-                OnShareComplate(ShareResult.srNetError, e.Message);
+                OnShareComplete(ShareResult.srNetError, e.Message);
             }
         }
 
@@ -562,8 +560,8 @@ namespace TORDEREX.BLL
                 return;
             }
 
-            string strPostData = "access_token=" + accessToken;
-            string url = new LinkMgr().FacebookGraphUrl + "/me/picture?" + strPostData;
+            string query = "access_token=" + accessToken;
+            string url = new LinkMgr().FacebookGraphUrl + "/me/picture?" + query;
 
             try
             {
@@ -575,11 +573,11 @@ namespace TORDEREX.BLL
                     // picture unchanged and raises no event.
                     if (httpresponse.ContentType == "image/jpeg")
                     {
-                        using (Stream Stream = httpresponse.GetResponseStream())
+                        using (Stream responseStream = httpresponse.GetResponseStream())
                         {
                             // A copy is kept, since an image read from a stream needs the stream
                             // while it lives and this one is closed below.
-                            using (Image picture = Image.FromStream(Stream))
+                            using (Image picture = Image.FromStream(responseStream))
                                 imgUserHead = new Bitmap(picture);
                             // GotUserHeadPic is raised on the worker thread, so UI handlers have
                             // to marshal back to the form's thread.
@@ -625,22 +623,22 @@ namespace TORDEREX.BLL
                             return;
                         }
 
-                        JSONObject o = JSONConvert.DeserializeObject(rTxt);
-                        if (o == null)
+                        JSONObject reply = JSONConvert.DeserializeObject(rTxt);
+                        if (reply == null)
                         {
                             return;
                         }
 
-                        var data = o["data"] as JSONArray;
+                        var data = reply["data"] as JSONArray;
                         
                         for (int i = 0; i < data.Count; i++)
                         {
-                            JSONObject d = data[i] as JSONObject;
+                            JSONObject album = data[i] as JSONObject;
                             // The album is matched by its exact name "Wall Photos" after trimming,
                             // and the first match wins.
-                            if (!string.IsNullOrEmpty(d["name"].ToString()) && (d["name"].ToString().Trim() == "Wall Photos"))
+                            if (!string.IsNullOrEmpty(album["name"].ToString()) && (album["name"].ToString().Trim() == "Wall Photos"))
                             {
-                                wallPhotoAlbumId = d["id"].ToString();
+                                wallPhotoAlbumId = album["id"].ToString();
                                 SysSettings.FacebookWallPhotosAlbumId = wallPhotoAlbumId;
                                 break;
                             }
@@ -662,7 +660,7 @@ namespace TORDEREX.BLL
             }
         }
 
-        protected override void DoGetAcount()
+        protected override void DoGetAccount()
         {
             if (string.IsNullOrEmpty(accessToken))
             {
@@ -729,15 +727,15 @@ namespace TORDEREX.BLL
                 Account = string.Empty;
             }
 
-            // An empty account is reported through OnShareComplate as srGetAccountErr; the base
+            // An empty account is reported through OnShareComplete as srGetAccountErr; the base
             // method runs only when a name was found.
             if (string.IsNullOrEmpty(Account))
             {
-                OnShareComplate(ShareResult.srGetAccountErr, string.Empty);
+                OnShareComplete(ShareResult.srGetAccountErr, string.Empty);
             }
             else
             {
-                base.DoGetAcount();
+                base.DoGetAccount();
             }
         }
 
@@ -749,7 +747,7 @@ namespace TORDEREX.BLL
             base.DoSignOut();
             try
             {
-                WinApi.InternetSetOption(IntPtr.Zero, 42, IntPtr.Zero, 0); //Clear cookies
+                WinApi.InternetSetOption(IntPtr.Zero, WinApi.INTERNET_OPTION_END_BROWSER_SESSION, IntPtr.Zero, 0); //Clear cookies
                 accessToken = string.Empty;
                 Account = string.Empty;
                 Dispose(true);

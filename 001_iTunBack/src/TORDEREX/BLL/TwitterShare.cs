@@ -18,8 +18,8 @@ namespace TORDEREX.BLL
             : base()
         {
             innerExplorer = Browser;
-            innerExplorer.Navigated += new WebBrowserNavigatedEventHandler(innerExplor_Navigated);
-            innerExplorer.DocumentCompleted+=new WebBrowserDocumentCompletedEventHandler(innerExplor_DocumentCompleted);
+            innerExplorer.Navigated += new WebBrowserNavigatedEventHandler(innerExplorer_Navigated);
+            innerExplorer.DocumentCompleted+=new WebBrowserDocumentCompletedEventHandler(innerExplorer_DocumentCompleted);
 
             // Restores saved credentials. With no token, scroll bars are enabled for the login
             // page. Otherwise the account name is fetched at once.
@@ -32,7 +32,7 @@ namespace TORDEREX.BLL
                 innerExplorer.ScrollBarsEnabled = true;
             }
             else
-                GetAcount();
+                GetAccount();
         }
 
         ~TwitterShare()
@@ -74,14 +74,14 @@ namespace TORDEREX.BLL
             {
                 // Removing newly created delegates works because delegate equality compares target
                 // and method. Without this, the browser would keep this object alive.
-                innerExplorer.Navigated -= new WebBrowserNavigatedEventHandler(innerExplor_Navigated);
-                innerExplorer.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(innerExplor_DocumentCompleted);
+                innerExplorer.Navigated -= new WebBrowserNavigatedEventHandler(innerExplorer_Navigated);
+                innerExplorer.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(innerExplorer_DocumentCompleted);
                 // Aborts a link fetch that is still running so it cannot navigate a browser being
                 // torn down.
-                if (threadGetthorizationUrl != null && threadGetthorizationUrl.IsAlive)
+                if (threadGetAuthorizationUrl != null && threadGetAuthorizationUrl.IsAlive)
                 {
-                    threadGetthorizationUrl.Abort();
-                    threadGetthorizationUrl = null;
+                    threadGetAuthorizationUrl.Abort();
+                    threadGetAuthorizationUrl = null;
                 }
             }
             base.Dispose(disposing);
@@ -113,7 +113,7 @@ namespace TORDEREX.BLL
         oAuthTwitter oAuth = new oAuthTwitter();
         private string requestToken = String.Empty;
         private string tokenSecret = String.Empty;
-        private Thread threadGetthorizationUrl = null;
+        private Thread threadGetAuthorizationUrl = null;
         private string sAuthorizationUrl = String.Empty;
         private EventHandler ehCanceled = null;
 
@@ -127,10 +127,10 @@ namespace TORDEREX.BLL
             oAuth.TokenSecret = String.Empty;
             tokenSecret = String.Empty;
 
-            threadGetthorizationUrl = new Thread(new ThreadStart(GetUrlThreadProc));
+            threadGetAuthorizationUrl = new Thread(new ThreadStart(GetUrlThreadProc));
             // Background, so a pending request never keeps the process alive on exit.
-            threadGetthorizationUrl.IsBackground = true;
-            threadGetthorizationUrl.Start();
+            threadGetAuthorizationUrl.IsBackground = true;
+            threadGetAuthorizationUrl.Start();
         }
 
         public void GetUrlThreadProc()
@@ -160,14 +160,14 @@ namespace TORDEREX.BLL
                 OnNetError(this, EventArgs.Empty);
         }
 
-        protected override void DoShare(object obj)
+        protected override void DoShare(object shareParams)
         {
             // The argument must be a string array, and its first element is the message text.
-            string msg = ((string[])obj)[0];
+            string msg = ((string[])shareParams)[0];
 
             if (String.IsNullOrEmpty(msg))
             {
-                OnShareComplate(ShareModule.ShareResult.srFail, WUL.Localization.ML.GetText("INF_ErrorParameter", @"Error Parameter"));
+                OnShareComplete(ShareModule.ShareResult.srFail, WUL.Localization.ML.GetText("INF_ErrorParameter", @"Error Parameter"));
                 return;
             }
 
@@ -192,7 +192,7 @@ namespace TORDEREX.BLL
             {
                 // Transport errors and a reply that is not XML are reported as a network failure
                 // carrying the exception message, not as a plain share failure.
-                OnShareComplate(ShareModule.ShareResult.srNetError,ex.Message );
+                OnShareComplete(ShareModule.ShareResult.srNetError,ex.Message );
                 return;
             }
            
@@ -200,12 +200,11 @@ namespace TORDEREX.BLL
             XmlNode xn = xmlDoc.SelectSingleNode("./status/id");
             if (xn != null && !String.IsNullOrEmpty(xn.InnerText))
             {
-                string source = String.Format(@"https://twitter.com/#!/{0}/status/{1}", Account, xn.InnerText);
-                OnShareComplate(ShareModule.ShareResult.srSuccess, source);
+                OnShareComplete(ShareModule.ShareResult.srSuccess, String.Format(@"https://twitter.com/#!/{0}/status/{1}", Account, xn.InnerText));
             }
             else
             {
-                OnShareComplate(ShareModule.ShareResult.srFail, WUL.Localization.ML.GetText("INF_FacebookShareFail", @"Share Fail"));
+                OnShareComplete(ShareModule.ShareResult.srFail, WUL.Localization.ML.GetText("INF_FacebookShareFail", @"Share Fail"));
             }
 
         }
@@ -215,7 +214,7 @@ namespace TORDEREX.BLL
 
         #region 事件
 
-        private void innerExplor_Navigated(object sender, WebBrowserNavigatedEventArgs e)
+        private void innerExplorer_Navigated(object sender, WebBrowserNavigatedEventArgs e)
         {
             string navUrl = e.Url.ToString();
             iTunBack.Common.UtilityTools.DebugLog.WriteString(e.Url.ToString());
@@ -225,9 +224,9 @@ namespace TORDEREX.BLL
                 navUrl.StartsWith("https://api.twitter.com/oauth/authorize") &&
                 navUrl.IndexOf("oauth_token=") != -1)
             {
-                int find = navUrl.IndexOf("oauth_token=", 0);
-                find = find + "oauth_token=".Length;
-                requestToken = e.Url.ToString().Substring(find);
+                int tokenStart = navUrl.IndexOf("oauth_token=", 0);
+                tokenStart = tokenStart + "oauth_token=".Length;
+                requestToken = e.Url.ToString().Substring(tokenStart);
             }
             else if (navUrl.StartsWith("https://api.twitter.com/oauth/authorize"))
             {
@@ -235,14 +234,14 @@ namespace TORDEREX.BLL
                 // The code is read from the page HTML between these two fixed markup fragments. A
                 // page without them (a denied login, an error page, a document not loaded yet)
                 // holds no code, and nothing is done with it.
-                int find = doc.IndexOf("<kbd aria-labelledby=\"code-desc\"><code>",0);
-                if (find == -1)
+                int codeStart = doc.IndexOf("<kbd aria-labelledby=\"code-desc\"><code>",0);
+                if (codeStart == -1)
                     return;
-                find = find + "<kbd aria-labelledby=\"code-desc\"><code>".Length;
-                int last = doc.IndexOf("</code></kbd>", find);
+                codeStart = codeStart + "<kbd aria-labelledby=\"code-desc\"><code>".Length;
+                int last = doc.IndexOf("</code></kbd>", codeStart);
                 if (last == -1)
                     return;
-                string oauth_verifier = doc.Substring(find, last - find);
+                string oauth_verifier = doc.Substring(codeStart, last - codeStart);
                 
                 #region oAuth
                 try
@@ -253,12 +252,12 @@ namespace TORDEREX.BLL
                     oAuth.AccessTokenGet(requestToken, oauth_verifier);
                     accessToken = oAuth.Token;
                     tokenSecret = oAuth.TokenSecret;
-                    GetAcount();
+                    GetAccount();
 
                 }
                 catch (Exception)
                 {
-                    OnAuthorizetionFail(EventArgs.Empty);
+                    OnAuthorizationFail(EventArgs.Empty);
                     return;
                 }
                 #endregion
@@ -269,24 +268,24 @@ namespace TORDEREX.BLL
                 {
                     iTunBack.Common.ShareModule.SysSettings.TwitterToken = accessToken;
                     iTunBack.Common.ShareModule.SysSettings.TwitterTokenSecret = tokenSecret;
-                    OnAuthorizetionSuccess(EventArgs.Empty);
+                    OnAuthorizationSuccess(EventArgs.Empty);
                 }
                 else
-                    OnAuthorizetionFail(EventArgs.Empty);
+                    OnAuthorizationFail(EventArgs.Empty);
             }
 
         }
 
-        private void innerExplor_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        private void innerExplorer_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
 
         }
 
-        protected override void DoGetAcount()
+        protected override void DoGetAccount()
         {
             string result = String.Empty;
             XmlNode xn =null;
-            // Without an access token there is nothing to look up, and base.DoGetAcount is not
+            // Without an access token there is nothing to look up, and base.DoGetAccount is not
             // reached.
             if (String.IsNullOrEmpty(accessToken))
             {
@@ -309,10 +308,10 @@ namespace TORDEREX.BLL
             catch (Exception ex)
             {
                 iTunBack.Common.UtilityTools.DebugLog.WriteException(ex);
-                // On any error the account name is cleared, then base.DoGetAcount still runs.
+                // On any error the account name is cleared, then base.DoGetAccount still runs.
                 Account = String.Empty;
             }
-            base.DoGetAcount();
+            base.DoGetAccount();
         }
 
 

@@ -13,8 +13,7 @@ namespace TORDEREX.BLL.ShareModule
         /// </summary>
         public void Add(string key, object value)
         {
-            Type type = value.GetType();
-            switch (type.Name)
+            switch (value.GetType().Name)
             {
                 case "String":
                     value = JSONEncode.StrEncodeForDeserialize(value.ToString());
@@ -42,8 +41,7 @@ namespace TORDEREX.BLL.ShareModule
         /// </summary>
         public void Add(object item)
         {
-            Type type = item.GetType();
-            switch (type.Name)
+            switch (item.GetType().Name)
             {
                 case "String":
                     item = JSONEncode.StrEncodeForDeserialize(item.ToString());

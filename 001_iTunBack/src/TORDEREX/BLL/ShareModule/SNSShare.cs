@@ -17,13 +17,13 @@ namespace TORDEREX.BLL.ShareModule
     public delegate void ShareCompleteEvent(ShareResult Result, string MsgOrUrl);
 
     /// <summary>
-    /// Base for one social sharing platform. Subclasses override DoShare, DoGetAcount, DoSignOut
+    /// Base for one social sharing platform. Subclasses override DoShare, DoGetAccount, DoSignOut
     /// and ShowAuthorization, and report results through the protected On... methods.
     /// </summary>
     internal class SNSShare
     {
         private Thread workThread = null;//分享线程
-        private Thread threadGetCount = null;//获取在分享平台上的用户名称，所属线程
+        private Thread threadGetAccount = null;//获取在分享平台上的用户名称，所属线程
         private bool cancelByUser = false;//用户取消分享
         protected string accessToken;
 		protected System.Windows.Forms.WebBrowser innerExplorer;
@@ -82,11 +82,11 @@ namespace TORDEREX.BLL.ShareModule
             get { return !string.IsNullOrEmpty(this.accessToken); }
         }
 
-        public event ShareCompleteEvent ShareComplate;
+        public event ShareCompleteEvent ShareComplete;
         public event EventHandler AuthorizationSuccess;
-        public event EventHandler AuthorizetionFail;
+        public event EventHandler AuthorizationFail;
 
-        public event EventHandler GotAcount;
+        public event EventHandler GotAccount;
         #region IDisposable 成员
 
         public void Dispose()
@@ -104,87 +104,87 @@ namespace TORDEREX.BLL.ShareModule
             {
                 this.innerExplorer.Stop();
             }
-            if (threadGetCount != null && threadGetCount.IsAlive)
+            if (threadGetAccount != null && threadGetAccount.IsAlive)
             {
-                threadGetCount.Abort();
+                threadGetAccount.Abort();
             }
-            // Clearing the field lets a later GetAcount start a new lookup thread.
-            threadGetCount = null;
+            // Clearing the field lets a later GetAccount start a new lookup thread.
+            threadGetAccount = null;
         }
         #endregion
 
-        private void Share(object obj)
+        private void Share(object shareParams)
         {
             try
             {
-                this.DoShare(obj);
+                this.DoShare(shareParams);
             }
             catch (Exception e)
             {
                 // A user cancel is reported as such, any other exception as a failed share.
                 if (cancelByUser)
                 {
-                    OnShareComplate(ShareResult.srCancelByUser,ML.GetText("INF_Share_Canceled!"));
+                    OnShareComplete(ShareResult.srCancelByUser,ML.GetText("INF_Share_Canceled!"));
                 }
                 else
                 {
-                    OnShareComplate(ShareResult.srFail, e.Message);
+                    OnShareComplete(ShareResult.srFail, e.Message);
                 }
             }
         }
 
-        protected virtual void DoShare(object obj)
+        protected virtual void DoShare(object shareParams)
         {
         }
 
-        protected void OnAuthorizetionSuccess(EventArgs e)
+        protected void OnAuthorizationSuccess(EventArgs e)
         {
             this.innerExplorer.Hide();
             if (this.AuthorizationSuccess != null)
                 this.AuthorizationSuccess(this, e);
         }
 
-        protected void OnAuthorizetionFail(EventArgs e)
+        protected void OnAuthorizationFail(EventArgs e)
         {
             this.innerExplorer.Show();
-            if (this.AuthorizetionFail != null)
-                this.AuthorizetionFail(this, e);
+            if (this.AuthorizationFail != null)
+                this.AuthorizationFail(this, e);
         }
 
-        protected void OnShareComplate(ShareResult Result, string MsgOrUrl)
+        protected void OnShareComplete(ShareResult Result, string MsgOrUrl)
         {
-            if (this.ShareComplate != null)
-                this.ShareComplate(Result, MsgOrUrl);
+            if (this.ShareComplete != null)
+                this.ShareComplete(Result, MsgOrUrl);
         }
 
         /// <summary>
         /// 获取在分享平台上的当前用户名
         /// </summary>
-        public void GetAcount()
+        public void GetAccount()
         {
             this.Account = string.Empty;
             // Only one lookup runs at a time. A call made while it is still alive just clears
             // Account and returns.
-            if (this.threadGetCount != null)
+            if (this.threadGetAccount != null)
             {
-                if (this.threadGetCount.IsAlive)
+                if (this.threadGetAccount.IsAlive)
                     return;
 
-                threadGetCount = null;
+                threadGetAccount = null;
             }
-            threadGetCount = new Thread(new ThreadStart(this.DoGetAcount));
-            this.threadGetCount.Start();
+            threadGetAccount = new Thread(new ThreadStart(this.DoGetAccount));
+            this.threadGetAccount.Start();
         }
 
-        protected virtual void DoGetAcount()
+        protected virtual void DoGetAccount()
         {
             this.OnGotAccount(EventArgs.Empty);
         }
         protected virtual void OnGotAccount(EventArgs e)
         {
-            if (this.GotAcount != null)
+            if (this.GotAccount != null)
             {
-                this.GotAcount(this,e);
+                this.GotAccount(this,e);
             }
         }
         /// <summary>
