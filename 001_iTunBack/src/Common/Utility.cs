@@ -10,7 +10,7 @@ namespace iTunBack.Common
         /// <summary>
         /// 所有用户共享的数据文件夹，用于进程间传递窗口句柄
         /// </summary>
-        public static string SharMemPath
+        public static string ShareMemPath
         {
             get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData); }
         }

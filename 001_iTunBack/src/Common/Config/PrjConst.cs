@@ -49,7 +49,7 @@ namespace iTunBack.Common.Config
         /// directory above.
         /// </summary>
         public const string StrTempSmallImageFileDirName = "Temp\\Small";
-        public const string StrTempLageImageFileDirName = "Temp\\Lager";
+        public const string StrTempLargeImageFileDirName = "Temp\\Lager";
         public const string StrTempArtworkFileDirName = "Temp\\Artwork";
 
         public const string ProfileItemsFileName = "format.dat";
@@ -180,7 +180,7 @@ namespace iTunBack.Common.Config
         public const string StrEbook = "iBooks";
         public const string StrRingtoneType = "Ringtones";
         #endregion
-        #region deviceName
+        #region deviceSkinNames
         public const string StriPod = "iPod";
         public const string StriPodPhoto = "iPod photo";
         public const string StriPodNano = "iPod Nano";
@@ -259,7 +259,7 @@ namespace iTunBack.Common.Config
         /// Maps a lower-cased device name to its pair of small and large skin names. FindIndex
         /// gives -1 when the name is absent, and the lookups below depend on that.
         /// </summary>
-        private static MultiSubItemList<string, DeviceSkinNames> deviceName = new MultiSubItemList<string, DeviceSkinNames>();
+        private static MultiSubItemList<string, DeviceSkinNames> deviceSkinNames = new MultiSubItemList<string, DeviceSkinNames>();
         
         /// <summary>
         /// Runs once, before any member of PrjConst is first used, so the table is filled before
@@ -268,34 +268,34 @@ namespace iTunBack.Common.Config
         /// </summary>
         static PrjConst()
         {
-            #region deviceName
-            deviceName.Add(PrjConst.StriPod.ToLower(), new DeviceSkinNames(StriPodSmallSkinName, StriPodLargeSkinName));
-            deviceName.Add(PrjConst.StriPodPhoto.ToLower(), new DeviceSkinNames(StriPodPhotoSmallSkinName, StriPodPhotoLargeSkinName));
-            deviceName.Add(PrjConst.StriPodNano.ToLower(), new DeviceSkinNames(StriPodNanoSmallSkinName, StriPodNanoLargeSkinName));
+            #region deviceSkinNames
+            deviceSkinNames.Add(PrjConst.StriPod.ToLower(), new DeviceSkinNames(StriPodSmallSkinName, StriPodLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodPhoto.ToLower(), new DeviceSkinNames(StriPodPhotoSmallSkinName, StriPodPhotoLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodNano.ToLower(), new DeviceSkinNames(StriPodNanoSmallSkinName, StriPodNanoLargeSkinName));
             // "ipod shuffle" gets the plain Shuffle skins. "shuffle" on the next line gets the
             // iPodShuffle skins. These are two separate keys with different results.
-            deviceName.Add(PrjConst.StriPodShuffle.ToLower(), new DeviceSkinNames(StrShuffleSmallSkinName, StrShuffleLargeSkinName));
-            deviceName.Add(PrjConst.StriPodShuffleType.ToLower(), new DeviceSkinNames(StriPodShuffleSmallSkinName, StriPodShuffleLargeSkinName));
-            deviceName.Add(PrjConst.StriPodShuffle3.ToLower(), new DeviceSkinNames(StriPodShuffle3SmallSkinName, StriPodShuffle3LargeSkinName));
-            deviceName.Add(PrjConst.StriPodVideo.ToLower(), new DeviceSkinNames(StriPodVideoSmallSkinName, StriPodVideoLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodShuffle.ToLower(), new DeviceSkinNames(StrShuffleSmallSkinName, StrShuffleLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodShuffleType.ToLower(), new DeviceSkinNames(StriPodShuffleSmallSkinName, StriPodShuffleLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodShuffle3.ToLower(), new DeviceSkinNames(StriPodShuffle3SmallSkinName, StriPodShuffle3LargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodVideo.ToLower(), new DeviceSkinNames(StriPodVideoSmallSkinName, StriPodVideoLargeSkinName));
             // iPod Mini has no skin of its own and reuses the iPodShuffle skins.
-            deviceName.Add(PrjConst.StriPodMini.ToLower(), new DeviceSkinNames(StriPodShuffleSmallSkinName, StriPodShuffleLargeSkinName));
-            deviceName.Add(PrjConst.StriPodClassic.ToLower(), new DeviceSkinNames(StriPodClassicSmallSkinName, StriPodClassicLargeSkinName));
-            deviceName.Add(PrjConst.StriPodTouch.ToLower(), new DeviceSkinNames(StriPodTouchSmallSkinName, StriPodTouchLargeSkinName));
-            deviceName.Add(PrjConst.StriPhone.ToLower(), new DeviceSkinNames(StriPhoneSmallSkinName, StriPhoneLargeSkinName));
-            deviceName.Add(PrjConst.StriiPhone3G.ToLower(), new DeviceSkinNames(StriiPhone3GSmallSkinName, StriiPhone3GLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodMini.ToLower(), new DeviceSkinNames(StriPodShuffleSmallSkinName, StriPodShuffleLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodClassic.ToLower(), new DeviceSkinNames(StriPodClassicSmallSkinName, StriPodClassicLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodTouch.ToLower(), new DeviceSkinNames(StriPodTouchSmallSkinName, StriPodTouchLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPhone.ToLower(), new DeviceSkinNames(StriPhoneSmallSkinName, StriPhoneLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriiPhone3G.ToLower(), new DeviceSkinNames(StriiPhone3GSmallSkinName, StriiPhone3GLargeSkinName));
             // iPod touch 3 reuses the generic iPod touch skins, not the touch 4 ones.
-            deviceName.Add(PrjConst.StriPodtouch3.ToLower(), new DeviceSkinNames(StriPodTouchSmallSkinName, StriPodTouchLargeSkinName));
-            deviceName.Add(PrjConst.StriPodtouch4.ToLower(), new DeviceSkinNames(StriPodtouch4SmallSkinName, StriPodtouch4LargeSkinName));
-            deviceName.Add(PrjConst.StriiPhone3GS.ToLower(), new DeviceSkinNames(StriiPhone3GSSmallSkinName, StriiPhone3GSLargeSkinName));
-            deviceName.Add(PrjConst.StriPodnano5thgeneration.ToLower(), new DeviceSkinNames(StriPodnano5thgenerationSmallSkinName, StriPodnano5thgenerationLargeSkinName));
-            deviceName.Add(PrjConst.StriPodnano6thgeneration.ToLower(), new DeviceSkinNames(StriPodnano6thgenerationSmallSkinName, StriPodnano6thgenerationLargeSkinName));
-            deviceName.Add(PrjConst.StriPodnano3thgeneration.ToLower(), new DeviceSkinNames(StriPodnano3thgenerationSmallSkinName, StriPodnano3thgenerationLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodtouch3.ToLower(), new DeviceSkinNames(StriPodTouchSmallSkinName, StriPodTouchLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodtouch4.ToLower(), new DeviceSkinNames(StriPodtouch4SmallSkinName, StriPodtouch4LargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriiPhone3GS.ToLower(), new DeviceSkinNames(StriiPhone3GSSmallSkinName, StriiPhone3GSLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodnano5thgeneration.ToLower(), new DeviceSkinNames(StriPodnano5thgenerationSmallSkinName, StriPodnano5thgenerationLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodnano6thgeneration.ToLower(), new DeviceSkinNames(StriPodnano6thgenerationSmallSkinName, StriPodnano6thgenerationLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodnano3thgeneration.ToLower(), new DeviceSkinNames(StriPodnano3thgenerationSmallSkinName, StriPodnano3thgenerationLargeSkinName));
             // The 4th-generation nano key reuses the 5th-generation skins.
-            deviceName.Add(PrjConst.StriPodnano4thgeneration.ToLower(), new DeviceSkinNames(StriPodnano5thgenerationSmallSkinName, StriPodnano5thgenerationLargeSkinName));
-            deviceName.Add(PrjConst.StriPad.ToLower(), new DeviceSkinNames(StriPadSmallSkinName, StriPadLargeSkinName));
-            deviceName.Add(PrjConst.StriPad2.ToLower(), new DeviceSkinNames(StriPad2SmallSkinName, StriPad2LargeSkinName));
-            deviceName.Add(PrjConst.StriPhone4G.ToLower(), new DeviceSkinNames(StriPhone4GSmallSkinName, StriPhone4GLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPodnano4thgeneration.ToLower(), new DeviceSkinNames(StriPodnano5thgenerationSmallSkinName, StriPodnano5thgenerationLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPad.ToLower(), new DeviceSkinNames(StriPadSmallSkinName, StriPadLargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPad2.ToLower(), new DeviceSkinNames(StriPad2SmallSkinName, StriPad2LargeSkinName));
+            deviceSkinNames.Add(PrjConst.StriPhone4G.ToLower(), new DeviceSkinNames(StriPhone4GSmallSkinName, StriPhone4GLargeSkinName));
             #endregion    
         }
 
@@ -305,8 +305,8 @@ namespace iTunBack.Common.Config
             // mixed-case names like "iPod touch" would never match. A null name throws here before
             // the search runs. An unknown name gives -1, and the iPhone 4 skin is returned instead
             // of an error.
-            int index = deviceName.FindIndex(name.ToLower());
-            return index == -1 ? PrjConst.StriPhone4GLargeSkinName : deviceName[index].DataDomain.LargeSkinName;
+            int index = deviceSkinNames.FindIndex(name.ToLower());
+            return index == -1 ? PrjConst.StriPhone4GLargeSkinName : deviceSkinNames[index].DataDomain.LargeSkinName;
         }
 
         public static string GetDeviceSmallSkinName(string name)
@@ -314,8 +314,8 @@ namespace iTunBack.Common.Config
             // This has the same lower-casing and fallback as the large-skin lookup. An unknown
             // name gets the iPhone 4 small skin, so the two lookups always fall back to a matching
             // pair.
-            int index = deviceName.FindIndex(name.ToLower());
-            return index == -1 ? PrjConst.StriPhone4GSmallSkinName : deviceName[index].DataDomain.SmallSkinName;
+            int index = deviceSkinNames.FindIndex(name.ToLower());
+            return index == -1 ? PrjConst.StriPhone4GSmallSkinName : deviceSkinNames[index].DataDomain.SmallSkinName;
         }
 
         #endregion

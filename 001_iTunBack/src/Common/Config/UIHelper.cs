@@ -28,8 +28,7 @@ namespace iTunBack.Common.Config
             int min = (int)((second % 3600) / 60.0);
             int sec = (int)((second % 3600) % 60.0);
 
-            string str = string.Format("{0:D2}:{1:D2}:{2:D2}", hour, min, sec);
-            return str;
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", hour, min, sec);
         }
 
         /// <summary>
@@ -57,15 +56,15 @@ namespace iTunBack.Common.Config
         }
 
         /// <summary>
-        /// Returns dir's file name, or a "(n)" variant one above the highest n when fileDirs
+        /// Returns fileName's file name, or a "(n)" variant one above the highest n when fileDirs
         /// already holds the same base name, ignoring extensions. E.g. "a.mp3" against "a.jpg" and
         /// "a(2).mp3" gives "a(3).mp3"; against "a.mp3" alone it gives "a(1).mp3".
         /// </summary>
-        public static string GenerateUnitName(string dir, List<string> fileDirs)
+        public static string GenerateUnitName(string fileName, List<string> fileDirs)
         {
             string unitName;
-            string noExName = Path.GetFileNameWithoutExtension(dir);
-            string extension = Path.GetExtension(dir);
+            string noExName = Path.GetFileNameWithoutExtension(fileName);
+            string extension = Path.GetExtension(fileName);
             string pattern = @"(\((?<index>\d+?)\))?$";
             Regex reg = new Regex(pattern);
             int maxIndex = 0;
@@ -77,8 +76,8 @@ namespace iTunBack.Common.Config
                     Match mat = reg.Match(itemNoExName);
                     Group group = mat.Groups["index"];
                     // Adding 2 strips both parentheses along with the digits.
-                    string temp = itemNoExName.Substring(0, itemNoExName.Length - (group.Length > 0 ? group.Length + 2 : 0));
-                    if (temp.Equals(noExName)) {
+                    string baseName = itemNoExName.Substring(0, itemNoExName.Length - (group.Length > 0 ? group.Length + 2 : 0));
+                    if (baseName.Equals(noExName)) {
                         hasBeenAdd = true;
                         string indexstr = group.Value;
                         if (indexstr.Length > 0) {
@@ -95,7 +94,7 @@ namespace iTunBack.Common.Config
                 maxIndex += 1;
                 unitName = string.Format("{0}({1}){2}", noExName, maxIndex.ToString(), extension);
             } else {
-                unitName = Path.GetFileName(dir);
+                unitName = Path.GetFileName(fileName);
             }
             return unitName;
         }
@@ -178,15 +177,15 @@ namespace iTunBack.Common.Config
             if (name.Split(Path.GetInvalidFileNameChars()).Length > 1) {
                 char[] arrChar = Path.GetInvalidFileNameChars();
                 for (int i = 0; i < name.Length; i++) {
-                    char ss = name[i];
-                    bool bIsIntivalid = false;
+                    char ch = name[i];
+                    bool bIsInvalid = false;
                     for (int j = 0; j < arrChar.Length; j++) {
-                        if (ss == arrChar[j]) {
-                            bIsIntivalid = true;
+                        if (ch == arrChar[j]) {
+                            bIsInvalid = true;
                             break;
                         }
                     }
-                    if (!bIsIntivalid)
+                    if (!bIsInvalid)
                         str = str + name[i];
                     else {
                         str += "_";
@@ -247,7 +246,7 @@ namespace iTunBack.Common.Config
         {
             // Listed characters are dropped, not replaced; unlike CheckBookTitle, square brackets
             // are removed too.
-            string sBookTitle = "";
+            string sMediaTitle = "";
             for (int i = 0; i < ATitle.Length; i++)
             {
                 if ((ATitle[i] == '/') || (ATitle[i] == '\\') || (ATitle[i] == ':') ||
@@ -256,9 +255,9 @@ namespace iTunBack.Common.Config
                     (ATitle[i] == '\r') || (ATitle[i] == '\n') || (ATitle[i] == ']') ||
                     (ATitle[i] == '[') || (ATitle[i] == '\t') || (ATitle[i] == '\x0001'))
                     continue;
-                sBookTitle += ATitle[i];
+                sMediaTitle += ATitle[i];
             }
-            return sBookTitle;
+            return sMediaTitle;
         }
         //过滤书籍标题的不合法字符
         public static string CheckBookTitle(string ATitle)

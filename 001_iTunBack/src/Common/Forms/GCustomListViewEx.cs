@@ -58,7 +58,7 @@ namespace iTunBack.Common.Forms
                     // The strip starts one pixel left of the item's right edge and one pixel above
                     // it, and is two pixels taller, so no seam shows. Example: right 300, client
                     // width 500, height 20 gives x 299, y -1, width 200, height 22.
-                    Rectangle itemBounds = new Rectangle(item.Bounds.Right - 1, -1, this.ClientRectangle.Width - item.Bounds.Right, item.Height + 2);
+                    Rectangle stripRect = new Rectangle(item.Bounds.Right - 1, -1, this.ClientRectangle.Width - item.Bounds.Right, item.Height + 2);
                     Color color = item.BackColor;
                     if (item.Selected)
                     {
@@ -68,7 +68,7 @@ namespace iTunBack.Common.Forms
                     }
                     using (Brush brush = new SolidBrush(color))
                     {
-                        e.Graphics.FillRectangle(brush, itemBounds);
+                        e.Graphics.FillRectangle(brush, stripRect);
                     }
                 }
             }
@@ -97,8 +97,8 @@ namespace iTunBack.Common.Forms
                     }
                     int idx = 0;
                     Graphics gr = e.Graphics;
-                    Brush b1 = new SolidBrush(oddLineColor);
-                    Brush b2 = new SolidBrush(evenLineColor);
+                    Brush oddBrush = new SolidBrush(oddLineColor);
+                    Brush evenBrush = new SolidBrush(evenLineColor);
                     // The limit is raised by one row plus a pixel so the last partly visible
                     // stripe is still painted.
                     cr.Height += r.Height + 1;
@@ -108,11 +108,11 @@ namespace iTunBack.Common.Forms
                         // item 0.
                         if (idx % 2 == 0)
                         {
-                            gr.FillRectangle(b2, r);
+                            gr.FillRectangle(evenBrush, r);
                         }
                         else
                         {
-                            gr.FillRectangle(b1, r);
+                            gr.FillRectangle(oddBrush, r);
                         }
                         idx++;
 
@@ -126,8 +126,8 @@ namespace iTunBack.Common.Forms
                             r.Height = h;
                         }
                     }
-                    b1.Dispose();
-                    b2.Dispose();
+                    oddBrush.Dispose();
+                    evenBrush.Dispose();
                 }
             }
             base.OnPaint(e);

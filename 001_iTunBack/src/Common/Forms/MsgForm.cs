@@ -232,9 +232,9 @@ namespace iTunBack.Common.Forms
                 // sits rightmost. With the 402x170 client area, the x positions are 314, 234 and
                 // 154, and y is 141, inside the 30-pixel bottom padding.
                 button.Location = new Point(this.ClientSize.Width - 8 - btnNum * 80, this.ClientSize.Height - 29);
-                // Every button routes through b_Click, which maps the button's Name to the dialog
+                // Every button routes through Button_Click, which maps the button's Name to the dialog
                 // result.
-                button.Click += new EventHandler(this.b_Click);
+                button.Click += new EventHandler(this.Button_Click);
                 // Buttons join the form's own controls rather than pnlContent, so they sit in the
                 // padded strip below the docked panel.
                 this.GControls.Add(button);
@@ -270,7 +270,7 @@ namespace iTunBack.Common.Forms
         }
 
         //根据不同的按钮设置返回值
-        public void b_Click(object sender, EventArgs e)
+        public void Button_Click(object sender, EventArgs e)
         {
             // Setting DialogResult on a form shown with ShowDialog closes it and becomes the value
             // ShowDialog returns.
@@ -328,7 +328,7 @@ namespace iTunBack.Common.Forms
             }
             else
             {
-                // Two-button styles. The Name values set below must match the cases in b_Click, or
+                // Two-button styles. The Name values set below must match the cases in Button_Click, or
                 // the click leaves DialogResult unchanged.
                 if ((btn == System.Windows.Forms.MessageBoxButtons.OKCancel || btn == System.Windows.Forms.MessageBoxButtons.RetryCancel) || btn == System.Windows.Forms.MessageBoxButtons.YesNo)
                 {

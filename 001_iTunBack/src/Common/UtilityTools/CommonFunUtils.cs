@@ -68,11 +68,11 @@ namespace iTunBack.Common.UtilityTools
             {
                 driveDirectoryName += @":\";
             }
-            ulong fabailNum;
+            ulong freeBytesAvailable;
             ulong totalNum;
             ulong freeNum;
-            WinApi.GetDiskFreeSpaceEx(driveDirectoryName, out fabailNum, out totalNum, out freeNum);
-            return fabailNum;
+            WinApi.GetDiskFreeSpaceEx(driveDirectoryName, out freeBytesAvailable, out totalNum, out freeNum);
+            return freeBytesAvailable;
         }
 
         public static long GetHardDiskFreeSpace(string str_HardDiskName)
@@ -100,27 +100,27 @@ namespace iTunBack.Common.UtilityTools
         {
             bool iTunesAlreadyInstalled = false;
 
-            RegistryKey LCurUserKey = Registry.LocalMachine;//HKEY_LOCAL_MACHIHE
+            RegistryKey localMachineKey = Registry.LocalMachine;//HKEY_LOCAL_MACHIHE
 
             // Falls back to the 32-bit view on 64-bit systems. Only a CoreFP LibraryPath that
             // points to an existing file counts as installed.
-            RegistryKey subKey0 = LCurUserKey.OpenSubKey(@"Software\Apple Inc.");
-            if (subKey0 == null)
+            RegistryKey appleKey = localMachineKey.OpenSubKey(@"Software\Apple Inc.");
+            if (appleKey == null)
             {
-                subKey0 = LCurUserKey.OpenSubKey(@"Software\\Wow6432Node\\Apple Inc.");
+                appleKey = localMachineKey.OpenSubKey(@"Software\\Wow6432Node\\Apple Inc.");
             }
-            if (subKey0 != null)
+            if (appleKey != null)
             {
-                RegistryKey subKey1 = subKey0.OpenSubKey("CoreFP");
-                if (subKey1 != null)
+                RegistryKey coreFpKey = appleKey.OpenSubKey("CoreFP");
+                if (coreFpKey != null)
                 {
-                    string[] strValueNames = subKey1.GetValueNames();//Software\\Apple Inc.\\CoreFP
+                    string[] strValueNames = coreFpKey.GetValueNames();//Software\\Apple Inc.\\CoreFP
                     foreach (string valueName in strValueNames)
                     {
                         if (valueName == "LibraryPath")
                         {
-                            string tmpstr = Convert.ToString(subKey1.GetValue(valueName));
-                            if (File.Exists(tmpstr))
+                            string libraryPath = Convert.ToString(coreFpKey.GetValue(valueName));
+                            if (File.Exists(libraryPath))
                                 return true;
                         }
                     }
@@ -139,8 +139,7 @@ namespace iTunBack.Common.UtilityTools
             int hour = (int)(second / 3600);
             int min = (int)((second % 3600) / 60);
             int sec = (int)((second % 3600) % 60);
-            string time = string.Format("{0:D2}:{1:D2}:{2:D2}", hour, min, sec);
-            return time;
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", hour, min, sec);
         }
 
         /// <summary>
@@ -149,26 +148,26 @@ namespace iTunBack.Common.UtilityTools
         /// </summary>
         public static int GetLengthFromTimeString(string time)
         {
-            int x_nLen = 0;
+            int seconds = 0;
             if (!String.IsNullOrEmpty(time))
             {
-                int X_nPos = 0;
-                int X_nVal = 0;
-                string X_strTemp = String.Empty;
-                X_nPos = time.IndexOf(":");
-                X_strTemp = time.Substring(0, X_nPos);
-                time = time.Substring(X_nPos + 1, time.Length - X_nPos - 1);
-                int.TryParse(X_strTemp, out X_nVal);
-                x_nLen = X_nVal * 3600;
-                X_nPos = time.IndexOf(":");
-                X_strTemp = time.Substring(0, X_nPos);
-                time = time.Substring(X_nPos + 1, time.Length - X_nPos - 1);
-                int.TryParse(X_strTemp, out X_nVal);
-                x_nLen += X_nVal * 60;
-                int.TryParse(time, out X_nVal);
-                x_nLen += X_nVal;
+                int colonPos = 0;
+                int partValue = 0;
+                string part = String.Empty;
+                colonPos = time.IndexOf(":");
+                part = time.Substring(0, colonPos);
+                time = time.Substring(colonPos + 1, time.Length - colonPos - 1);
+                int.TryParse(part, out partValue);
+                seconds = partValue * 3600;
+                colonPos = time.IndexOf(":");
+                part = time.Substring(0, colonPos);
+                time = time.Substring(colonPos + 1, time.Length - colonPos - 1);
+                int.TryParse(part, out partValue);
+                seconds += partValue * 60;
+                int.TryParse(time, out partValue);
+                seconds += partValue;
             }
-            return x_nLen;
+            return seconds;
         }
 
         /// <summary>

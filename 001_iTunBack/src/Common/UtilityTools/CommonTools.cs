@@ -37,9 +37,9 @@ namespace iTunBack.Common.UtilityTools
         }
 
         /// <summary>
-        /// POSTs the form-encoded data; the reply counts as a success when it contains sucessMark.
+        /// POSTs the form-encoded data; the reply counts as a success when it contains successMark.
         /// </summary>
-        public static PostResult PostData(string url, string postData, string sucessMark)
+        public static PostResult PostData(string url, string postData, string successMark)
         {
             try
             {
@@ -47,7 +47,7 @@ namespace iTunBack.Common.UtilityTools
                 {
                     client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
                     byte[] reply = client.UploadData(url, "POST", Encoding.UTF8.GetBytes(postData));
-                    return Encoding.UTF8.GetString(reply).Contains(sucessMark) ? PostResult.prSucess : PostResult.prFail;
+                    return Encoding.UTF8.GetString(reply).Contains(successMark) ? PostResult.prSucess : PostResult.prFail;
                 }
             }
             catch (Exception ex)

@@ -16,31 +16,31 @@ namespace iTunBack.Common.UtilityTools
 
             if (string.IsNullOrEmpty(number))
                 return null;
-            string or;
-            string hun;
+            string suffix;
+            string lastDigits;
             if (number.Length > 1)
             {
-                hun = number.Substring(number.Length - 2, 2);
-                if (hun == "11" || hun == "12" || hun == "13")
+                lastDigits = number.Substring(number.Length - 2, 2);
+                if (lastDigits == "11" || lastDigits == "12" || lastDigits == "13")
                 {
-                    or = "th";
+                    suffix = "th";
                 }
                 else
                 {
-                    hun = number.Substring(number.Length - 1, 1);
-                    switch (hun)
+                    lastDigits = number.Substring(number.Length - 1, 1);
+                    switch (lastDigits)
                     {
                         case "1":
-                            or = "st";
+                            suffix = "st";
                             break;
                         case "2":
-                            or = "nd";
+                            suffix = "nd";
                             break;
                         case "3":
-                            or = "rd";
+                            suffix = "rd";
                             break;
                         default:
-                            or = "th";
+                            suffix = "th";
                             break;
                     }
                 }
@@ -50,20 +50,20 @@ namespace iTunBack.Common.UtilityTools
                 switch (number)
                 {
                     case "1":
-                        or = "st";
+                        suffix = "st";
                         break;
                     case "2":
-                        or = "nd";
+                        suffix = "nd";
                         break;
                     case "3":
-                        or = "rd";
+                        suffix = "rd";
                         break;
                     default:
-                        or = "th";
+                        suffix = "th";
                         break;
                 }
             }
-            return number + or;
+            return number + suffix;
         }
     }
 }

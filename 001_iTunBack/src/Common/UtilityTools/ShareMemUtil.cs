@@ -18,7 +18,7 @@ namespace iTunBack.Common.UtilityTools
         {
             try
             {
-                string path = Utility.SharMemPath + @"\Wondershare TORDEREX_Share Mem\" + fileName + ".txt";
+                string path = Utility.ShareMemPath + @"\Wondershare TORDEREX_Share Mem\" + fileName + ".txt";
 
                 if (!Directory.Exists(Path.GetDirectoryName(path)))
                 {
@@ -49,7 +49,7 @@ namespace iTunBack.Common.UtilityTools
             IntPtr wndPtr = IntPtr.Zero;
             try
             {
-                string path = Utility.SharMemPath + @"\Wondershare TORDEREX_Share Mem\" + fileName + ".txt";
+                string path = Utility.ShareMemPath + @"\Wondershare TORDEREX_Share Mem\" + fileName + ".txt";
                 if (!Directory.Exists(Path.GetDirectoryName(path)))
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -63,8 +63,7 @@ namespace iTunBack.Common.UtilityTools
                 // window.
                 if (handle != null && handle != string.Empty)
                 {
-                    Int32 handleInt32 = Convert.ToInt32(handle);
-                    wndPtr = new IntPtr(handleInt32);
+                    wndPtr = new IntPtr(Convert.ToInt32(handle));
                 }
             }
             catch(Exception ex)
