@@ -34,7 +34,7 @@ namespace iTunBack.UI
 
 		private GLinkLabel lbContext1;
 
-		private AppleDeviceManager appledevicemanage;
+		private AppleDeviceManager appleDeviceManager;
 
 		private List<object> filelists;
 
@@ -48,7 +48,7 @@ namespace iTunBack.UI
 
 		private int UnregCanBackupfileCunt = 20;
 
-		private int pixelsPreInch = SkinUtils.PixelsPerInch;
+		private int pixelsPerInch = SkinUtils.PixelsPerInch;
 
 		private bool IsCancel;
 
@@ -177,7 +177,7 @@ namespace iTunBack.UI
 			this.registerMgr = RegisterMgr.GetRegisterMgr();
 			this.UnregCanBackupfileCunt = unregcount;
 			this.backupSucCount = CopyedCount;
-			this.appledevicemanage = appledevicemanageobj;
+			this.appleDeviceManager = appledevicemanageobj;
 			this.appledevice = appledevicemanageobj.DefaultDevice;
 			this.filelists = filelist;
 			this.backupfailedList = failedlist;
@@ -227,11 +227,11 @@ namespace iTunBack.UI
 				}
 				this.initRegFileList();
 			}
-			string text = this.lbContext1.Text;
+			string linkText = this.lbContext1.Text;
 			// Link ranges come from the position of each localized phrase inside the label text.
 			// LinkData 1 and 2 are the values lbContext1_LinkClicked switches on.
-			this.lbContext1.Links.Add(text.IndexOf(ML.GetText("INFO_Strcontactus", "contact us")), ML.GetText("INFO_Strcontactus", "contact us").Length, 1);
-			this.lbContext1.Links.Add(text.IndexOf(ML.GetText("INFO_StrLogfile", "log files")), ML.GetText("INFO_StrLogfile", "log files").Length, 2);
+			this.lbContext1.Links.Add(linkText.IndexOf(ML.GetText("INFO_Strcontactus", "contact us")), ML.GetText("INFO_Strcontactus", "contact us").Length, 1);
+			this.lbContext1.Links.Add(linkText.IndexOf(ML.GetText("INFO_StrLogfile", "log files")), ML.GetText("INFO_StrLogfile", "log files").Length, 2);
 		}
 
 		private void UnRegControlVisibleSet()
@@ -239,7 +239,7 @@ namespace iTunBack.UI
 			base.MinimumSize = new Size(418, 337);
 			// The design height of 337 is at 96 DPI and is scaled to the current pixels per inch.
 			// Example: at 120 DPI it becomes 421.
-			base.Height = 337 * this.pixelsPreInch / 96;
+			base.Height = 337 * this.pixelsPerInch / 96;
 			this.img.SkinName = "ImgCorrect";
 			this.img.Location = new Point(30, 26);
 			this.lbSuccess.Top = 19;
@@ -298,13 +298,13 @@ namespace iTunBack.UI
 
 		private void AddFailedFile(int iCount)
 		{
-			int num = 0;
+			int addedCount = 0;
 			// The loop scans the whole filelists list. It adds the first iCount tasks whose
 			// BackupSuceed is false, in list order. Each entry must be a CommonTask, because a
 			// null from the "as" cast throws on access.
 			for (int i = 0; i < this.filelists.Count; i++)
 			{
-				if (num < iCount)
+				if (addedCount < iCount)
 				{
 					iTunBack.iTransferMgr.CommonTask commonTask = this.filelists[i] as CommonTask;
 					if (!commonTask.BackupSuceed)
@@ -314,7 +314,7 @@ namespace iTunBack.UI
 						customListviewItem.MediaInfo = ML.GetText("INFO_lbFailed", "Failed");
 						customListviewItem.ToolTip = this.GetFileName(commonTask.FileItem);
 						this.clvFilelist.Items.Add(customListviewItem);
-						num++;
+						addedCount++;
 					}
 				}
 			}
@@ -322,27 +322,27 @@ namespace iTunBack.UI
 
 		public string GetFileName(DeviceFileItem item)
 		{
-			string text = string.Empty;
+			string fileName = string.Empty;
 			if (item != null)
 			{
-				string text2 = item.Info.Location;
-				text2 = text2.ToLower();
+				string extension = item.Info.Location;
+				extension = extension.ToLower();
 				// The extension is taken from the last '.' of the lowercased Location. A location
 				// without a dot gives LastIndexOf -1, and Substring then throws.
-				text2 = text2.Substring(text2.LastIndexOf('.'));
-				text = item.Info.Title + text2;
+				extension = extension.Substring(extension.LastIndexOf('.'));
+				fileName = item.Info.Title + extension;
 			}
-			return text;
+			return fileName;
 		}
 
 		private void AddSucceedFile(int iCount)
 		{
-			int num = 0;
+			int addedCount = 0;
 			// The same scan as AddFailedFile, but it keeps the first iCount tasks whose
 			// BackupSuceed is true.
 			for (int i = 0; i < this.filelists.Count; i++)
 			{
-				if (num < iCount)
+				if (addedCount < iCount)
 				{
 					iTunBack.iTransferMgr.CommonTask commonTask = this.filelists[i] as CommonTask;
 					if (commonTask.BackupSuceed)
@@ -352,7 +352,7 @@ namespace iTunBack.UI
 						customListviewItem.MediaInfo = ML.GetText("INFO_lbSuccessed", "Success");
 						customListviewItem.ToolTip = this.GetFileName(commonTask.FileItem);
 						this.clvFilelist.Items.Add(customListviewItem);
-						num++;
+						addedCount++;
 					}
 				}
 			}
@@ -385,9 +385,8 @@ namespace iTunBack.UI
 		public string GetDeviceFileItemTypeText(DeviceFileItem item)
 		{
 			string result = string.Empty;
-			uint mediaType = item.Info.MediaType;
 			// Unknown media types return an empty string.
-			switch (mediaType)
+			switch (item.Info.MediaType)
 			{
 			case 1u:
 			case 32u:
@@ -436,7 +435,7 @@ namespace iTunBack.UI
 			if (hasFailedFile)
 			{
 				base.MinimumSize = new Size(420, 336);
-				base.Height = 337 * this.pixelsPreInch / 96;
+				base.Height = 337 * this.pixelsPerInch / 96;
 				this.img.SkinName = "ImgWarning";
 				this.img.Location = new Point(30, 26);
 				this.lbSuccess.Left = this.img.Left + this.img.Width + 10;
@@ -455,7 +454,7 @@ namespace iTunBack.UI
 			}
 			// The short layout uses a fixed border, so the collapsed dialog cannot be resized.
 			base.MinimumSize = new Size(422, 154);
-			base.Height = 154 * this.pixelsPreInch / 96;
+			base.Height = 154 * this.pixelsPerInch / 96;
 			base.FormBorderStyle = FormBorderStyle.FixedSingle;
 			this.img.SkinName = "ImgCorrect";
 			this.img.Location = new Point(30, 31);
@@ -492,8 +491,7 @@ namespace iTunBack.UI
 			{
 			case 1:
 			{
-				LinkMgr linkMgr = new LinkMgr();
-				CommonTools.OpenUrl(linkMgr.ContactPage, false);
+				CommonTools.OpenUrl(new LinkMgr().ContactPage, false);
 				return;
 			}
 			case 2:

@@ -44,7 +44,7 @@ namespace iTunBack.UI
 		private DoubleAnimation lstBoxScrollAnimation;
         private DoubleAnimation moveUpAnimation;
         private DoubleAnimation moveRightAnimation;
-        private DoubleAnimation moveRightOpcityAnimation;
+        private DoubleAnimation moveRightOpacityAnimation;
         private Storyboard lstBoxStoryboard;
 
         /// <summary>
@@ -144,26 +144,26 @@ namespace iTunBack.UI
             moveRightAnimation.PropertySetter = new DoublePropertySetter(moveItemRight,
                 delegate(object target, double value)
                 {
-                    BackUpListItem btn = target as BackUpListItem;
-                    if (btn != null && !btn.IsDisposed)
+                    BackUpListItem item = target as BackUpListItem;
+                    if (item != null && !item.IsDisposed)
                     {
-                        btn.Location = new Point((int)value, btn.Location.Y);
+                        item.Location = new Point((int)value, item.Location.Y);
                     }
                 });
             //右移项的透明度动画
-            moveRightOpcityAnimation = new DoubleAnimation();
-            moveRightOpcityAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(rightDuration));
-            moveRightOpcityAnimation.FillBehavior = FillBehavior.HoldEnd;
-            moveRightOpcityAnimation.PropertySetter = new DoublePropertySetter(moveItemRight,
+            moveRightOpacityAnimation = new DoubleAnimation();
+            moveRightOpacityAnimation.Duration = new Duration(TimeSpan.FromMilliseconds(rightDuration));
+            moveRightOpacityAnimation.FillBehavior = FillBehavior.HoldEnd;
+            moveRightOpacityAnimation.PropertySetter = new DoublePropertySetter(moveItemRight,
                 delegate(object target, double value)
                 {
-                    GControl btn = target as GControl;
-                    if (btn != null && !btn.IsDisposed)
+                    GControl ctrl = target as GControl;
+                    if (ctrl != null && !ctrl.IsDisposed)
                     {
-                        btn.Opacity = value;
+                        ctrl.Opacity = value;
                     }
                 });
-            moveRightOpcityAnimation.Completed += delegate(object sender, EventArgs e)
+            moveRightOpacityAnimation.Completed += delegate(object sender, EventArgs e)
                 {
                     if (moveItemRight!=null && !moveItemRight.IsDisposed)
                     {
@@ -179,7 +179,7 @@ namespace iTunBack.UI
             lstBoxStoryboard.AddChild(moveUpAnimation);
             lstBoxStoryboard.AddChild(lstBoxScrollAnimation);
             lstBoxStoryboard.AddChild(moveRightAnimation);
-            lstBoxStoryboard.AddChild(moveRightOpcityAnimation);
+            lstBoxStoryboard.AddChild(moveRightOpacityAnimation);
             //Storyboard完成时事件，如果当前延迟动画为真，则播放检查后的条目的动画，之后将将isdelay设置为假
             lstBoxStoryboard.Completed += delegate(Object sender, EventArgs e)
             {
@@ -247,10 +247,10 @@ namespace iTunBack.UI
         /// </summary>
         private void OpacityListBoxA()
         {
-            BackUpListItem firsItem = (BackUpListItem)lstBox.GetItemAt(2, 2);
-            if (firsItem != null)
+            BackUpListItem firstItem = (BackUpListItem)lstBox.GetItemAt(2, 2);
+            if (firstItem != null)
             {
-                int firstItemIndex = lstBox.Items.IndexOf(firsItem);
+                int firstItemIndex = lstBox.Items.IndexOf(firstItem);
                 int lastItemIndex = firstItemIndex + 9;
 
                 double newOpacity = 1;
@@ -333,8 +333,8 @@ namespace iTunBack.UI
                     // per step.
                     lstBoxScrollAnimation.ToValue = lstBox.AutoScrollPosition.Y + 16;
                     //设置右移动效果的不透明值
-                    moveRightOpcityAnimation.FromValue = 1;
-                    moveRightOpcityAnimation.ToValue = 0;
+                    moveRightOpacityAnimation.FromValue = 1;
+                    moveRightOpacityAnimation.ToValue = 0;
                     //设置右移动效果的位置
                     moveRightAnimation.FromValue = moveItemRight.Location.X;
                     // Slides to the right edge of the page, relative to the page width at the time
@@ -907,16 +907,16 @@ namespace iTunBack.UI
         /// </summary>
         private int AnimationIndex = 0;//记录TreeView动画结束前，备份文件都已经下载下来了的个数，可防止拖拽到上下边界时出现过度拖拽情况
         private bool isCancel = false; //标识是否是点击过取消按钮(保证userID赋值正确)
-        private double currTaskDownloadedpre = 0;//记录备份任务已下载的的百分比
+        private double currTaskDownloadedPercent = 0;//记录备份任务已下载的的百分比
 
         private Transfer transfer;
-        private AppleDeviceManager appledevicemanage;
+        private AppleDeviceManager appleDeviceManager;
         private AppleDevice appledevice;
         private List<object> backupfailList;
         private DateTime starttime;
         private BackupFilesEvent backupfinishedEvent;
         private RegisterMgr registerMgr;
-        private ConnectionHandler btnBackcliclEvent;
+        private ConnectionHandler btnBackClickEvent;
         private System.Timers.Timer FinishingRefreshUitimer;
         private System.Timers.Timer Singlefilebackupprocesstimer;
         private System.Timers.Timer InitTaskTimer;
@@ -928,12 +928,12 @@ namespace iTunBack.UI
         private AutoResetEvent autoResetEvent;
         private Thread thread;
         /// <summary>
-        /// initTaskCount and downloadedCount are changed from the loader thread and from download
-        /// callbacks, so they use Interlocked. downloadedCount is the number of list entries queued
+        /// initTaskCount and pendingDownloadCount are changed from the loader thread and from download
+        /// callbacks, so they use Interlocked. pendingDownloadCount is the number of list entries queued
         /// but not yet downloaded.
         /// </summary>
         private volatile int initTaskCount;
-        private volatile int downloadedCount;
+        private volatile int pendingDownloadCount;
         private bool DownloadedFileBegin;
         private ManualResetEvent InitTaskEvent;
         private ManualResetEvent DownloadedEvent;
@@ -965,7 +965,7 @@ namespace iTunBack.UI
             commonTaskDownLoadFiles.DownLoadFiles += new DownLoadFilesEvent(DownLoadFiles);
             backupfailList = new List<object>();
 
-            appledevicemanage = transferobj.DeviceManager;
+            appleDeviceManager = transferobj.DeviceManager;
             // System.Timers.Timer raises Elapsed on a pool thread. Every handler below therefore
             // marshals to the UI thread or only touches thread-safe state.
             FinishingRefreshUitimer = new System.Timers.Timer();
@@ -1053,11 +1053,11 @@ namespace iTunBack.UI
                 // After the tip, the page goes back to the device view through the same path as
                 // the Back button.
                 iTunbackMainForm.backupstatus = BackupStatus.bsBackedup;
-                if (btnBackcliclEvent != null)
+                if (btnBackClickEvent != null)
                 {
                     iTunbackMainForm.IsReScan = true;
                     ConnectionEventArgs eventargs = new ConnectionEventArgs(appledevice, ConnectionState.Changed);
-                    btnBackcliclEvent.Invoke(this, eventargs);
+                    btnBackClickEvent.Invoke(this, eventargs);
                 }
             }
         }
@@ -1085,8 +1085,8 @@ namespace iTunBack.UI
             }
             else
             {
-                int k = ((GControl)proBarBack).Width / totalFileCount;//单个长度
-                if (proBarBack.Value + 5 < k)
+                int singleFileWidth = ((GControl)proBarBack).Width / totalFileCount;//单个长度
+                if (proBarBack.Value + 5 < singleFileWidth)
                 {
                     proBarBack.Value = proBarBack.Value + 5;
                 }
@@ -1136,10 +1136,10 @@ namespace iTunBack.UI
         private void InitUI()
         {
             iTunbackMainForm.backupstatus = BackupStatus.bsBackingup;
-            if (appledevicemanage.DefaultDevice != null)
+            if (appleDeviceManager.DefaultDevice != null)
             {
-                ImgDevice.SkinName = PrjConst.GetDeviceLargeSkinName(appledevicemanage.DefaultDevice.Info.TypeName);
-                lbDeviceName.Text = appledevicemanage.DefaultDevice.Title.optimizeStr("...", 25, 8);
+                ImgDevice.SkinName = PrjConst.GetDeviceLargeSkinName(appleDeviceManager.DefaultDevice.Info.TypeName);
+                lbDeviceName.Text = appleDeviceManager.DefaultDevice.Title.optimizeStr("...", 25, 8);
             }
             lbbackupprocess.Text = ML.GetText("INFO_InitText", "Starting task ...");
             imgiTunes.Visible = true;
@@ -1164,7 +1164,7 @@ namespace iTunBack.UI
             NeedrefreshUI = true;
             InitTaskFinish = false;
             initTaskCount = 0;
-            downloadedCount = 0;
+            pendingDownloadCount = 0;
             copyedFileCont = 0;
             AnimationIndex = 0;
             DownloadedFileBegin = false;
@@ -1226,10 +1226,9 @@ namespace iTunBack.UI
 
                 CommonTask commonTask = CommonTask.GetCommonTask(transfer.ITunes, appledevice, fileItem);
                 commonTaskDownLoadFiles.Items.Add(commonTask);
-                BackUpListItem item1 = new BackUpListItem(fileItem.Info.Title);
-                addTaskToList(item1);
+                addTaskToList(new BackUpListItem(fileItem.Info.Title));
                 Interlocked.Increment(ref initTaskCount);
-                Interlocked.Increment(ref downloadedCount);
+                Interlocked.Increment(ref pendingDownloadCount);
 
                 // Last item queued: a hidden row as tall as the list is added below it. This lets
                 // the last real row scroll up to the top just as the others do.
@@ -1260,7 +1259,7 @@ namespace iTunBack.UI
                 }
                 else
                 {
-                    if (downloadedCount >= 12)//文件下载12个，暂停下载文件添加到项目列表
+                    if (pendingDownloadCount >= 12)//文件下载12个，暂停下载文件添加到项目列表
                     {
                         if (!DownloadedFileBegin)
                         {
@@ -1339,15 +1338,15 @@ namespace iTunBack.UI
         /// <param name="sender"></param>
         /// <param name="e"></param>
         /// 
-        private void HasiTuneModaldiagDownLoadsingleFileFnished(DownLoadFilesBase sender, DownLoadFileArgs e)
+        private void HasiTunesModalDialogDownLoadSingleFileFinished(DownLoadFilesBase sender, DownLoadFileArgs e)
         {
             if (e.State == DownLoadState.dlsEnd && e.Success)
             {
                 
                     ICommonTask commontask = sender.Items[e.Index] as ICommonTask;   
                     CommonTask currcommontask = commontask as CommonTask;
-                    Interlocked.Decrement(ref downloadedCount);
-                    if (downloadedCount <= 6 && !InitTaskFinish)
+                    Interlocked.Decrement(ref pendingDownloadCount);
+                    if (pendingDownloadCount <= 6 && !InitTaskFinish)
                     {
                         DownloadedEvent.Set();
                         DownloadedEvent.WaitOne();
@@ -1362,14 +1361,14 @@ namespace iTunBack.UI
         /// for the new file. On end it adds the file to iTunes, while this page's device is still
         /// the one being operated on, and drops the queued count.
         /// </summary>
-        private void DownLoadsingleFileFnished(DownLoadFilesBase sender, DownLoadFileArgs e)
+        private void DownLoadSingleFileFinished(DownLoadFilesBase sender, DownLoadFileArgs e)
         {
             if (e.State == DownLoadState.dlsBegin)
             {
                 iTunbackMainForm.IsBacking = true;
                 // Six or fewer rows remain ahead of downloads while the list is still being
                 // loaded, so the loader is woken to queue more.
-                if (downloadedCount <= 6 && !InitTaskFinish)
+                if (pendingDownloadCount <= 6 && !InitTaskFinish)
                 {
                     DownloadedEvent.Set();
                     Thread.Sleep(3);//防止通知已经下载完成的文件事件的线程忙
@@ -1379,7 +1378,7 @@ namespace iTunBack.UI
 
                 CommonTask commontask = sender.Items[e.Index] as CommonTask;
                 currDownloadedItem = commontask.FileItem;
-                currTaskDownloadedpre = 0;
+                currTaskDownloadedPercent = 0;
                 InitPercentText();
             }
             else if (e.State == DownLoadState.dlsEnd)
@@ -1388,7 +1387,7 @@ namespace iTunBack.UI
                 {
                     AddFileToiTunes(sender, e);
                 }
-                Interlocked.Decrement(ref downloadedCount);
+                Interlocked.Decrement(ref pendingDownloadCount);
                 iTunbackMainForm.IsBacking = false;
             }
             DownloadedFileBegin = true;
@@ -1418,7 +1417,6 @@ namespace iTunBack.UI
         /// <param name="e"></param>
         private void AddFileToiTunes(DownLoadFilesBase sender, DownLoadFileArgs e)
         {
-            bool isSuccess = false;
             ICommonTask commontask = sender.Items[e.Index] as ICommonTask;
             CommonTask currcommontask = commontask as CommonTask;
             if (commontask == null || currcommontask == null)
@@ -1427,8 +1425,7 @@ namespace iTunBack.UI
             {
                 try
                 {
-                    isSuccess = commontask.AddToiTunes();
-                    if (!isSuccess)//备份失败项的统计
+                    if (!commontask.AddToiTunes())//备份失败项的统计
                     {
                         DebugLog.WriteString("iTunBack UI BackupPate AddFileToiTunes:文件：" + currcommontask.FileItem.Title.ToString() + "备份不成功");
                         backupfailList.Add(commontask);
@@ -1492,7 +1489,7 @@ namespace iTunBack.UI
         /// thread, and this callback blocks on autoResetEvent until the replay ends. Only then is
         /// the current file handled, which keeps files in order.
         /// </summary>
-        private void RegDownLoadsingleFileFnished(DownLoadFilesBase sender, DownLoadFileArgs e)
+        private void RegDownLoadSingleFileFinished(DownLoadFilesBase sender, DownLoadFileArgs e)
         {
             if (iTunbackMainForm.IsExistsiTunesModalDialog())//如果存在模态窗体只备份到文件用
             {
@@ -1500,7 +1497,7 @@ namespace iTunBack.UI
                 {
                     this.TaskFileArgs.Add(e);
                     this.TaskLists.Add(sender);
-                    HasiTuneModaldiagDownLoadsingleFileFnished(sender, e);
+                    HasiTunesModalDialogDownLoadSingleFileFinished(sender, e);
                     this.lbpercent.Invoke(new VoidReturnHandler(() =>
                     {
                         this.lbpercent.Text = "95%";
@@ -1515,7 +1512,7 @@ namespace iTunBack.UI
                     BackupDownLoadedTask();
                     autoResetEvent.WaitOne();
                 }        
-                DownLoadsingleFileFnished(sender, e);
+                DownLoadSingleFileFinished(sender, e);
             }
         }       
 
@@ -1536,7 +1533,7 @@ namespace iTunBack.UI
                     {
                         if (this.isCancel||!this.appledevice.isCurrOperateDevice) //在回滚BackupDownLoadedTask方法过程中
                         { //if判断语句涉及线程间访问设备的CurrOperateDevice字段，可能会因设备拔出不能该为false，但回滚while循环仍执行，将设备名输入备份失败记录中，
-                            DebugLog.WriteString("iTunBack UI BackupPage RegDownLoadsingleFileFnished:用户已经取消备份，退出循环");
+                            DebugLog.WriteString("iTunBack UI BackupPage RegDownLoadSingleFileFinished:用户已经取消备份，退出循环");
                             break;
                         }                 
                             this.lbpercent.Invoke(new VoidReturnHandler(() =>
@@ -1578,11 +1575,11 @@ namespace iTunBack.UI
             }
             if (!registerMgr.Registered)
             {
-                DownLoadsingleFileFnished(sender, e);
+                DownLoadSingleFileFinished(sender, e);
             }
             else
             {
-                RegDownLoadsingleFileFnished(sender, e);
+                RegDownLoadSingleFileFinished(sender, e);
             }
         }
 
@@ -1870,7 +1867,7 @@ namespace iTunBack.UI
                     }
                     //下载完成，点刷新最后完成界面
                     List<object> failedItems = GetAllFailedFileList(downloadFilesArgs);
-                    BackupCompletedForm form = new BackupCompletedForm(appledevicemanage, downloadFilesArgs.BackupList, failedItems, UnregCanBackupfileCunt, totalFileCount, copyedFileCont, isCancel);                    
+                    BackupCompletedForm form = new BackupCompletedForm(appleDeviceManager, downloadFilesArgs.BackupList, failedItems, UnregCanBackupfileCunt, totalFileCount, copyedFileCont, isCancel);                    
                     try
                     {
                         //当主窗体最小化到托盘，点击弹出提示框的“立即备份",备份完成“成功的文件”提示框显示在屏幕中央，直接点击托盘从备份界面按钮进入到备份完成的界面
@@ -2156,7 +2153,7 @@ namespace iTunBack.UI
         private void lbdetail_Click(object sender, EventArgs e)
         {
             List<object> failedItems = GetAllFailedFileList(downloadFilesArgs);
-            using (BackupCompletedForm form = new BackupCompletedForm(appledevicemanage, downloadFilesArgs.BackupList, failedItems, UnregCanBackupfileCunt, totalFileCount, copyedFileCont, isCancel))
+            using (BackupCompletedForm form = new BackupCompletedForm(appleDeviceManager, downloadFilesArgs.BackupList, failedItems, UnregCanBackupfileCunt, totalFileCount, copyedFileCont, isCancel))
             {
                 DebugLog.WriteString("iTunBack UI BackupPage lbdetail_Click: 弹出完成界面");
                 (this.TopContainer as iTunbackMainForm).ShowMask();
@@ -2172,11 +2169,11 @@ namespace iTunBack.UI
         {
             wizdBackup.NeedAnimation = false;
             wizdBackup.ActivePage = wizdBackingupPage;
-            if (btnBackcliclEvent != null)
+            if (btnBackClickEvent != null)
             {
                 iTunbackMainForm.IsReScan = true;
                 ConnectionEventArgs eventargs = new ConnectionEventArgs(appledevice, ConnectionState.Changed);
-                btnBackcliclEvent.Invoke(this, eventargs);
+                btnBackClickEvent.Invoke(this, eventargs);
             }
         }
         
@@ -2329,12 +2326,12 @@ namespace iTunBack.UI
         {
             add
             {
-                btnBackcliclEvent += value;
+                btnBackClickEvent += value;
             }
 
             remove
             {
-                btnBackcliclEvent -= value;
+                btnBackClickEvent -= value;
             }
         }
 
@@ -2438,10 +2435,10 @@ namespace iTunBack.UI
                 if (System.IO.File.Exists(currDownloadedItem.FilePath))
                 {
                     FileInfo fileinfo = new FileInfo(currDownloadedItem.FilePath);
-                    currTaskDownloadedpre = System.Math.Truncate(fileinfo.Length * 1.0 * 100 / currDownloadedItem.Info.size);//以每个item下载过程中下载的size和item总长度的比来定义下载百分比
-                    if (currTaskDownloadedpre > 95)
-                        currTaskDownloadedpre = 95;
-                    this.lbpercent.Text = currTaskDownloadedpre.ToString() + "%";                    
+                    currTaskDownloadedPercent = System.Math.Truncate(fileinfo.Length * 1.0 * 100 / currDownloadedItem.Info.size);//以每个item下载过程中下载的size和item总长度的比来定义下载百分比
+                    if (currTaskDownloadedPercent > 95)
+                        currTaskDownloadedPercent = 95;
+                    this.lbpercent.Text = currTaskDownloadedPercent.ToString() + "%";                    
                     this.Update();
                 }
             }

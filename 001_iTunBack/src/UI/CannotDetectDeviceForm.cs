@@ -236,8 +236,7 @@ namespace iTunBack.UI
         {
             // LinkData is the number passed to Links.Add in the Load handler, so case values here
             // must match those numbers.
-            int Flag =Convert.ToInt32(e.Link.LinkData);
-            switch (Flag)
+            switch (Convert.ToInt32(e.Link.LinkData))
             {
                 case 1:
                     System.Diagnostics.Process.Start("http://www.apple.com/itunes/download/");
@@ -249,8 +248,7 @@ namespace iTunBack.UI
 
         private void lklbinfo2_LinkClicked(object sender, WUL.Ctrls.GLinkLabelLinkClickedEventArgs e)
         {
-            int Flag = Convert.ToInt32(e.Link.LinkData);
-            switch (Flag)
+            switch (Convert.ToInt32(e.Link.LinkData))
             {
                 case 1:
                     // This shell namespace path opens the My Computer folder in Explorer.
@@ -266,15 +264,13 @@ namespace iTunBack.UI
 
         private void lklbinfo4_LinkClicked(object sender, WUL.Ctrls.GLinkLabelLinkClickedEventArgs e)
         {
-            int Flag = Convert.ToInt32(e.Link.LinkData);
-            switch (Flag)
+            switch (Convert.ToInt32(e.Link.LinkData))
             {
                 case 1:
                     // The contact address comes from LinkMgr.ContactPage rather than being written
                     // here.
                     iTunBack.Common.Config.LinkMgr linkmgr=new Common.Config.LinkMgr();
-                    string url = linkmgr.ContactPage;
-                    Common.UtilityTools.CommonTools.OpenUrl(url, false);
+                    Common.UtilityTools.CommonTools.OpenUrl(linkmgr.ContactPage, false);
                     break;
 
                 default:
@@ -298,19 +294,19 @@ namespace iTunBack.UI
         /// </summary>
         private void CannotDetectDeviceForm_Load(object sender, EventArgs e)
         {
-            string tmp = lklbinfo1.Text;
+            string labelText = lklbinfo1.Text;
             // If the localized phrase is not found in the label text, IndexOf returns -1 and the
             // link start is invalid, so label text and localized strings must stay in step.
-            lklbinfo1.Links.Add(tmp.IndexOf(WUL.Localization.ML.GetText("INFO_StriTunesversion", ("iTunes 10 or later"))), WUL.Localization.ML.GetText("INFO_StriTunesversion", ("iTunes 10 or later")).Length, 1);            
+            lklbinfo1.Links.Add(labelText.IndexOf(WUL.Localization.ML.GetText("INFO_StriTunesversion", ("iTunes 10 or later"))), WUL.Localization.ML.GetText("INFO_StriTunesversion", ("iTunes 10 or later")).Length, 1);            
 
-            tmp = lklbinfo2.Text;
-            lklbinfo2.Links.Add(tmp.IndexOf(WUL.Localization.ML.GetText("INFO_StrMyComputer", ("My Computer"))), WUL.Localization.ML.GetText("INFO_StrMyComputer", ("My Computer")).Length, 1);
+            labelText = lklbinfo2.Text;
+            lklbinfo2.Links.Add(labelText.IndexOf(WUL.Localization.ML.GetText("INFO_StrMyComputer", ("My Computer"))), WUL.Localization.ML.GetText("INFO_StrMyComputer", ("My Computer")).Length, 1);
             // Both links on this label share one handler and are told apart by LinkData 1 and 2.
-            lklbinfo2.Links.Add(tmp.IndexOf(WUL.Localization.ML.GetText("INFO_StrDiskMode",("Enabled Disk Mode"))), WUL.Localization.ML.GetText("INFO_StrDiskMode", ("Enabled Disk Mode")).Length, 2);
+            lklbinfo2.Links.Add(labelText.IndexOf(WUL.Localization.ML.GetText("INFO_StrDiskMode",("Enabled Disk Mode"))), WUL.Localization.ML.GetText("INFO_StrDiskMode", ("Enabled Disk Mode")).Length, 2);
             
-            tmp = lklbinfo4.Text;
+            labelText = lklbinfo4.Text;
             // This phrase is not localized, so a translated label text would not contain it.
-            lklbinfo4.Links.Add(tmp.IndexOf("contact us"), "contact us".Length, 1);
+            lklbinfo4.Links.Add(labelText.IndexOf("contact us"), "contact us".Length, 1);
         }
     }
 }

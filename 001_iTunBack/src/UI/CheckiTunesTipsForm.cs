@@ -57,10 +57,9 @@ namespace iTunBack.UI
 		#region KeyWords
         private void CheckiTunesTipsForm_Load(object sender, EventArgs e)
         {
-            string str = this.rtbInfo.Text;
             // The localized phrase must occur in the box's resource text, because IndexOf gives -1
             // when it is absent and Select needs a start of zero or more.
-            this.rtbInfo.Select(str.IndexOf(ML.GetText("INF_CheckiTunesInfo", "Please do not close")), ML.GetText("INF_CheckiTunesInfo", "Please do not close").Length);
+            this.rtbInfo.Select(this.rtbInfo.Text.IndexOf(ML.GetText("INF_CheckiTunesInfo", "Please do not close")), ML.GetText("INF_CheckiTunesInfo", "Please do not close").Length);
             this.rtbInfo.SelectionFont = new Font(this.rtbInfo.Font, System.Drawing.FontStyle.Bold);
             // This is the same gray as lbAttention (111, 111, 111), so the emphasized phrase
             // matches the headline.

@@ -24,23 +24,23 @@ namespace iTunBack.UI
             this.skinPart = new WUL.Ctrls.GControlSkinHelper(this);
             InitializeComponent();
             this.imageTop = this.image.Top;
-            this.Disposed += new EventHandler(GDoubleBufferControl_Disposed);
+            this.Disposed += new EventHandler(DeviceListItem_Disposed);
 
             //图片放大动画 
-            scaleAnimation.FrameRate = 10.0d;
-            scaleAnimation.AutoReverse = true;
+            liftAnimation.FrameRate = 10.0d;
+            liftAnimation.AutoReverse = true;
             // With AutoReverse, reversing starts the drop back down; while the pointer is still
             // inside, the storyboard pauses so the picture stays raised until OnMouseLeave resumes
             // it.
-            scaleAnimation.Reverseing += delegate(object sender, EventArgs e)
+            liftAnimation.Reverseing += delegate(object sender, EventArgs e)
             {
                 if (this.mouseIn) 
                 {
-                    scaleStoryboard.Pause();
+                    liftStoryboard.Pause();
                 }
             };
             // The animated value is applied as the picture's Top in pixels, not as a scale factor.
-            scaleAnimation.PropertySetter = new DoublePropertySetter(this.image, delegate(object target, double value)
+            liftAnimation.PropertySetter = new DoublePropertySetter(this.image, delegate(object target, double value)
             {
                 WUL.Ctrls.GControl image = (WUL.Ctrls.GControl)target;
 
@@ -49,7 +49,7 @@ namespace iTunBack.UI
                     image.Top = (int)value;
                 }
             });
-            this.scaleStoryboard.AddChild(scaleAnimation);
+            this.liftStoryboard.AddChild(liftAnimation);
         }
 
         public DeviceListItem(string text, string skinName) : this()
@@ -60,10 +60,10 @@ namespace iTunBack.UI
             this.lblName.Text = iTunBack.Common.UtilityTools.StringUtil.optimizeStr(text, "...", 15, 8);
         }
 
-        void GDoubleBufferControl_Disposed(object sender, EventArgs e)
+        void DeviceListItem_Disposed(object sender, EventArgs e)
         {
             // Stops the animation so it no longer sets Top on a disposed picture.
-            this.scaleStoryboard.Stop();
+            this.liftStoryboard.Stop();
         }
 
         public override void PaintWindow(SkinPaintEventArgs args)
@@ -71,8 +71,7 @@ namespace iTunBack.UI
             base.PaintWindow(args);
             // The selected skin is drawn over the base painting, across the whole client area;
             // nothing is drawn if that skin state fails to load.
-            bool _selected = base.Selected;
-            if (_selected)
+            if (base.Selected)
             {
                 WUL.Engine.SkinItemState _skinState = skinPart.LoadSkinState((int)WUL.Engine.ControlState.Selected);
 
@@ -135,8 +134,8 @@ namespace iTunBack.UI
         /// <summary>
         /// 动画：放大
         /// </summary>
-        private DoubleAnimation scaleAnimation = new DoubleAnimation(1, 1.05, new Duration(TimeSpan.FromMilliseconds(50)), FillBehavior.HoldEnd);
-        private Storyboard scaleStoryboard = new Storyboard();
+        private DoubleAnimation liftAnimation = new DoubleAnimation(1, 1.05, new Duration(TimeSpan.FromMilliseconds(50)), FillBehavior.HoldEnd);
+        private Storyboard liftStoryboard = new Storyboard();
 
         private bool mouseIn = false;
         private int imageTop;   // the picture's rest position
@@ -145,19 +144,19 @@ namespace iTunBack.UI
         {
             base.OnMouseEnter(e);
             this.mouseIn = true;
-            scaleStoryboard.Reset();
+            liftStoryboard.Reset();
             // Starts from the picture's rest position and rises 5 pixels, e.g. from 0 to -5, even
             // when the drop back down is not over yet.
-            scaleAnimation.FromValue = this.imageTop;
-            scaleAnimation.ToValue = this.imageTop-5;
-            scaleStoryboard.Begin();
+            liftAnimation.FromValue = this.imageTop;
+            liftAnimation.ToValue = this.imageTop-5;
+            liftStoryboard.Begin();
         }
 
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
             this.mouseIn = false;
-            this.scaleStoryboard.Resume();
+            this.liftStoryboard.Resume();
         }
     }
 }

@@ -21,7 +21,7 @@ namespace iTunBack.UI
 		private GLabel lbDetectDevice;
 		private System.Windows.Forms.Timer tDetectDevice;
 		private GLinkLabel lkInfo;
-		private Transfer transger;
+		private Transfer transfer;
 		/// <summary>
 		/// 每次显示都应该是从0开始检测的
 		/// </summary>
@@ -205,7 +205,7 @@ namespace iTunBack.UI
 
 		private void lklbcannotdetectdevice_Click(object sender, EventArgs e)
 		{
-			using (CannotDetectDeviceForm frm = new CannotDetectDeviceForm(transger))
+			using (CannotDetectDeviceForm frm = new CannotDetectDeviceForm(transfer))
 			{
 				(this.TopContainer as iTunbackMainForm).ShowMask();
 				frm.ShowDialog(this);
@@ -217,11 +217,11 @@ namespace iTunBack.UI
 		{
 			get
 			{
-				return this.transger;
+				return this.transfer;
 			}
 			set
 			{
-				this.transger = value;
+				this.transfer = value;
 			}
 		}
 
@@ -269,12 +269,11 @@ namespace iTunBack.UI
 				this.tDetectDevice.Enabled = true;
 				this.tDetectDevice.Start();
 
-				string lk = this.lkInfo.Text;
 				if (this.lkInfo.Text != "")
 				{
 					this.lkInfo.Links.Clear();
 					this.lkInfo.Links.Add(
-						lk.IndexOf(ML.GetText("INFO_StrSafe", "safe")),
+						this.lkInfo.Text.IndexOf(ML.GetText("INFO_StrSafe", "safe")),
 						ML.GetText("INFO_StrSafe", "safe").Length);
 				}
 			}

@@ -11,7 +11,7 @@ namespace iTunBack.UI
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
-        private DoubleAnimation devicePnlOpcityAnimation = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromMilliseconds(500)));
+        private DoubleAnimation devicePnlOpacityAnimation = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromMilliseconds(500)));
         private Storyboard devicePnlStoryboard = new Storyboard();
         /// <summary>
         /// Clean up any resources being used.

@@ -35,7 +35,7 @@ namespace iTunBack.UI
 
     public partial class iTunbackMainForm : GHostForm
     {
-        const int WM_iTunesModalogMsg = 0x52D; //自定义消息,当遇到iTunes弹出模态框的时候，发送此消息给本窗体句柄
+        const int WM_iTunesModalDialogMsg = 0x52D; //自定义消息,当遇到iTunes弹出模态框的时候，发送此消息给本窗体句柄
         #region 界面元素
 
         private GPanel pnlBk;
@@ -134,7 +134,7 @@ namespace iTunBack.UI
             registerMgr.RegisterChanged += new RegisterEventHandle(registerMgr_RegisterChanged);
             #endregion
             PagesMgr.Dock = DockStyle.Fill;
-            InitPnlDeveiceAnimation();
+            InitPnlDeviceAnimation();
 
             // This is a System.Timers.Timer, so ticks do not need the message loop. It stays
             // disabled until EnterBackuppage starts it and EnterBackupFinishedPage stops it. It
@@ -151,9 +151,7 @@ namespace iTunBack.UI
         //判定模态框是否存在
         public static bool IsExistsiTunesModalDialog()
         {
-            IntPtr Wnd = IntPtr.Zero;
-            Wnd = WinApi.FindWindow("iTunesCustomModalDialog", null);
-            if (Wnd != IntPtr.Zero)
+            if (WinApi.FindWindow("iTunesCustomModalDialog", null) != IntPtr.Zero)
             {
                 return true;
             }
@@ -330,7 +328,7 @@ namespace iTunBack.UI
                 Wnd = WinApi.FindWindow("iTunesCustomModalDialog", null);
                 if (Wnd != IntPtr.Zero)
                 {
-                    WinApi.SendMessage(Wnd, (uint)(0x0010), 0, 0); //向句柄发送close的消息ID 0X0010
+                    WinApi.SendMessage(Wnd, WinApi.WM_CLOSE, 0, 0); //向句柄发送close的消息ID 0X0010
                 }
                 #endregion
             }
@@ -395,23 +393,23 @@ namespace iTunBack.UI
         private int GetDeviceListCount()
         {
             int retCount = 0;
-            List<string> diffDeviceTypelist = new List<string>();
-            diffDeviceTypelist.Clear();
+            List<string> distinctTitles = new List<string>();
+            distinctTitles.Clear();
             if (deviceManager.DeviceList.Count > 1)
             {
                 foreach (AppleDevice _device in deviceManager.DeviceList)
                 {
-                    if (diffDeviceTypelist.Contains(_device.Title))
+                    if (distinctTitles.Contains(_device.Title))
                     {
 
                     }
                     else
                     {
-                        diffDeviceTypelist.Add(_device.Title);
+                        distinctTitles.Add(_device.Title);
                     }
                 }
             }
-            return diffDeviceTypelist.Count;
+            return distinctTitles.Count;
         }
         private void OnDeviceConnect(object sender, ConnectionEventArgs e)
         {
@@ -616,7 +614,7 @@ namespace iTunBack.UI
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new ChangeDeviceRefreshUIEvent(BackingupEjectDeviceRefreshUI), (object[])null);
+                this.BeginInvoke(new ChangeDeviceRefreshUIEvent(BackingupEjectDeviceRefreshUI), null);
             }
             else
             {
@@ -753,8 +751,8 @@ namespace iTunBack.UI
         {
             if (CommonFunUtils.CheckiTunesHaveInstalled())
             {
-                Process[] pres = Process.GetProcessesByName("iTunes");
-                bool IsRunning = pres.Length > 0;
+                Process[] iTunesProcesses = Process.GetProcessesByName("iTunes");
+                bool IsRunning = iTunesProcesses.Length > 0;
                 if (!IsRunning)  //检测Itunes是否启动
                 {
                     using (CheckiTunesTipsForm checkiTunesForm = new CheckiTunesTipsForm())
@@ -812,13 +810,11 @@ namespace iTunBack.UI
         }
         private void tsmSuportcenter_Click(object sender, EventArgs e)
         {
-            string url = this.linkMgr.SupportPage;
-            UIHelper.OpenBrowser(url);
+            UIHelper.OpenBrowser(this.linkMgr.SupportPage);
         }
         private void tsmProductpage_Click(object sender, EventArgs e)
         {
-            string url = this.linkMgr.ProductPage;
-            UIHelper.OpenBrowser(url);
+            UIHelper.OpenBrowser(this.linkMgr.ProductPage);
         }
         private void tsmPurchase_Click(object sender, EventArgs e)
         {
@@ -831,8 +827,7 @@ namespace iTunBack.UI
         }
         private void OpenOnHelp()
         {
-            string url = this.linkMgr.HelpPage;
-            UIHelper.OpenBrowser(url);
+            UIHelper.OpenBrowser(this.linkMgr.HelpPage);
         }
         private void iTunbackMainForm_KeyDown(object sender, KeyEventArgs e)
         {
@@ -844,11 +839,11 @@ namespace iTunBack.UI
         #endregion
 
         #region 设备列表相关函数
-        private void InitPnlDeveiceAnimation()
+        private void InitPnlDeviceAnimation()
         {
             // The setter ignores a disposed panel, so an animation still running while the form
             // closes cannot touch a dead control.
-            devicePnlOpcityAnimation.PropertySetter = new DoublePropertySetter(pnlDevice, (target, value) =>
+            devicePnlOpacityAnimation.PropertySetter = new DoublePropertySetter(pnlDevice, (target, value) =>
                {
                    GControl c = target as GControl;
                    if (c != null && !c.IsDisposed)
@@ -857,7 +852,7 @@ namespace iTunBack.UI
                    }
                });
 
-            devicePnlStoryboard.AddChild(devicePnlOpcityAnimation);
+            devicePnlStoryboard.AddChild(devicePnlOpacityAnimation);
 
             pnlDevice.Visible = false;
             pnlDevice.LostFocus += new EventHandler(pnlDevice_LostFocus);
@@ -871,20 +866,20 @@ namespace iTunBack.UI
             // item's Click event instead.
             pnlDevice.ListBox.SelectedIndexChanged -= new EventHandler(deviceView_SelectedIndexChanged);
 
-            AppleDevice device1 = null;
+            AppleDevice device = null;
             // The loop runs from 1 so the list index is i - 1. The default device is pre-selected,
             // and if it is absent no item is selected.
             for (int i = 1; i <= transfer.DeviceManager.DeviceList.Count; i++)
             {
-                device1 = transfer.DeviceManager.DeviceList[i - 1];
-                DeviceListItem item = new DeviceListItem(device1.Title, PrjConst.GetDeviceSmallSkinName(device1.Info.TypeName));
+                device = transfer.DeviceManager.DeviceList[i - 1];
+                DeviceListItem item = new DeviceListItem(device.Title, PrjConst.GetDeviceSmallSkinName(device.Info.TypeName));
 
-                item.Tag = device1;
+                item.Tag = device;
                 item.isSelected = false;
-                item.ToolTip = device1.Title;
+                item.ToolTip = device.Title;
                 item.Click += new EventHandler(DeviceItem_Click);
                 pnlDevice.ListBox.Items.Add(item);
-                if (device1.Equals(transfer.DeviceManager.DefaultDevice))
+                if (device.Equals(transfer.DeviceManager.DefaultDevice))
                 {
                     pnlDevice.ListBox.SelectedIndex = i - 1;
                     item.isSelected = true;
@@ -899,17 +894,17 @@ namespace iTunBack.UI
             if (lstDevice != null)
             {
                 pnlDevice.Visible = false;
-                DeviceListItem item1 = lstDevice.SelectedItem as DeviceListItem;
-                if (item1 != null)
+                DeviceListItem selectedItem = lstDevice.SelectedItem as DeviceListItem;
+                if (selectedItem != null)
                 {
-                    AppleDevice device1 = (item1 as DeviceListItem).Tag as AppleDevice;
+                    AppleDevice device = selectedItem.Tag as AppleDevice;
                     // Setting SelectedIndex on the manager is what changes the default device.
                     // That is expected to raise DefaultDeviceChange and so reach ChangeCurrDevice.
                     // Picking the current device again does nothing.
-                    if (!device1.Equals(transfer.DeviceManager.DefaultDevice))
+                    if (!device.Equals(transfer.DeviceManager.DefaultDevice))
                     {
                         transfer.DeviceManager.DefaultDevice.isCurrOperateDevice = false;
-                        transfer.DeviceManager.SelectedIndex = transfer.DeviceManager.DeviceList.IndexOf(device1);
+                        transfer.DeviceManager.SelectedIndex = transfer.DeviceManager.DeviceList.IndexOf(device);
                     }
                 }
             }
@@ -918,14 +913,14 @@ namespace iTunBack.UI
 
         private void DeviceItem_Click(object sender, EventArgs e)
         {
-            DeviceListItem item1 = sender as DeviceListItem;
-            if (item1 != null)
+            DeviceListItem item = sender as DeviceListItem;
+            if (item != null)
             {
-                AppleDevice device1 = (item1 as DeviceListItem).Tag as AppleDevice;
-                if (!device1.Equals(transfer.DeviceManager.DefaultDevice))
+                AppleDevice device = item.Tag as AppleDevice;
+                if (!device.Equals(transfer.DeviceManager.DefaultDevice))
                 {
                     transfer.DeviceManager.DefaultDevice.isCurrOperateDevice = false;
-                    transfer.DeviceManager.SelectedIndex = transfer.DeviceManager.DeviceList.IndexOf(device1);
+                    transfer.DeviceManager.SelectedIndex = transfer.DeviceManager.DeviceList.IndexOf(device);
                 }
             }
             pnlDevice.Visible = false;
@@ -1057,26 +1052,26 @@ namespace iTunBack.UI
 
         private void tsmFacebook_Click(object sender, EventArgs e)
         {
-            using (iTunBack.Common.ShareModule.FacebookShareForm Facebookfrom = new iTunBack.Common.ShareModule.FacebookShareForm())
+            using (iTunBack.Common.ShareModule.FacebookShareForm facebookForm = new iTunBack.Common.ShareModule.FacebookShareForm())
             {
-                Facebookfrom.ShowDialog(this);
+                facebookForm.ShowDialog(this);
             }
         }
 
         private void tsmTwitter_Click(object sender, EventArgs e)
         {
-            using (iTunBack.Common.ShareModule.TwitterShareForm twitterfrom = new iTunBack.Common.ShareModule.TwitterShareForm())
+            using (iTunBack.Common.ShareModule.TwitterShareForm twitterForm = new iTunBack.Common.ShareModule.TwitterShareForm())
             {
-                twitterfrom.ShowDialog(this);
+                twitterForm.ShowDialog(this);
             }
         }
 
         private void surveyToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            using (iTunBack.Common.ShareModule.CustomerSurvey surveryform = new iTunBack.Common.ShareModule.CustomerSurvey())
+            using (iTunBack.Common.ShareModule.CustomerSurvey surveyForm = new iTunBack.Common.ShareModule.CustomerSurvey())
             {
-                surveryform.ShareCompleteRefreshUIEvent += new iTunBack.Common.ShareModule.CustomerSurveyCompeleteEvent(surveryform_ShareCompleteRefreshUIEvent);
-                surveryform.ShowDialog(this);
+                surveyForm.ShareCompleteRefreshUIEvent += new iTunBack.Common.ShareModule.CustomerSurveyCompeleteEvent(surveyForm_ShareCompleteRefreshUIEvent);
+                surveyForm.ShowDialog(this);
                 // The upload runs after the modal survey closes. It is driven by the flag the
                 // survey set through its completion event, which the last survey submission leaves
                 // set.
@@ -1084,9 +1079,9 @@ namespace iTunBack.UI
             }
         }
 
-        void surveryform_ShareCompleteRefreshUIEvent(bool hasSubmit)
+        void surveyForm_ShareCompleteRefreshUIEvent(bool hasSubmit)
         {
-            DebugLog.WriteString("surveryform_ShareCompleteRefreshUIEvent :hasSubmit =" + hasSubmit.ToString());
+            DebugLog.WriteString("surveyForm_ShareCompleteRefreshUIEvent :hasSubmit =" + hasSubmit.ToString());
             upLoadCustomerinfotoFtp = hasSubmit;
         }
         private void UploadFileToFtp(bool hasSubmit)

@@ -49,7 +49,7 @@ namespace iTunBack.UI
         {
             if (!isShow)
             {
-                SizeF ss;
+                SizeF textSize;
                 Font ft = null;
                 Graphics gc = this.CreateGraphics();
                 
@@ -61,22 +61,22 @@ namespace iTunBack.UI
                     {
                         case TipsFormTpye.tfGeneral:
                             ft = new Font("Tahoma", 9, FontStyle.Regular, GraphicsUnit.Point);
-                            ss = GetStringSize(info, ft, gc);
-                            int width = Convert.ToInt32(ss.Width)+50;
+                            textSize = GetStringSize(info, ft, gc);
+                            int width = Convert.ToInt32(textSize.Width)+50;
                             if (width > 600)
                             {
                                 this.Width = 600;
                                 // Wide text is capped at 600 pixels and the height grows by whole
                                 // lines: e.g. measured width 1150 gives 1200, so (1200 + 600) /
                                 // 600 = 3 lines of the measured height.
-                                this.Height = Convert.ToInt32(ss.Height) * ((width + 600) / 600);
+                                this.Height = Convert.ToInt32(textSize.Height) * ((width + 600) / 600);
                             }
                             else
                                 this.Width = width;
                             break;
                         case TipsFormTpye.ftiTunesModalDialog: 
                             //计算字符串长度
-                            ss = GetStringSize(info, this.lbInfo.Font, gc);
+                            textSize = GetStringSize(info, this.lbInfo.Font, gc);
                             ft = new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Point);
                             this.StartPosition = FormStartPosition.CenterScreen;
                             this.TopMost = true;
@@ -111,10 +111,7 @@ namespace iTunBack.UI
         /// <returns></returns>
         public static bool IsExistsiTunesModalDialog()
         {
-            IntPtr _hWnd = IntPtr.Zero;
-            
-            _hWnd = WinApi.FindWindow("iTunesCustomModalDialog", null);
-            if (_hWnd != IntPtr.Zero)
+            if (WinApi.FindWindow("iTunesCustomModalDialog", null) != IntPtr.Zero)
             {
                 return true;
 
@@ -201,14 +198,14 @@ namespace iTunBack.UI
         /// <summary>
         /// 获取字符串的尺寸
         /// </summary>
-        /// <param name="S"></param>
+        /// <param name="text"></param>
         /// <param name="font"></param>
-        /// <param name="G"></param>
+        /// <param name="graphics"></param>
         /// <returns></returns>
-        public SizeF GetStringSize(string S, Font font, Graphics G)
+        public SizeF GetStringSize(string text, Font font, Graphics graphics)
         {
             // Measures the string twice, once for width and once for height.
-            return new SizeF(G.MeasureString(S, font).Width, G.MeasureString(S, font).Height);
+            return new SizeF(graphics.MeasureString(text, font).Width, graphics.MeasureString(text, font).Height);
         }
 
         private void iTunesModalDialoagTipsForm_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
