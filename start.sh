@@ -4,7 +4,7 @@
 # (default ~/iTunBack-devices, filled with two sample devices on the first start). Uses the current DISPLAY.
 set -e
 cd "$(dirname "$0")"
-out="$PWD/001_iTunBack/bin/Debug"
+out="$PWD/iTunBack/bin/Debug"
 [ -f "$out/iTunBack.exe" ] || dotnet build iTunBack.sln -nologo -v q
 export ITUNBACK_DEVICES="${ITUNBACK_DEVICES:-$HOME/iTunBack-devices}"
 [ -d "$ITUNBACK_DEVICES" ] || bash stubs/WS_TRANSFER/make-sample-devices.sh "$ITUNBACK_DEVICES"
