@@ -268,6 +268,7 @@ namespace iTunBack.Tests
             string[] five = Enumerable.Range(1, 5).Select(n => "First " + n + " " + fx.Run).ToArray();
             string[] many = Enumerable.Range(1, 18).Select(n => "Second " + n.ToString("00") + " " + fx.Run).ToArray();
             List<string> summaries = new List<string>();
+            AppleDevice kim = null;
             string popUp = Path.Combine(ITunesDir, "iTunes Modal Dialog");
             using (iTunbackMainForm form = new iTunbackMainForm())
             using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer())
@@ -282,11 +283,16 @@ namespace iTunBack.Tests
                 {
                     // The first backup ends under an iTunes pop-up that stays until the backup page
                     // waits for it to close; the window's own pop-up closing is held off till then.
+                    // Kim's iPod is pulled during that wait, and the pop-up goes once the window has seen it leave.
                     if (File.Exists(popUp))
                     {
                         Field<System.Timers.Timer>(form, "ScaniTunesModaldialog").Stop();
                         BackupPage backup = Field<AnimatedPageControl>(form, "PagesMgr").ActivePage as BackupPage;
-                        if (backup != null && Field<System.Timers.Timer>(backup, "tMonitoriTunesDialog").Enabled) File.Delete(popUp);
+                        if (backup != null && Field<System.Timers.Timer>(backup, "tMonitoriTunesDialog").Enabled)
+                        {
+                            if (Directory.Exists(fx.DeviceDir(kim.Title))) fx.Remove(kim);
+                            else if (!kim.isCurrOperateDevice) File.Delete(popUp);
+                        }
                     }
                     foreach (BackupCompletedForm summary in Application.OpenForms.OfType<BackupCompletedForm>().ToList())
                     {
@@ -299,7 +305,9 @@ namespace iTunBack.Tests
                 {
                     Directory.CreateDirectory(ITunesDir);
                     File.WriteAllText(popUp, "");
-                    BackUpMusic(form, fx.Connect("Kim's iPod", "iPod touch 4", five.Select(t => "Music/" + t + ".mp3").ToArray()), summaries);
+                    kim = fx.Connect("Kim's iPod", "iPod touch 4", five.Select(t => "Music/" + t + ".mp3").ToArray());
+                    fx.Connect("Jay's iPhone", "iPhone 4");   // stays connected while Kim's iPod is pulled
+                    BackUpMusic(form, kim, summaries);
                     Assert.False(File.Exists(popUp));
                     Assert.Equal("5 songs have been copied to iTunes Library.", summaries[0]);
                     Assert.Equal(15, registerMgr.TimesLeft);
@@ -325,7 +333,7 @@ namespace iTunBack.Tests
 
         /// <summary>
         /// On the file-choice page of the device just connected: ticks Music, presses Backup, waits for the
-        /// summary and the finish page, then removes the device.
+        /// summary and the end of the backup, then removes the devices left and waits for the welcome page.
         /// </summary>
         void BackUpMusic(iTunbackMainForm form, AppleDevice device, List<string> summaries)
         {
@@ -336,7 +344,7 @@ namespace iTunBack.Tests
             Click(Field<GCheckBox>(Rows(page)[0], "CheckBox"));
             Click(Field<GButton>(page, "btnBackup"));
             PumpUntil(() => summaries.Count >= ended && iTunbackMainForm.backupstatus == BackupStatus.bsBackedup);
-            fx.Remove(device);
+            fx.RemoveAll();
             PumpUntil(() => pages.ActivePage is WelComePage);
         }
 

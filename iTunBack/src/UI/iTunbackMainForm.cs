@@ -607,8 +607,8 @@ namespace iTunBack.UI
 
         /// <summary>
         /// Called by the backup page when a device is ejected mid-backup. It re-posts itself to the
-        /// UI thread without waiting, then either returns to the welcome page or refreshes the
-        /// file-choice page for the last chosen device.
+        /// UI thread without waiting, ends the backup as a finished one does, then either returns
+        /// to the welcome page or refreshes the file-choice page for the last chosen device.
         /// </summary>
         private void BackingupEjectDeviceRefreshUI()
         {
@@ -618,6 +618,7 @@ namespace iTunBack.UI
             }
             else
             {
+                EnterBackupFinishedPage(null);
                 if (this.deviceManager.DeviceList.Count == 0)
                 {
                     this.PagesMgr.ActivePage = welcomepage;
